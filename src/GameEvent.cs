@@ -1,0 +1,17 @@
+/*
+ * Game event kinds; NONE is 0 and the others count up to ROOM_SELECT = 9.
+ */
+using UnityEngine;
+
+public enum GameEvent : int {
+	NONE=0,
+	START_GAME,
+	LVL_SELECT,
+	WON_A_ROOM_FOR_FIRST_TIME,
+	WON_A_LEVEL_FOR_FIRST_TIME,
+	WON_THE_GAME_FOR_FIRST_TIME,
+	WON_A_ROOM_NOT_FIRST_TIME,
+	WON_A_LEVEL_NOT_FIRST_TIME,
+	WON_THE_GAME_NOT_FIRST_TIME,
+	ROOM_SELECT
+}

@@ -1,0 +1,167 @@
+using UnityEngine;
+
+/// <summary>
+/// Callback shape shared by menu items: no arguments, no result.
+/// </summary>
+public delegate void OnMenuItemClick();
+
+/// <summary>
+/// Immediate-mode GUI icon for one area; Draw must run once per OnGUI pass, and a click only fires
+/// its callback after CLICK_DELAY seconds of showing the selected texture.
+/// </summary>
+public class LevelIcon
+{
+
+    private const int BACK_BUTTON_WIDTH = 32;
+    private const int BACK_BUTTON_HEIGHT = 32;
+    private const float CLICK_DELAY = 0.3f;
+
+    /// <summary>
+    /// CLICKED_DIS draws the lock and then calls fnCbDisabled, but nothing in this class ever
+    /// enters it; a click on a disabled icon only plays the error sound.
+    /// </summary>
+    enum eSTATUS { IDLE, CLICKED, DISABLED, CLICKED_DIS };
+
+    private Texture texNormal;
+    private Texture texSelected;
+    private Texture texDisabled;
+    private Rect rct;
+
+    private eSTATUS status;
+    private float accumTime;
+    private OnMenuItemClick fnCb;
+    private OnMenuItemClick fnCbDisabled;
+
+    private Rect lockRct;
+    private Texture texLock;
+    private Rect rctButton;
+
+    private GUIStyle butStyle;
+    private GUISkin gs;
+
+    public LevelIcon(Rect rct, Texture normal, Texture sel, Texture dis, GUISkin gs, Rect lockRct, Texture locker, Rect rctButton, OnMenuItemClick fn, OnMenuItemClick fnDis, bool enabled)
+    {
+        this.rct = rct;
+        this.texNormal = normal;
+        this.texSelected = sel;
+        this.texDisabled = dis;
+        this.gs = gs;
+        
+        this.lockRct = lockRct;
+        this.texLock = locker;
+        this.rctButton = rctButton;
+
+        // A disabled icon starts in DISABLED, so the idle texture and click callback are never
+        // used until Enabled is set true.
+        if (enabled)
+            this.status = eSTATUS.IDLE;
+        else
+            this.status = eSTATUS.DISABLED;
+
+        this.fnCb = fn;
+        this.fnCbDisabled = fnDis;
+    }
+
+    public bool Enabled
+    {
+        // CLICKED and CLICKED_DIS both count as enabled here.
+        get { return this.status != eSTATUS.DISABLED; }
+        set
+        {
+            // Setting either value drops any pending click, so a callback waiting in CLICKED is
+            // lost.
+            if (value)
+                status = eSTATUS.IDLE;
+            else
+                status = eSTATUS.DISABLED;
+        }
+    }
+
+
+    public void Draw(bool canClick)
+    {
+        // Fetched lazily because GUI skins and styles are only usable inside OnGUI, not in the
+        // constructor.
+        if (this.butStyle == null)
+        {
+            butStyle = this.gs.GetStyle("InvisibleButton");
+        }
+
+        switch (this.status)
+        {
+            case eSTATUS.DISABLED:
+
+                // texDisabled may be null; the icon is then simply invisible while disabled.
+                if (this.texDisabled != null)
+                    GUI.DrawTexture(rct, this.texDisabled);
+
+                // When canClick is false (a message box is open) the icon still draws but swallows
+                // no input.
+                if (canClick)
+                {
+                    if (GUI.Button(rctButton, string.Empty, butStyle))
+                    {
+                        SoundManager.PlaySound((int)sndType.SND_MENU_ERROR);
+                    }
+                }
+
+                break;
+
+            case eSTATUS.IDLE:
+
+                // texNormal is drawn unconditionally, so an enabled icon needs a non-null normal
+                // texture.
+                GUI.DrawTexture(rct, this.texNormal);
+
+                if (canClick)
+                {
+                    if (GUI.Button(rctButton, string.Empty, butStyle))
+                    {
+                        this.status = eSTATUS.CLICKED;
+                        this.accumTime = 0f;
+                        SoundManager.PlaySound((int)sndType.SND_MENU_CLICK);
+                    }
+                }
+
+                break;
+
+            case eSTATUS.CLICKED:
+
+                if (this.texSelected != null)
+                    GUI.DrawTexture(rct, this.texSelected);
+
+                // Time.deltaTime inside OnGUI advances once per GUI event, and OnGUI can get
+                // several events per frame, so the 0.3 s delay can end sooner in real time.
+                this.accumTime += Time.deltaTime;
+
+                if (this.accumTime >= CLICK_DELAY)
+                {
+                    // Status resets before the callback so the callback may disable or re-enable
+                    // the icon without being overwritten.
+                    this.status = eSTATUS.IDLE;
+                    if (this.fnCb != null)
+                        this.fnCb();
+                }
+
+                break;
+
+            case eSTATUS.CLICKED_DIS:
+
+                if (this.texDisabled != null)
+                    GUI.DrawTexture(rct, this.texDisabled);
+
+                GUI.DrawTexture(this.lockRct, this.texLock);
+
+                this.accumTime += Time.deltaTime;
+
+                if (this.accumTime >= CLICK_DELAY)
+                {
+                    this.status = eSTATUS.DISABLED;
+                    if (this.fnCbDisabled != null)
+                        this.fnCbDisabled();
+                }
+
+                break;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class OpenFeintGameInfo : GameInfo
+{
+    public string gameName;
+    public string productKey;
+    public string productSecret;
+    public string appId;
+
+    /// <summary>
+    /// Entries come back as gameName, productKey, productSecret, appId.
+    /// </summary>
+    public override string[] GetGameInfo()
+    {
+        string key1 = gameName;
+        string key2 = productKey;
+        string key3 = productSecret;
+        string key4 = appId;
+
+        return new string[] { key1, key2, key3, key4 };
+    }
+}
