@@ -150,9 +150,9 @@ public class AchievementList: MonoBehaviour
             GUI.DrawTexture(new Rect(10, 0, achIcons[iconIdx].width, achIcons[iconIdx].height), achIcons[iconIdx]);
 				
             StringUtil.DrawLabel(new Rect(iconBkg, 0f, PANEL_WIDTH - iconBkg - 10, PANEL_HEIGHT >> 1), txt, gs.GetStyle("achievementTitle"), gs.GetStyle("achievementTitleBkg"));
-            // The description strings must follow ACH_HOSPITAL_DESC consecutively in StringConsts,
+            // The description strings must follow ACH_HSP_MSG consecutively in StringConsts,
             // in panel order.
-            StringUtil.DrawLabel(new Rect(iconBkg, PANEL_HEIGHT * 0.32f, PANEL_WIDTH - iconBkg - 10, PANEL_HEIGHT >> 1), (StringConsts)((int)StringConsts.ACH_HOSPITAL_DESC+iconIdx), gs.GetStyle("achievementTxt"), gs.GetStyle("achievementTxtBkg"));
+            StringUtil.DrawLabel(new Rect(iconBkg, PANEL_HEIGHT * 0.32f, PANEL_WIDTH - iconBkg - 10, PANEL_HEIGHT >> 1), (StringConsts)((int)StringConsts.ACH_HSP_MSG+iconIdx), gs.GetStyle("achievementTxt"), gs.GetStyle("achievementTxtBkg"));
 			StringUtil.DrawLabel(new Rect(iconBkg, PANEL_HEIGHT * 0.6f, PANEL_WIDTH - iconBkg - 10, PANEL_HEIGHT >> 1), StringConsts.ACH_POINTS, gs.GetStyle("achievementScrTxt"), gs.GetStyle("achievementScrTxtBkg"));
 				
 		}
@@ -162,7 +162,7 @@ public class AchievementList: MonoBehaviour
             GUI.DrawTexture(new Rect(10, 0, achIcons[iconIdx].width, achIcons[iconIdx].height), achIconsLocked[iconIdx]);
 				
             StringUtil.DrawLabel(new Rect(iconBkg, 0f, PANEL_WIDTH - iconBkg - 10, PANEL_HEIGHT >> 1), txt, gs.GetStyle("achievementTitleDis"), gs.GetStyle("achievementTitleBkg"), true);
-            StringUtil.DrawLabel(new Rect(iconBkg, PANEL_HEIGHT * 0.32f, PANEL_WIDTH - iconBkg - 10, PANEL_HEIGHT >> 1), (StringConsts)((int)StringConsts.ACH_HOSPITAL_DESC+iconIdx), gs.GetStyle("achievementTxtDis"), gs.GetStyle("achievementTxtBkg"), true);
+            StringUtil.DrawLabel(new Rect(iconBkg, PANEL_HEIGHT * 0.32f, PANEL_WIDTH - iconBkg - 10, PANEL_HEIGHT >> 1), (StringConsts)((int)StringConsts.ACH_HSP_MSG+iconIdx), gs.GetStyle("achievementTxtDis"), gs.GetStyle("achievementTxtBkg"), true);
 			StringUtil.DrawLabel(new Rect(iconBkg, PANEL_HEIGHT * 0.6f, PANEL_WIDTH - iconBkg - 10, PANEL_HEIGHT >> 1), StringConsts.ACH_POINTS, gs.GetStyle("achievementScrTxtDis"), gs.GetStyle("achievementScrTxtBkg"), true);
 		}
 		

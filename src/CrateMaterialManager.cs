@@ -15,7 +15,7 @@ public class CrateMaterialManager : MonoBehaviour {
 	}
 
 	public static Material GetMaterial(CrateType ct, CrateState s){
-		if(ct == CrateType.BOX){
+		if(ct == CrateType.NORMAL){
 			// Each array is indexed by the CrateState value, so it needs one material per state in
 			// enum order.
 			return instance.box[(int)s];

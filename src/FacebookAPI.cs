@@ -1,5 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Declares FacebookOpEnd, a callback that takes no arguments and returns nothing.
+/// </summary>
+public delegate void FacebookOpEnd();
+
 public class FacebookAPI : MonoBehaviour {
 	
 	private static MsgBoxFacebookPublish msgBox;

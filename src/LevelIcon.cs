@@ -1,11 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Callback shape shared by menu items: no arguments, no result.
-/// </summary>
-public delegate void OnMenuItemClick();
-
-/// <summary>
 /// Immediate-mode GUI icon for one area; Draw must run once per OnGUI pass, and a click only fires
 /// its callback after CLICK_DELAY seconds of showing the selected texture.
 /// </summary>

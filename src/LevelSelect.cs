@@ -205,10 +205,10 @@ public class LevelSelect : MonoBehaviour
                 // Black bars grow from the top and bottom edges to introBarsYPos pixels.
                 GUI.DrawTexture(new Rect(0f, 0f, Screen.width, (float)introBarsYPos), this.texShadowBox);
                 GUI.DrawTexture(new Rect(0f, Screen.height - introBarsYPos, Screen.width, (float)introBarsYPos), this.texShadowBox);
-                // The intro title string id is ASYLUM_SP_INTRO_01 plus the area index, so those
+                // The intro title string id is WELCOME_ASYLUM_1 plus the area index, so those
                 // ids must be consecutive.
-                GUI.Label(new Rect(4, 4, Screen.width, 40), Strings.Get(StringConsts.ASYLUM_SP_INTRO_01 + blinkLevelNum), gs.GetStyle("WelcomeTitleBkg"));
-                GUI.Label(new Rect(6, 6, Screen.width, 40), Strings.Get(StringConsts.ASYLUM_SP_INTRO_01 + blinkLevelNum), gs.GetStyle("WelcomeTitle"));
+                GUI.Label(new Rect(4, 4, Screen.width, 40), Strings.Get(StringConsts.WELCOME_ASYLUM_1 + blinkLevelNum), gs.GetStyle("WelcomeTitleBkg"));
+                GUI.Label(new Rect(6, 6, Screen.width, 40), Strings.Get(StringConsts.WELCOME_ASYLUM_1 + blinkLevelNum), gs.GetStyle("WelcomeTitle"));
                 GUI.Label(new Rect(1, Screen.height - 39, Screen.width, Screen.height), Strings.Get(StringConsts.MENU_TAP_TO_CONTINUE), gs.GetStyle("mainMenuLabelBkg"));
                 GUI.Label(new Rect(0, Screen.height - 40, Screen.width, Screen.height), Strings.Get(StringConsts.MENU_TAP_TO_CONTINUE), gs.GetStyle("mainMenuLabel"));
 

@@ -99,7 +99,7 @@ public class LevelSelect3D : MonoBehaviour
 				GUI.DrawTexture(new Rect(0f, 0f, Screen.width, (float)introBarsYPos), this.texShadowBox);
 				GUI.DrawTexture(new Rect(0f, Screen.height - introBarsYPos, Screen.width, (float)introBarsYPos), this.texShadowBox);
 				
-				StringUtil.DrawLabel(new Rect(4, 4, Screen.width, 40), StringConsts.ASYLUM_SP_INTRO_01 + this.showingIntroOfLevel, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
+				StringUtil.DrawLabel(new Rect(4, 4, Screen.width, 40), StringConsts.WELCOME_ASYLUM_1 + this.showingIntroOfLevel, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
 				StringUtil.DrawLabel(new Rect(0, Screen.height - 40, Screen.width, Screen.height), StringConsts.MENU_TAP_TO_CONTINUE, this.gs.GetStyle("mainMenuLabel"), this.gs.GetStyle("mainMenuLabelBkg"));
 				
 				// A full-screen invisible button makes any tap on the intro skip straight to the

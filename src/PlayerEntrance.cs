@@ -121,9 +121,9 @@ public class PlayerEntrance : MonoBehaviour
 			}
 			// Titles are found by offsetting from the first enum member, so those enum entries
 			// must stay consecutive and in order.
-			StringConsts str = StringConsts.WORLD_1_LEVELS + num;
+			StringConsts str = StringConsts.ASYLUM_1_NAME + num;
             StringUtil.DrawLabel(new Rect(4f, (float)((Screen.height >> 1) - 40), (float)Screen.width, 40f), str, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
-            StringConsts str2 = StringConsts.W1_LEVEL_1 + NowPlaying.roomNum;
+            StringConsts str2 = StringConsts.ROOM1 + NowPlaying.roomNum;
             StringUtil.DrawLabel(new Rect(4f, (float)((Screen.height >> 1) + 40), (float)Screen.width, 40f), str2, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
 		}
 		// The loading screen is drawn once before the level change, so the count makes the load

@@ -1,0 +1,4 @@
+using Xunit;
+
+// The engine is one static world, so tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
