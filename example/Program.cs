@@ -1,0 +1,107 @@
+// The host: plays the engine player's part. It sets the screen, platform and PlayerPrefs file,
+// loads the first scene through the scene table, then runs frames and feeds input from a script
+// read on standard input, printing what the game shows.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Program {
+	static TextWriter Out = Console.Out;
+
+	public static int Main(string[] args) {
+		string scene = Scenes.First, prefs = null;
+		for (int i = 0; i < args.Length; i++) {
+			string a = args[i], v = i + 1 < args.Length ? args[i + 1] : null;
+			if (a == "--screen") { string[] wh = v.Split('x'); Screen.width = int.Parse(wh[0]); Screen.height = int.Parse(wh[1]); i++; }
+			else if (a == "--platform") { Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), v, true); i++; }
+			else if (a == "--scene") { scene = v; i++; }
+			else if (a == "--prefs") { prefs = v; i++; }
+			else if (a == "--rooms") { Scenes.RoomsFolder = v; i++; }
+			else if (a == "--log") { UnityEngine.Debug.LogWriter = Console.Error; }
+			else { Console.Error.WriteLine("unknown option " + a); return 2; }
+		}
+		Start(prefs, scene);
+		string line;
+		while ((line = Console.In.ReadLine()) != null && !Application.QuitCalled) {
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			if (!Run(line)) Console.Error.WriteLine("? " + line);
+		}
+		Engine.Quit();
+		return 0;
+	}
+
+	/// <summary>Prepares the engine as the player does and loads the first scene.</summary>
+	public static void Start(string prefsFile, string scene) {
+		PlayerPrefs.UseFile(prefsFile);
+		Engine.SceneLoader = name => { Scenes.Build(name); Out.WriteLine("scene: " + name); };
+		Engine.Levels.AddRange(Scenes.Names);
+		Engine.LoadNow(scene);
+	}
+
+	public static void Frames(int n) { for (int i = 0; i < n && !Application.QuitCalled; i++) Engine.Frame(); }
+
+	/// <summary>Presses the mouse at a GUI point (origin top-left) in one frame and releases it in the next.</summary>
+	public static void Click(float x, float y) {
+		Input.SetMousePosition(x, Screen.height - y);
+		Input.SetMouseButton(0, true); Frames(1);
+		Input.SetMouseButton(0, false); Frames(1);
+	}
+
+	/// <summary>Drags from one GUI point to another over the given frames.</summary>
+	public static void Drag(float x1, float y1, float x2, float y2, int frames) {
+		Input.SetMousePosition(x1, Screen.height - y1);
+		Input.SetMouseButton(0, true); Frames(1);
+		for (int i = 1; i <= frames; i++) {
+			float t = (float)i / frames;
+			Input.SetMousePosition(x1 + (x2 - x1) * t, Screen.height - (y1 + (y2 - y1) * t));
+			Frames(1);
+		}
+		Input.SetMouseButton(0, false); Frames(1);
+	}
+
+	public static void Key(KeyCode k) { Input.SetKey(k, true); Frames(1); Input.SetKey(k, false); Frames(1); }
+
+	/// <summary>The item drawn in the last frame with that text, or that style name where it has no text; buttons first.</summary>
+	public static GUIRecord Find(string what) {
+		GUIRecord found = null;
+		foreach (GUIRecord r in GUI.Drawn) {
+			bool match = r.text == what || (string.IsNullOrEmpty(r.text) && (r.style == what || r.texture == what));
+			if (match && (found == null || (r.kind == "Button" && found.kind != "Button"))) found = r;
+		}
+		return found;
+	}
+
+	public static bool Tap(string what) {
+		GUIRecord r = Find(what);
+		if (r == null) return false;
+		Click(r.rect.x + r.rect.width / 2, r.rect.y + r.rect.height / 2);
+		return true;
+	}
+
+	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	public static bool Run(string line) {
+		string[] p = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string rest = line.Substring(p[0].Length).Trim();
+		switch (p[0]) {
+		case "frames": Frames(p.Length > 1 ? int.Parse(p[1]) : 1); return true;
+		case "click": Click(F(p[1]), F(p[2])); return true;
+		case "tap": return Tap(rest);
+		case "drag": Drag(F(p[1]), F(p[2]), F(p[3]), F(p[4]), p.Length > 5 ? int.Parse(p[5]) : 10); return true;
+		case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); return true;
+		case "print": Print(); return true;
+		}
+		return false;
+	}
+
+	public static void Print() {
+		foreach (GUIRecord r in GUI.Drawn) Out.WriteLine("  " + r);
+		foreach (string s in AudioSource.Started) Out.WriteLine("  sound " + s);
+		foreach (string s in Application.OpenedURLs) Out.WriteLine("  url " + s);
+		foreach (string s in Application.ExternalCalls) Out.WriteLine("  call " + s);
+		AudioSource.Started.Clear(); Application.OpenedURLs.Clear(); Application.ExternalCalls.Clear();
+	}
+}
