@@ -2,7 +2,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Gameplay sound ids numbered implicitly from SND_DOOR_OPEN = 0 to SND_CRUNCH = 31, so inserting
+/// Gameplay sound ids numbered implicitly from SND_DOOR_OPEN = 0 to SND_TORCH = 32, so inserting
 /// an entry shifts every later value.
 /// </summary>
 public enum SndIdGame : int {
@@ -41,5 +41,6 @@ public enum SndIdGame : int {
 	SND_FCC_SND_2,
 	SND_SCRATCH,
 	SND_SNORE,
-	SND_CRUNCH
+	SND_CRUNCH,
+	SND_TORCH
 }

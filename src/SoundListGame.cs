@@ -46,6 +46,7 @@ public class SoundListGame : SoundList {
 		new SoundProp (SND_SCRATCH, "scratch", 1, 80),
 		new SoundProp (SND_SNORE, "snore", 1, 30),
 		new SoundProp (SND_MAYA_CRUNCH, "maya_crunch", 1, 60),
+		new SoundProp (SND_TORCH, "Torch", 1, 80),
 	};
 	
 	public override int GetByName(string soundName){
