@@ -67,8 +67,8 @@ public class SoundTests {
 		Engine.Frame();
 		int handle = SoundManager.PlaySound(SoundManager.AUDIO_FOOTSTEPS);
 		SoundManager.PlaySound(SoundManager.AUDIO_BELL);
-		Frames(100);
 		AudioSource steps = Source("Footsteps");
+		Frames((int)(steps.clip.length / Time.Step) + 10);
 		Assert.True(steps.isPlaying);
 		Assert.False(Source("Bell").isPlaying);
 		SoundManager.StopSound(handle);

@@ -49,7 +49,8 @@ namespace UnityEngine {
 	}
 
 	public class AudioClip : Object {
-		public float length = 1f;
+		// A placeholder lasts as long as a music track might, so music does not end at once.
+		public float length = 120f;
 		public static AudioClip Placeholder(string name) { return new AudioClip { name = name }; }
 	}
 
