@@ -1,5 +1,5 @@
 /*
- * Game event kinds; NONE is 0 and the others count up to ROOM_SELECT = 9.
+ * Game event kinds; NONE is 0 and the others count up to ROOM_START = 10.
  */
 using UnityEngine;
 
@@ -13,5 +13,6 @@ public enum GameEvent : int {
 	WON_A_ROOM_NOT_FIRST_TIME,
 	WON_A_LEVEL_NOT_FIRST_TIME,
 	WON_THE_GAME_NOT_FIRST_TIME,
-	ROOM_SELECT
+	ROOM_SELECT,
+	ROOM_START
 }
