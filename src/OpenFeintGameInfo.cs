@@ -8,7 +8,7 @@ public class OpenFeintGameInfo : GameInfo
     public string appId;
 
     /// <summary>
-    /// Entries come back as gameName, productKey, productSecret, appId.
+    /// Entries come back as productKey, productSecret, gameName, appId, the order SolnoLioOF reads.
     /// </summary>
     public override string[] GetGameInfo()
     {
@@ -17,6 +17,6 @@ public class OpenFeintGameInfo : GameInfo
         string key3 = productSecret;
         string key4 = appId;
 
-        return new string[] { key1, key2, key3, key4 };
+        return new string[] { key2, key3, key1, key4 };
     }
 }

@@ -34,6 +34,7 @@ namespace UnityEngine {
 			Levels.Clear(); LoadedScenes.Clear(); Errors.Clear();
 			Application.ResetState(); Time.ResetState(); Input.ResetState(); GUI.ResetState();
 			PlayerPrefs.ResetState(); Resources.ResetState(); AudioSource.ResetState(); Physics.ResetState();
+			Social.ResetState();
 		}
 
 		/// <summary>Loads a scene at once, outside the frame loop (the first scene).</summary>

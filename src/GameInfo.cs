@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class GameInfo : MonoBehaviour
+{
+	public abstract string[] GetGameInfo();
+}
