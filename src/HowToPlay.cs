@@ -32,7 +32,8 @@ public class HowToPlay : MonoBehaviour
         {
             case 1: drawHelpPage(-1, 0, 1); break;
             case 2: drawHelpPage(0, 1, 2); break;
-            case 3: drawHelpPage(1, 2, -1); break;
+            case 3: drawHelpPage(1, 2, 3); break;
+            case 4: drawHelpPage(2, 3, -1); break;
         }
 
         if (_menuState == State.LOADING)

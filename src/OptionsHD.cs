@@ -406,7 +406,7 @@ public class OptionsHD : MonoBehaviour {
 			
 			// The hit area spans the full panel width across the checkbox row, so clicking the
 			// label toggles the box too.
-			if(GUI.Button( new Rect( x, y + topMargin, width, lblOffset), string.Empty, gs.GetStyle("InivisibleButton")))	{
+			if(GUI.Button( new Rect( x, y + topMargin, width, lblOffset), string.Empty, gs.GetStyle("InvisibleButton")))	{
 				SoundManager.PlaySound(SoundManager.SoundID.BUTTON_CLICK);
 				eraseAchievements = !eraseAchievements;
 			}

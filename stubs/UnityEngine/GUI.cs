@@ -1,7 +1,7 @@
 // Stand-in for the Unity 3.x engine's immediate-mode GUI: GUI, GUILayout, GUIStyle, GUISkin and
 // GUIContent. Nothing is drawn: every Label, Box, Button and DrawTexture of a frame is recorded
-// with its screen rect for the host. A Button is true in the frame the mouse button goes up
-// inside its rect, having gone down inside it; the first such Button takes the click.
+// with its screen rect for the host. As in the engine, the first Button under the mouse in the
+// frame the button goes down takes the press; it is true in the frame the mouse goes up inside it.
 using System;
 using System.Collections.Generic;
 
@@ -85,7 +85,8 @@ namespace UnityEngine {
 		static readonly Stack<Vector2> _groups = new Stack<Vector2>();
 		static Vector2 _offset;
 		static MonoBehaviour _current;
-		static bool _clickUsed;
+		static bool _clickUsed, _pressUsed;
+		static Rect? _pressed;
 		static GUISkin _defaultSkin;
 		static GUISkin _skin;
 
@@ -106,11 +107,12 @@ namespace UnityEngine {
 			set { if (_current != null) _current._guiDepth = value; }
 		}
 
-		internal static void ResetState() { _drawn.Clear(); _groups.Clear(); _offset = Vector2.zero; _current = null; _skin = null; }
+		internal static void ResetState() { _drawn.Clear(); _groups.Clear(); _offset = Vector2.zero; _current = null; _skin = null; _pressed = null; }
 
 		internal static void RunFrame(List<MonoBehaviour> scripts) {
 			_drawn.Clear();
-			_clickUsed = false;
+			_clickUsed = _pressUsed = false;
+			if (Input.GetMouseButtonDown(0)) _pressed = null;
 			List<MonoBehaviour> order = new List<MonoBehaviour>(scripts);
 			// Lower depth is in front and takes the input first; ties keep the scripts' order.
 			order = new List<MonoBehaviour>(System.Linq.Enumerable.OrderBy(order, m => m._guiDepth));
@@ -160,9 +162,10 @@ namespace UnityEngine {
 
 		static bool DoButton(Rect r, string text, Texture image, GUIStyle style) {
 			Record("Button", r, text, image, style);
-			if (_clickUsed || !enabled || !Input.GetMouseButtonUp(0)) return false;
 			Rect placed = Place(r);
-			if (!placed.Contains(Input.GUIMousePosition()) || !placed.Contains(Input.GUIMouseDownPosition())) return false;
+			if (!_pressUsed && enabled && Input.GetMouseButtonDown(0) && placed.Contains(Input.GUIMousePosition())) { _pressUsed = true; _pressed = placed; }
+			if (_clickUsed || !enabled || !Input.GetMouseButtonUp(0) || _pressed != placed) return false;
+			if (!placed.Contains(Input.GUIMousePosition())) return false;
 			_clickUsed = true;
 			return true;
 		}

@@ -20,7 +20,7 @@ namespace UnityEngine {
 	}
 
 	public static class Input {
-		static Vector3 _mouse, _downAt;
+		static Vector3 _mouse;
 		static readonly bool[] _buttons = new bool[3], _prevButtons = new bool[3], _frameButtons = new bool[3];
 		static readonly HashSet<KeyCode> _keys = new HashSet<KeyCode>(), _prevKeys = new HashSet<KeyCode>(), _frameKeys = new HashSet<KeyCode>();
 		static Touch[] _touches = new Touch[0], _frameTouches = new Touch[0];
@@ -33,7 +33,7 @@ namespace UnityEngine {
 		public static void SetTouches(Touch[] touches) { _touches = touches ?? new Touch[0]; }
 
 		internal static void ResetState() {
-			_mouse = _downAt = Vector3.zero;
+			_mouse = Vector3.zero;
 			for (int i = 0; i < 3; i++) _buttons[i] = _prevButtons[i] = _frameButtons[i] = false;
 			_keys.Clear(); _prevKeys.Clear(); _frameKeys.Clear();
 			_touches = _frameTouches = new Touch[0];
@@ -41,14 +41,12 @@ namespace UnityEngine {
 
 		internal static void NextFrame() {
 			for (int i = 0; i < 3; i++) { _prevButtons[i] = _frameButtons[i]; _frameButtons[i] = _buttons[i]; }
-			if (_frameButtons[0] && !_prevButtons[0]) _downAt = _mouse;
 			_prevKeys.Clear(); _prevKeys.UnionWith(_frameKeys);
 			_frameKeys.Clear(); _frameKeys.UnionWith(_keys);
 			_frameTouches = (Touch[])_touches.Clone();
 		}
 
 		internal static Vector2 GUIMousePosition() { return new Vector2(_mouse.x, Screen.height - _mouse.y); }
-		internal static Vector2 GUIMouseDownPosition() { return new Vector2(_downAt.x, Screen.height - _downAt.y); }
 
 		// --- The game's side ---
 		public static Vector3 mousePosition { get { return _mouse; } }
