@@ -1,0 +1,258 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The host issue's jobs: each starts at a scene of the host's table and clicks through the game.
+public class HostTests {
+	public HostTests() {
+		Engine.Reset();
+		Screen.width = 1024; Screen.height = 768;
+		// The game's statics these jobs touch, as at the start of a run.
+		typeof(Strings).GetField("table", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		foreach (Type t in new Type[] { typeof(SolnoLio), typeof(SolnoLioOF), typeof(SolnoLioGC), typeof(SolnoLioInApp), typeof(OpenFeintListener) })
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly)
+					f.SetValue(null, f.FieldType.IsValueType || typeof(System.Collections.ICollection).IsAssignableFrom(f.FieldType) ? Activator.CreateInstance(f.FieldType) : null);
+		SolnoLio.Enable = true;
+		IABAndroid.testPurchasePaid = false;
+		ConfigParams.DEMOVERSION = true;
+		ConfigParams.language = "en";
+		ConfigParams.gameDialogues = true;
+		ConfigParams.gameSpeedNormal = false;
+		GameMode.PuzzleTimed = true;
+		GameState.Reset();
+		NowPlaying.LastLoadedScene = string.Empty;
+		NowPlaying.worldNum = 0;
+	}
+
+	static string[] Labels() { return GUI.Drawn.Where(r => r.kind == "Label").Select(r => r.text).ToArray(); }
+	static string[] Textures() { return GUI.Drawn.Where(r => r.kind == "Texture").Select(r => r.texture).ToArray(); }
+	static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); }
+	static string Loaded() { return Engine.LoadedScenes.Last(); }
+
+	// From the first scene, through the language flag, to the main menu past its splash.
+	static void Menu(string flag) {
+		Program.Frames(2);
+		Tap(flag);
+		Program.Frames(5);
+		Program.Click(Screen.width / 2, Screen.height / 2);
+		Program.Frames(3);
+	}
+
+	// Taps a menu item and waits out its click delay and the music fade before the next scene.
+	static void Open(string item) { Tap(item); Program.Frames(80); }
+
+	[Theory]
+	[InlineData("LangEN", "Tap to continue", "Play")]
+	[InlineData("LangES", "Toca para continuar", "Jugar")]
+	public void TheFlagChosenAtStartGivesTheMenuInItsLanguage(string flag, string tap, string play) {
+		Program.Start(null, Scenes.First);
+		Program.Frames(2);
+		Tap(flag);
+		Program.Frames(3);
+		Assert.Equal(new[] { "Preloader", "SceneLanguage", "SceneMenuDemo", "SceneMenuHD" }, Engine.LoadedScenes);
+		Assert.Contains(tap, Labels());
+		Program.Click(512, 384);
+		Program.Frames(3);
+		Assert.Contains(play, Labels());
+		Assert.Contains("MainThemeSt", AudioSource.Started);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PlayOffersTheModesExplainsTheLockedOneAndStartsANewStory() {
+		Program.Start(null, Scenes.First);
+		Menu("LangEN");
+		Open("Play");
+		Tap("Maya challenge");
+		Program.Frames(20);
+		Assert.Contains("The Maya challenge comes\nwith the full version.", Labels());
+		Tap("OK");
+		Program.Frames(2);
+		Open("Story mode");
+		Tap("Select level");
+		Program.Frames(20);
+		Assert.Contains("Play a room first to select levels.", Labels());
+		Tap("OK");
+		Program.Frames(2);
+		Open("New game");
+		Assert.Equal(ConfigParams.SceneLevelSelect, Loaded());
+		Assert.True(GameState.IsThereSavedGame());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheRatePromptWhenDueOpensTheStoreAndIsNotAskedAgain() {
+		Program.Start(null, Scenes.First);
+		PlayerPrefs.SetInt("SessionCount", 5);
+		PlayerPrefs.SetString("InstallDate", DateTime.Now.AddDays(-10).ToString());
+		Menu("LangEN");
+		Assert.Contains("Rate the Game", Labels());
+		Tap("Yes, sure!");
+		Program.Frames(2);
+		Assert.Contains(ConfigParams.appStoreURL, Application.OpenedURLs);
+		Assert.Equal(1, PlayerPrefs.GetInt("Rated"));
+		Assert.Contains("Play", Labels());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheDemosBuyButtonLeavesItADemoAndTheFullVersionScreenReturnsToTheMenu() {
+		Program.Start(null, Scenes.First);
+		Menu("LangEN");
+		Tap("butBuyStyle");
+		Program.Frames(5);
+		Assert.True(ConfigParams.DEMOVERSION);
+		Tap("BuyFullVersion/WhatIsInFullVersion");
+		Program.Frames(2);
+		Assert.Equal("SceneBuyFullVersion", Loaded());
+		Assert.Contains("BuyFullVersion/BuyFullVersion-1024", Textures());
+		Tap("No, thanks");
+		Program.Frames(3);
+		Assert.Equal("SceneMenuHD", Loaded());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheHDOptionsSaveTheirSettingsAndEraseProgressAndAchievementsOnConfirmation() {
+		string prefs = Path.GetTempFileName();
+		Program.Start(prefs, Scenes.First);
+		Menu("LangEN");
+		GameState.SaveGame();
+		SolnoLio.UnlockAchievement("ACH01_RD", StringConsts.ACH_UNLOCKED);
+		Open("Options");
+		Assert.Equal("SceneOptionsHD", Loaded());
+		Tap("texRelaxMode");
+		Tap("InvisibleButton");
+		Tap("texNoDialoguesOff");
+		Tap("Erase progress");
+		Tap("Reset achievements");
+		Tap("Yes");
+		Assert.Contains("i\tTIMEDMODE\t0", File.ReadAllLines(prefs));
+		Assert.Contains("f\tmusicVolume\t0", File.ReadAllLines(prefs));
+		Assert.False(ConfigParams.gameDialogues);
+		Assert.False(GameState.IsThereSavedGame());
+		Assert.False(SolnoLio.HasAchievement("ACH01_RD"));
+		Tap("backArrow");
+		Program.Frames(20);
+		Assert.Equal("SceneMenuHD", Loaded());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheSmallOptionsSetTheGameSpeedAndNoKeepsTheProgress() {
+		Screen.width = 480; Screen.height = 320;
+		Program.Start(null, Scenes.First);
+		Menu("LangES");
+		GameState.SaveGame();
+		Open("Opciones");
+		Assert.Equal("SceneOptions", Loaded());
+		Tap("texSpeedNormal");
+		Tap("Borrar progreso");
+		Tap("No");
+		Assert.True(ConfigParams.gameSpeedNormal);
+		Assert.True(GameState.IsThereSavedGame());
+		Tap("backArrow");
+		Program.Frames(20);
+		Assert.Equal("SceneMenu", Loaded());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void HowToPlayShowsItsFourPagesThenTheMenu() {
+		Program.Start(null, "HowToPlay");
+		Program.Frames(2);
+		for (int i = 0; i < 3; i++) Program.Click(500, 300);
+		Assert.Contains("helpPage3", Textures());
+		Assert.Contains("Drag with your finger to move the camera.", Labels());
+		Program.Click(500, 300);
+		Assert.Equal("SceneMenuHD", Loaded());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheCreditsRollBackToTheMenuAndMoreGamesOpensItsLink() {
+		Program.Start(null, Scenes.First);
+		Menu("LangEN");
+		Open("Credits");
+		Assert.Equal("SceneCreditsHD", Loaded());
+		Assert.Contains("Credits-cosmiclegend", AudioSource.Started);
+		Program.Frames(4000);
+		Assert.Equal("SceneMenuHD", Loaded());
+		Program.Frames(3);
+		Open("More games");
+		Tap("texGameOnSpot");
+		Assert.Single(Application.OpenedURLs);
+		Tap("backArrow");
+		Program.Frames(20);
+		Assert.Equal("SceneMenuHD", Loaded());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheExtrasOfTheFullVersionShowAWonAreasStripAndExplainTheLockedOnes() {
+		ConfigParams.DEMOVERSION = false;
+		Program.Start(null, Scenes.First);
+		GameState.SetWonRoom(0, 0, GameState.ROOMS_PER_LEVEL - 1, 30);
+		Menu("LangEN");
+		Open("Extras");
+		Assert.Equal("SceneExtrasHD", Loaded());
+		Tap("texPostcardIconsDis1");
+		Assert.Contains("Clear the Mansion to unlock this postcard.", Labels());
+		Tap("OK");
+		Tap("texPostcardIcons0");
+		Program.Frames(2);
+		Assert.Contains("Strips/strip1-2", Textures());
+		Tap("backArrow");
+		Program.Frames(20);
+		Tap("backArrow");
+		Program.Frames(20);
+		Assert.Equal("SceneMenuHD", Loaded());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheAchievementsOfTheFullVersionShowWhichAreUnlocked() {
+		ConfigParams.DEMOVERSION = false;
+		Program.Start(null, Scenes.First);
+		Menu("LangEN");
+		SolnoLio.UnlockAchievement("ACH02_RD", StringConsts.ACH_UNLOCKED);
+		Open("Achievements");
+		Assert.Equal("SceneAchievementsHD", Loaded());
+		Assert.Contains("achIcons1", Textures());
+		Assert.Contains("achIconsLocked0", Textures());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheLeaderboardListsThePlayersScores() {
+		Program.Start(null, "LeaderboardList");
+		Program.Frames(3);
+		SolnoLio.ReportTwoScores("ALL_RD", 120, "HSP_RD", 120);
+		Program.Frames(5);
+		Tap("Week");
+		Program.Frames(3);
+		Assert.Contains("120", Labels());
+		Assert.Contains(SolnoLio.GetPlayerName(), Labels());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheEndOfDemoScreenSellsTheGameAndGoesBackToTheMenu() {
+		Program.Start(null, "SceneMenuBuy");
+		Program.Frames(2);
+		Tap("Buy it now");
+		Assert.Contains(ConfigParams.appStoreURL, Application.OpenedURLs);
+		Assert.Contains("overlayEN", Textures());
+		Program.Click(500, 300);
+		Program.Frames(1);
+		Assert.Contains("overlay2EN", Textures());
+		Program.Click(500, 300);
+		Program.Frames(3);
+		Assert.Equal(new[] { "SceneMenuBuy", "SceneMenuDemo", "SceneMenuHD" }, Engine.LoadedScenes);
+		Assert.Empty(Engine.Errors);
+	}
+}
