@@ -17,7 +17,7 @@ public static class Scenes {
 		{ "SceneLanguage", () => Add<LanguageSelector>("LanguageSelector") },
 		{ "SceneMenuDemo", Boot },
 		{ "SceneMenuBuy", () => { Sounds<SoundListFinalScreen>(); Add<DemoEnd>("DemoEnd"); } },
-		{ "SceneBuyFullVersion", () => { Sounds<SoundListMainMenu>(); Add<BuyFullVersion>(Add<MsgBox>("BuyFullVersion").gameObject); } },
+		{ "SceneBuyFullVersion", () => { Sounds<SoundListMainMenu>(); Add<BuyFullVersion>(Box(new GameObject("BuyFullVersion"))); } },
 		// Components that no scene name of the code reaches, each in a scene named after it.
 		{ "HowToPlay", () => { Add<StandAloneLoader>("StandAloneLoader"); Art(Add<HowToPlay>("HowToPlay"), "helpPage", 4); } },
 		{ "LeaderboardList", () => { Social(SolnoLioBackend.GAMECENTER); Art(Menu<LeaderboardList>(), "levelsSel", 7, "levelsNotSel", 7, "locStyles", 7); } },
@@ -35,14 +35,14 @@ public static class Scenes {
 	static Scenes() {
 		// The small, Android and HD names that ConfigParams gives: small ones hold the plain classes,
 		// Android and HD ones the HD classes, where the code has both.
-		Sizes("SceneMenu", "SceneMenuAndroid", "SceneMenuHD", MainMenu, MainMenu);
-		Sizes("SceneOptions", "SceneOptionsAndroid", "SceneOptionsHD", () => Menu<Options>(), OptionsHD);
-		Sizes("SceneCredits", "SceneCreditsAndroid", "SceneCreditsHD", Credits, Credits);
-		Sizes("SceneExtras", "SceneExtrasAndroid", "SceneExtrasHD", Extras, Extras);
-		Sizes("SceneMoreGames", "SceneMoreGamesAndroid", "SceneMoreGamesHD", () => Menu<MoreGames>(), () => Menu<MoreGames>());
-		Sizes("SceneAchievements", "SceneAchievementsAndroid", "SceneAchievementsHD", Achievements, Achievements);
-		Sizes("SceneBuddyBoxWinLD", "SceneBuddyBoxWinAndroid", "SceneBuddyBoxWin", BuddyBoxWin, BuddyBoxWin);
-		Sizes("SceneTempleWinLD", "SceneTempleWinAndroid", "SceneTempleWin", TempleWin, TempleWin);
+		Sizes("SceneMenu", "SceneMenuAndroid", "SceneMenuHD", MainMenu);
+		Sizes("SceneOptions", "SceneOptionsAndroid", "SceneOptionsHD", () => Size(Menu<Options>().msgBoxPanel, 338, 154), OptionsHD);
+		Sizes("SceneCredits", "SceneCreditsAndroid", "SceneCreditsHD", Credits);
+		Sizes("SceneExtras", "SceneExtrasAndroid", "SceneExtrasHD", Extras);
+		Sizes("SceneMoreGames", "SceneMoreGamesAndroid", "SceneMoreGamesHD", () => Menu<MoreGames>());
+		Sizes("SceneAchievements", "SceneAchievementsAndroid", "SceneAchievementsHD", Achievements);
+		Sizes("SceneBuddyBoxWinLD", "SceneBuddyBoxWinAndroid", "SceneBuddyBoxWin", BuddyBoxWin);
+		Sizes("SceneTempleWinLD", "SceneTempleWinAndroid", "SceneTempleWin", TempleWin);
 	}
 
 	public static IEnumerable<string> Names { get { return _table.Keys; } }
@@ -53,8 +53,8 @@ public static class Scenes {
 		else Console.Error.WriteLine("error: the scene table has no scene " + name);
 	}
 
-	static void Sizes(string small, string android, string hd, Action plain, Action hdBuild) {
-		_table[small] = plain; _table[android] = hdBuild; _table[hd] = hdBuild;
+	static void Sizes(string small, string android, string hd, Action plain, Action hdBuild = null) {
+		_table[small] = plain; _table[android] = _table[hd] = hdBuild ?? plain;
 	}
 
 	// The boot scene: strings and the rate prompt, the social sign-in and the licence check that
@@ -83,7 +83,7 @@ public static class Scenes {
 	static void MainMenu() {
 		Sounds<SoundListMainMenu>();
 		Camera().AddComponent<CameraMenuMove>();
-		GameObject go = Add<MsgBox>("MainMenu").gameObject;
+		GameObject go = Box(new GameObject("MainMenu"));
 		Add<MsgBoxBuyFullVersion>(go);
 		Add<BuyButton>(go);
 		Add<MainMenu>(go).room = new GameObject("Room");
@@ -107,10 +107,16 @@ public static class Scenes {
 		ShowStrips strips = Menu<ShowStrips>();
 		Art(strips, "texPostcardIcons", 6, "texPostcardIconsDis", 6, "texPostcardIconsHover", 6, "rectPostcard", 6, "texIcons", 6);
 		strips.stripFrameCount = new int[] { 3, 3, 3, 3, 3, 3 };
-		Add<MsgBox>(strips.gameObject);
+		Box(strips.gameObject);
 	}
 
-	static void Achievements() { Art(Menu<AchievementList>(), "achIcons", 6, "achIconsLocked", 6); }
+	// Two columns of three panels under the title.
+	static void Achievements() {
+		AchievementList a = Menu<AchievementList>();
+		Art(a, "achIcons", 6, "achIconsLocked", 6);
+		Size(a.texBackPanel, Screen.width * 0.45f, Screen.height * 0.18f);
+		Size(a.texBackPanelDis, Screen.width * 0.45f, Screen.height * 0.18f);
+	}
 
 	static void BuddyBoxWin() { Sounds<SoundListMainMenu>(); Add<LevelBuddyBoxWin>("LevelBuddyBoxWin"); }
 
@@ -168,6 +174,9 @@ public static class Scenes {
 		Art(Add<MaterialDictionary>(go), "spriteMat", 1);
 		Add<SpriteTextureLoader>(go);
 	}
+
+	/// <summary>The message box, its panel as large as the one the options screen centres.</summary>
+	static GameObject Box(GameObject go) { Size(Add<MsgBox>(go).backdrop, 338, 154); return go; }
 
 	/// <summary>Placeholder art of the size the real art has on this screen.</summary>
 	static void Size(Texture t, float width, float height) { t.width = (int)width; t.height = (int)height; }
