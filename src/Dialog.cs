@@ -48,7 +48,8 @@ public class Dialog
 	{
 		TextAsset xmlDoc = Resources.Load(strFile) as TextAsset;
 		
-		// An empty asset is treated like a missing one, and the current list is kept.
+		// An empty asset is treated like a missing one; either leaves an empty list, as LoadFromFile does.
+		dialogueLines = new ArrayList();
 		if (xmlDoc == null || xmlDoc.bytes.Length == 0) return false;
 
         LoadFromByteArray(xmlDoc.bytes);

@@ -136,6 +136,7 @@ public class DoorSwitchHub : MonoBehaviour {
 					}
 				}
 				_isOpeningDoor = !allDoorSheetOpen;
+				if (allDoorSheetOpen) TileManager.UpdateCollisionMap();
 				
 			} else if(_isClosingDoor) {
 				for(int i = 0; i < doorToOpen.Length; i++) {
@@ -158,6 +159,7 @@ public class DoorSwitchHub : MonoBehaviour {
 					}
 				}
 				_isClosingDoor = !allDoorSheetClosed;
+				if (allDoorSheetClosed) TileManager.UpdateCollisionMap();
 			}
 		}
 	}

@@ -53,6 +53,7 @@ public class ObjMoveCrate : MonoBehaviour, IObjective
 		if ( selectCrate ) {			
 			Crate c = crate.GetComponent (typeof (Crate)) as Crate;
 			c.Select (true);
+			InputStateManager.GetInstace().selectedCrate = c;
 			InputStateManager.GetInstace().SetState (InputState2.SELECT_CRATE);
 			selectCrate = false;
 		}

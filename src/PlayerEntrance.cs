@@ -296,7 +296,7 @@ public class PlayerEntrance : MonoBehaviour
 		else
 		{
 			this.showLabel = false;
-			HUDTexts.StartDialogue();
+			if (!HUDTexts.StartDialogue()) ObjectiveManager.ActivateObjective("OBJ_COMPLETE_LEVEL");
 			HUDManager.SetEnableState(true);
 		}
 	}

@@ -132,10 +132,9 @@ public class PlayerStepDown {
 	float getPosY(float fromPos, float toPos, float t){
 		float step = 1f / (ypos.Length - 1);
 		for (int i = 0; i < ypos.Length - 1; i++){
-			// Returns on the first point above t, so segment i−1 is used. At t=0.5 with step 0.2
-			// it returns at i=3, lerping ypos[2] to ypos[3].
-			if (t < i * step)
-				return fromPos + (toPos - fromPos) * Mathf.Lerp(ypos[i], ypos[i + 1], (t - i * step) / step);
+			// Segment i covers t from i * step to (i + 1) * step.
+			if (t < (i + 1) * step)
+				return fromPos + (fromPos - toPos) * Mathf.Lerp(ypos[i], ypos[i + 1], (t - i * step) / step);
 		}
 		return toPos;
 	}

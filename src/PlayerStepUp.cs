@@ -107,7 +107,7 @@ public class PlayerStepUp {
 	float getPosY(float fromPos, float toPos, float t){
 		float step = 1f / (ypos.Length - 1);
 		for (int i = 0; i < ypos.Length - 1; i++){
-			if (t < i * step)
+			if (t < (i + 1) * step)
 				return fromPos + (toPos - fromPos) * Mathf.Lerp(ypos[i], ypos[i + 1], (t - i * step) / step);
 		}
 		return toPos;
