@@ -38,6 +38,7 @@ public static class Program {
 		PlayerPrefs.UseFile(prefsFile);
 		Engine.SceneLoader = name => { Scenes.Build(name); Out.WriteLine("scene: " + name); };
 		Engine.Levels.AddRange(Scenes.Names);
+		if (RoomBuilder.IsRoom(scene)) RoomBuilder.StartAt(scene);
 		Engine.LoadNow(scene);
 	}
 
@@ -81,6 +82,35 @@ public static class Program {
 		return true;
 	}
 
+	/// <summary>Clicks the screen point where the main camera shows a world point.</summary>
+	public static void ClickWorld(Vector3 p) {
+		Vector3 s = Camera.main.WorldToScreenPoint(p);
+		Click(s.x, Screen.height - s.y);
+	}
+
+	static TileMap Map() {
+		GameObject go = GameObject.Find("PathMap");
+		return go != null ? go.GetComponent<TileMap>() : null;
+	}
+
+	/// <summary>In a room, taps the top of the cell at (row, column).</summary>
+	public static bool TapCell(int row, int col) {
+		TileMap map = Map();
+		if (map == null) return false;
+		ClickWorld(map.GetWorldPosAtRowCol(row, col));
+		return true;
+	}
+
+	/// <summary>In a room, taps the top of the named object (a crate, a switch, ...).</summary>
+	public static bool TapObject(string name) {
+		GameObject go = GameObject.Find(name);
+		if (go == null || Camera.main == null) return false;
+		Vector3 p = go.transform.position;
+		if (go.collider != null) p = new Vector3(go.collider.bounds.center.x, go.collider.bounds.max.y, go.collider.bounds.center.z);
+		ClickWorld(p);
+		return true;
+	}
+
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 	public static bool Run(string line) {
@@ -91,6 +121,8 @@ public static class Program {
 		case "click": Click(F(p[1]), F(p[2])); return true;
 		case "tap": return Tap(rest);
 		case "drag": Drag(F(p[1]), F(p[2]), F(p[3]), F(p[4]), p.Length > 5 ? int.Parse(p[5]) : 10); return true;
+		case "tapcell": return TapCell(int.Parse(p[1]), int.Parse(p[2]));
+		case "tapobject": return TapObject(rest);
 		case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); return true;
 		case "print": Print(); return true;
 		}
@@ -99,6 +131,16 @@ public static class Program {
 
 	public static void Print() {
 		foreach (GUIRecord r in GUI.Drawn) Out.WriteLine("  " + r);
+		TileMap map = Map();
+		if (map != null) {
+			int r, c;
+			map.GetRowColAtWorldPos(GameObject.FindWithTag("Player").transform.position, out r, out c);
+			Out.WriteLine("  player " + r + "," + c);
+			foreach (Crate crate in UnityEngine.Object.FindObjectsOfType(typeof(Crate))) {
+				map.GetRowColAtWorldPos(crate.transform.position, out r, out c);
+				Out.WriteLine("  " + crate.name + " " + r + "," + c);
+			}
+		}
 		foreach (string s in AudioSource.Started) Out.WriteLine("  sound " + s);
 		foreach (string s in Application.OpenedURLs) Out.WriteLine("  url " + s);
 		foreach (string s in Application.ExternalCalls) Out.WriteLine("  call " + s);

@@ -3,25 +3,34 @@
 // scenes are not in the repo.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 
 public static class Scenes {
 	/// <summary>The first scene: the one the web build starts with.</summary>
 	public const string First = "Preloader";
-	/// <summary>The folder of room files ("LevelW-R"), also read as a Resources folder.</summary>
-	public static string RoomsFolder;
+	/// <summary>The folder of room files ("LevelW-R"), also read as a Resources folder; by default the
+	/// sample rooms beside the program.</summary>
+	public static string RoomsFolder = Path.Combine(AppContext.BaseDirectory, "rooms");
 
 	static readonly Dictionary<string, Action> _table = new Dictionary<string, Action> {
 		{ "Preloader", () => Add<Preloader>("Preloader") },
 		{ "SceneLanguage", () => Add<LanguageSelector>("LanguageSelector") },
 	};
 
-	public static IEnumerable<string> Names { get { return _table.Keys; } }
+	/// <summary>The scene names in build order: the table's, then the rooms.</summary>
+	public static IEnumerable<string> Names {
+		get {
+			foreach (string n in _table.Keys) yield return n;
+			foreach (string n in RoomBuilder.Names) yield return n;
+		}
+	}
 
 	public static void Build(string name) {
 		Action build;
 		if (_table.TryGetValue(name, out build)) build();
+		else if (RoomBuilder.IsRoom(name)) RoomBuilder.Build(name, RoomsFolder);
 		else Console.Error.WriteLine("error: the scene table has no scene " + name);
 	}
 

@@ -328,7 +328,8 @@ namespace UnityEngine {
 
 		static object Default(Type t) {
 			if (t == typeof(string)) return "";
-			if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+			// The serializer keeps one-dimensional arrays only.
+			if (t.IsArray) return t.GetArrayRank() == 1 ? Array.CreateInstance(t.GetElementType(), 0) : null;
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
 			if (t == typeof(GUIStyle)) return new GUIStyle();
 			if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t)

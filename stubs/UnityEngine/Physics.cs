@@ -75,7 +75,8 @@ namespace UnityEngine {
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				float d;
 				Bounds b = c.bounds;
-				if (!b.IntersectRay(ray, out d) || d > distance) continue;
+				// As in the engine, a ray does not hit a collider it starts inside.
+				if (b.Contains(ray.origin) || !b.IntersectRay(ray, out d) || d > distance) continue;
 				Vector3 p = ray.GetPoint(d);
 				hits.Add(new RaycastHit { point = p, distance = d, collider = c, normal = Normal(b, p) });
 			}
