@@ -75,10 +75,13 @@ public static class Program {
 		return found;
 	}
 
+	/// <summary>Clicks the middle of the part of the item that lies on the screen.</summary>
 	public static bool Tap(string what) {
 		GUIRecord r = Find(what);
 		if (r == null) return false;
-		Click(r.rect.x + r.rect.width / 2, r.rect.y + r.rect.height / 2);
+		float x1 = Math.Max(r.rect.x, 0), y1 = Math.Max(r.rect.y, 0);
+		float x2 = Math.Min(r.rect.x + r.rect.width, Screen.width), y2 = Math.Min(r.rect.y + r.rect.height, Screen.height);
+		Click((x1 + x2) / 2, (y1 + y2) / 2);
 		return true;
 	}
 

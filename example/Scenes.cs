@@ -24,13 +24,14 @@ public static class Scenes {
 		{ "HowToPlay", () => { Add<StandAloneLoader>("StandAloneLoader"); Art(Add<HowToPlay>("HowToPlay"), "helpPage", 4); } },
 		{ "LeaderboardList", () => { Social(SolnoLioBackend.GAMECENTER); Art(Menu<LeaderboardList>(), "levelsSel", 7, "levelsNotSel", 7, "locStyles", 7); } },
 		{ "BuddyChallengeWin", () => Add<BuddyChallengeWin>("BuddyChallengeWin") },
+		{ "LevelSelect", OldLevelSelect },
+		{ "LevelSelectHD", FlatLevelSelect },
 		{ "LoadMainMenu", () => Add<LoadMainMenu>("LoadMainMenu") },
 		{ "OFTest", () => Add<OFTest>("OFTest") },
 		{ "GCTestObject", () => Add<GCTestObject>("GCTestObject").statusText = new GameObject("StatusText").AddComponent<GUIText>() },
 		{ "AuroraSpriteCreator", AuroraSprites },
 		{ "GUISpriteGO", GUISprites },
 		{ "OnCharTriggerDialog", CharDialog },
-		{ "SoundLevelTriggerer", Ambience },
 		{ "SpriteTextureLoader", SpriteTextures },
 	};
 
@@ -45,6 +46,10 @@ public static class Scenes {
 		Sizes("SceneAchievements", "SceneAchievementsAndroid", "SceneAchievementsHD", Achievements);
 		Sizes("SceneBuddyBoxWinLD", "SceneBuddyBoxWinAndroid", "SceneBuddyBoxWin", BuddyBoxWin);
 		Sizes("SceneTempleWinLD", "SceneTempleWinAndroid", "SceneTempleWin", TempleWin);
+		// No small how-to-play scene: ConfigParams gives small screens the HD one.
+		Sizes("SceneHowToPlayHD", "SceneHowToPlayAndroid", "SceneHowToPlayHD", () => Menu<HowToPlayHD>());
+		Sizes("SceneLevelSelect3D", "SceneLevelSelect3DAndroid", "SceneLevelSelect3DHD", LevelSelect3D);
+		Sizes("SceneWinLevelLD", "SceneWinLevelAndroid", "SceneWinLevelHD", WinLD, WinHD);
 	}
 
 	/// <summary>The scene names in build order: the table's, then the rooms.</summary>
@@ -131,6 +136,148 @@ public static class Scenes {
 
 	static void TempleWin() { Sounds<SoundListMainMenu>(); Add<LevelTempleWin>("LevelTempleWin"); }
 
+	// The level select: the 3D map of world 0's areas, picked by name under the pointer, and the room
+	// grids of the three worlds, which LevelSelectManager shows by the last event.
+	static void LevelSelect3D() {
+		Sounds<SoundListMenues>();
+		GameObject cam = Camera();
+		cam.transform.position = new Vector3(0, 1.2f, 10);
+		cam.transform.rotation = Quaternion.Euler(0, 180, 0);
+		cam.AddComponent<CameraBasicEasing>();
+		Add<MsgBoxRoomStats>("MsgBoxStats").enabled = false;
+		GameObject w1 = RoomGrid<LevelSelectLvlHD>("LevelSelectW1");
+		LevelSelect3D map = Add<LevelSelect3D>(w1);
+		LevelSelect3DEnabler areas = Add<LevelSelect3DEnabler>(w1);
+		areas.Map = Solid("Map", w1, new Vector3(0, -0.05f, 0), new Vector3(20, 0.1f, 20));
+		string[] names = { "Hospital", "Mansion", "Prison", "Tesla" };
+		map.lvlLights = new Light[names.Length];
+		for (int i = 0; i < names.Length; i++) {
+			GameObject area = Solid(names[i], w1, new Vector3(3 - 2 * i, 0.75f, 0), Vector3.one * 1.5f);
+			Obj("Marker", null).transform.parent = area.transform;
+			area.transform.Find("Marker").position = area.transform.position + new Vector3(0, 1, 3);
+			map.lvlLights[i] = Obj(names[i] + "Light", null).AddComponent<Light>();
+			map.lvlLights[i].transform.parent = area.transform;
+			typeof(LevelSelect3DEnabler).GetField(names[i]).SetValue(areas, area);
+			typeof(LevelSelect3DEnabler).GetField(names[i] + "Light").SetValue(areas, map.lvlLights[i]);
+		}
+		w1.SetActiveRecursively(false);
+		LevelSelectManager manager = Add<LevelSelectManager>("LevelSelectManager");
+		manager.lvlSelectW1 = w1;
+		manager.lvlSelectW2 = RoomGrid<LevelSelectLvlHD>("LevelSelectW2");
+		manager.lvlSelectW3 = RoomGrid<LevelSelectLvlHD>("LevelSelectW3");
+		manager.lvlSelectW2.active = manager.lvlSelectW3.active = false;
+		Add<CheatManager>(manager.gameObject);
+	}
+
+	/// <summary>A room grid, off until its level select enables it, with its message box and demo buy button.</summary>
+	static GameObject RoomGrid<T>(string name) where T : MonoBehaviour {
+		GameObject go = Box(new GameObject(name));
+		Add<BuyButton>(go);
+		Rooms(Add<T>(go));
+		return go;
+	}
+
+	static void Rooms(MonoBehaviour grid) {
+		Art(grid, "texLevelIcon", 4, "texRoom", 4, "texRoomSel", 4, "texRoomDis", 4, "texMedal", 3);
+		grid.enabled = false;
+	}
+
+	/// <summary>A solid object with a renderer, on the 3D map.</summary>
+	static GameObject Solid(string name, GameObject parent, Vector3 pos, Vector3 size) {
+		GameObject go = Obj(name, null);
+		go.transform.parent = parent.transform;
+		go.transform.position = pos;
+		go.AddComponent<BoxCollider>().size = size;
+		go.AddComponent<MeshRenderer>();
+		return go;
+	}
+
+	// The older flat area select of the small screens, with its room list and the cheat panel that
+	// reloads them.
+	static void OldLevelSelect() {
+		Sounds<SoundListMenues>();
+		GameObject go = RoomGrid<LevelSelectLvl>("LevelSelect");
+		Art(Add<LevelSelect>(go), "texLvlIntro", 4);
+		GUISpriteManager shine = Add<GUISpriteManager>(go);
+		shine.rows = shine.cols = 2;
+		shine.enabled = false;
+		Add<CheatManager>("CheatManager");
+	}
+
+	// The flat area select over the area sprites, with the room lists of both screen sizes.
+	static void FlatLevelSelect() {
+		Sounds<SoundListMenues>();
+		Camera().GetComponent<Camera>().orthographic = true;
+		Add<MsgBoxRoomStats>("MsgBoxStats").enabled = false;
+		LevelSprRefs sprites = Add<LevelSprRefs>("LevelSelectSprites");
+		foreach (FieldInfo f in typeof(LevelSprRefs).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+			f.SetValue(sprites, new GameObject(f.Name, typeof(MeshRenderer)));
+		GameObject go = RoomGrid<LevelSelectLvlHD>("LevelSelectHD");
+		Rooms(Add<LevelSelectLvl>(go));
+		go.AddComponent<MaterialAnim>();
+		LevelSelectHD select = Add<LevelSelectHD>(go);
+		Art(select, "texLvlIntro", 4);
+		select.backdrop = new GameObject("Backdrop", typeof(MeshRenderer));
+	}
+
+	// The area-complete cutscene of the HD screens: LevelWinHD on "LevelWin" with the dialogue box
+	// and the unlock box, under it the cutscene of each area, and the objective the dialogue begins
+	// to move it on.
+	static void WinHD() {
+		Win<LevelWinStageHD>();
+		GameObject go = Obj("LevelWin", null);
+		Add<HUDTexts>(go);
+		Add<MsgBoxUnLock>(go).enabled = false;
+		LevelWinHD win = Add<LevelWinHD>(go);
+		Type[] areas = { typeof(Level1Win), typeof(Level2Win), typeof(Level3Win), typeof(Level4Win) };
+		win.lvlWin = new GameObject[areas.Length];
+		for (int i = 0; i < areas.Length; i++) {
+			GameObject area = win.lvlWin[i] = Obj(areas[i].Name, null);
+			area.transform.parent = go.transform;
+			Component c = area.AddComponent(areas[i]);
+			Art(c);
+			areas[i].GetField("transfer").SetValue(c, WinSprite("Transfer", area, "Dude_pass_by").gameObject);
+			if (i == 3) ((Level4Win)c).zipzap = WinSprite("ZipZap", area, "").gameObject;
+			area.SetActiveRecursively(false);
+		}
+	}
+
+	// The older area-complete cutscene of the small screens, on "EscapeAnim".
+	static void WinLD() {
+		Win<LevelWinStage>();
+		GameObject go = Obj("EscapeAnim", null);
+		Add<HUDTexts>(go);
+		Add<MsgBoxUnLock>(go).enabled = false;
+		LevelWin win = Add<LevelWin>(go);
+		win.sprTransfer = WinSprite("Transfer", go, "Dude_pass_by");
+		win.sprZipZap = WinSprite("ZipZap", go, "");
+	}
+
+	// What both cutscenes hold: their sounds, the camera that fades, the sprites' material, and the
+	// stage objective that the dialogue script begins each time the cutscene goes on.
+	static void Win<T>() where T : Component {
+		Sounds<SoundListLevelWin>();
+		Camera().AddComponent<CameraFade>();
+		MaterialDictionary sprites = Add<MaterialDictionary>("AuroraSpriteManager");
+		sprites.spriteMat = new[] { Material.Placeholder("transfer") };
+		sprites.spriteMat[0].mainTexture = Texture.Placeholder("transfer");
+		GameObject box = Obj("MsgBoxObjective", null);
+		GameObject stage = Obj(typeof(T).Name, null);
+		stage.transform.parent = box.transform;
+		stage.AddComponent<T>();
+		stage.active = false;
+		Add<ObjectiveManager>(box).Objectives = new[] { stage };
+	}
+
+	static ModuleSprite WinSprite(string name, GameObject parent, string anim) {
+		GameObject go = new GameObject(name, typeof(MeshRenderer), typeof(MeshFilter));
+		go.transform.parent = parent.transform;
+		ModuleSprite s = go.AddComponent<ModuleSprite>();
+		s.spriteName = "transfer";
+		s.spriteDefAnim = anim;
+		return s;
+	}
+
 	// The sprite creator with the prefab it clones and the material dictionary it reads.
 	static void AuroraSprites() {
 		GameObject prefab = new GameObject("AuroraSprite", typeof(MeshRenderer), typeof(MeshFilter));
@@ -165,13 +312,6 @@ public static class Scenes {
 		walk.startPos = player.transform.position = new Vector3(-1.2f, 0, 0);
 		walk.finalPos = new Vector3(18.8f, 0, 0);
 		walk.startMove = true;
-	}
-
-	static void Ambience() {
-		Sounds<SoundListGame>();
-		Camera();
-		SoundLevelTriggerer amb = Add<SoundLevelTriggerer>("SoundLevelTriggerer");
-		amb.minInterval = 1; amb.maxInterval = 3;
 	}
 
 	// The player's "dude-hd" sprite, whose material the loader adds to the dictionary.

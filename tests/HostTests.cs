@@ -161,14 +161,17 @@ public class HostTests {
 		Assert.Empty(Engine.Errors);
 	}
 
-	[Fact]
-	public void HowToPlayShowsItsFourPagesThenTheMenu() {
-		Program.Start(null, "HowToPlay");
-		Program.Frames(2);
+	[Theory]
+	[InlineData("HowToPlay", "helpPage3", "Drag with your finger to move the camera.")]
+	[InlineData("SceneHowToPlayHD", "Help/RD/Page4", "Drag with the mouse to move the camera.")]
+	public void HowToPlayShowsItsFourPagesThenTheMenu(string scene, string page4, string line) {
+		Program.Start(null, scene);
+		Program.Frames(3);
 		for (int i = 0; i < 3; i++) Program.Click(500, 300);
-		Assert.Contains("helpPage3", Textures());
-		Assert.Contains("Drag with your finger to move the camera.", Labels());
+		Assert.Contains(page4, Textures());
+		Assert.Contains(line, Labels());
 		Program.Click(500, 300);
+		Program.Frames(2);
 		Assert.Equal("SceneMenuHD", Loaded());
 		Assert.Empty(Engine.Errors);
 	}
