@@ -33,6 +33,15 @@ public static class Scenes {
 		{ "GUISpriteGO", GUISprites },
 		{ "OnCharTriggerDialog", CharDialog },
 		{ "SpriteTextureLoader", SpriteTextures },
+		{ "Billboard", () => Add<Billboard>("Billboard").cameraToLook = Camera().camera },
+		{ "Torch", () => Lamp().AddComponent<Torch>() },
+		{ "Tube", () => { Sounds<SoundListGame>(); Lamp().AddComponent<Tube>(); } },
+		{ "DoorSwitchDeactivator", () => {
+			GameObject go = Obj("DoorSwitchDeactivator", null);
+			go.AddComponent<BoxCollider>().isTrigger = true;
+			go.AddComponent<MeshRenderer>();
+			Add<DoorSwitchDeactivator>(go).switchHub = Obj("DoorSwitchHub", null).AddComponent<DoorSwitchHub>();
+		} },
 	};
 
 	static Scenes() {
@@ -50,6 +59,12 @@ public static class Scenes {
 		Sizes("SceneHowToPlayHD", "SceneHowToPlayAndroid", "SceneHowToPlayHD", () => Menu<HowToPlayHD>());
 		Sizes("SceneLevelSelect3D", "SceneLevelSelect3DAndroid", "SceneLevelSelect3DHD", LevelSelect3D);
 		Sizes("SceneWinLevelLD", "SceneWinLevelAndroid", "SceneWinLevelHD", WinLD, WinHD);
+		// Components that need nothing but their own object.
+		foreach (Type t in new[] { typeof(CameraAutoRotate), typeof(MarkerRotator), typeof(PanelSlider), typeof(KoreanStringsTexCleaner),
+				typeof(StrLoader), typeof(OrientationChanger), typeof(StateManager), typeof(TileObject), typeof(TileMainMesh) }) {
+			Type c = t;
+			_table[c.Name] = () => new GameObject(c.Name).AddComponent(c);
+		}
 	}
 
 	/// <summary>The scene names in build order: the table's, then the rooms.</summary>
@@ -335,6 +350,8 @@ public static class Scenes {
 		if (tag != null) go.tag = tag;
 		return go;
 	}
+
+	static GameObject Lamp() { GameObject go = Obj("Lamp", null); go.AddComponent<Light>(); return go; }
 
 	/// <summary>The scene's sound table, on the object tagged "SoundList".</summary>
 	static void Sounds<T>() where T : SoundList { Obj("SoundList", "SoundList").AddComponent<T>(); }
