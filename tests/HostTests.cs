@@ -6,7 +6,9 @@ using UnityEngine;
 using Xunit;
 
 // The host issue's jobs: each starts at a scene of the host's table and clicks through the game.
-public class HostTests {
+public class HostTests : IDisposable {
+	public void Dispose() { Screen.width = 1024; Screen.height = 768; }
+
 	public HostTests() {
 		Engine.Reset();
 		Screen.width = 1024; Screen.height = 768;
