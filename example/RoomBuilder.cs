@@ -1,7 +1,8 @@
 // The room builder: builds a room ("LevelW-R" scene) from a text file of that name, one line a grid
 // row (x) and one character a cell (z); README.md gives the characters. Besides the cells it builds
 // what every room holds: the managers the code finds by tag or name, the camera, the curtain, the
-// HUD, the objectives, the sound table and the player. The real rooms are scenes not in the repo.
+// HUD, the objectives, the share prompt, the sound table and the player. The real rooms are scenes
+// not in the repo.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -233,6 +234,12 @@ public static class RoomBuilder {
 		Objective<ObjCompleteLevel>(box, objectives, spot);
 		Objective<ObjAutoExit>(box, objectives, spot);
 		Scenes.Add<ObjectiveManager>(box).Objectives = objectives.ToArray();
+
+		// The web build's share prompt and its pause box, which PlayerEntrance shows after "Level1-5".
+		GameObject facebook = new GameObject("FacebookAPI");
+		facebook.AddComponent<FacebookAPI>();
+		Scenes.Add<MsgBoxFacebookPublish>(facebook);
+		Scenes.Add<MsgBoxFacebookPause>(facebook);
 
 		GameObject sounds = new GameObject("SoundList") { tag = "SoundList" };
 		sounds.AddComponent<SoundListGame>();

@@ -257,15 +257,17 @@ public static class Scenes {
 		}
 	}
 
-	// The older area-complete cutscene of the small screens, on "EscapeAnim".
+	// The older area-complete cutscene of the small screens, on "EscapeAnim"; its sprites start
+	// before it, so that its walk-by is not turned into their looped default.
 	static void WinLD() {
 		Win<LevelWinStage>();
 		GameObject go = Obj("EscapeAnim", null);
 		Add<HUDTexts>(go);
 		Add<MsgBoxUnLock>(go).enabled = false;
+		ModuleSprite transfer = WinSprite("Transfer", go, "Dude_pass_by"), zipZap = WinSprite("ZipZap", go, "");
 		LevelWin win = Add<LevelWin>(go);
-		win.sprTransfer = WinSprite("Transfer", go, "Dude_pass_by");
-		win.sprZipZap = WinSprite("ZipZap", go, "");
+		win.sprTransfer = transfer;
+		win.sprZipZap = zipZap;
 	}
 
 	// What both cutscenes hold: their sounds, the camera that fades, the sprites' material, and the

@@ -246,8 +246,8 @@ public class LevelWin : MonoBehaviour
 	}
 	void OnWagonReturnFinish(object sender, string animName) {
         SoundManager.StopSound(footstepsSndId);
-		// Unlocks the level after the last event level for the current world in level select.
-		LevelSelectManager.EnableLevelSelectionNewUnlock(NowPlaying.worldNum, GameState.LastEventLevel+1);
+		// The level select shows the newly unlocked level from the last event.
+		Application.LoadLevel(ConfigParams.SceneLevelSelect);
 	}
 
     void onFacebookPublishMsgBoxClosePublish() {
@@ -260,7 +260,7 @@ public class LevelWin : MonoBehaviour
 
 	void OnDudeReturnFinish(object sender, string animName) {
         SoundManager.StopSound(footstepsSndId);
-		LevelSelectManager.EnableLevelSelectionNewUnlock(NowPlaying.worldNum, GameState.LastEventLevel+1);
+		Application.LoadLevel(ConfigParams.SceneLevelSelect);
     }
 
 	void OnZipZapAnimFinish(object sender, string animName) {

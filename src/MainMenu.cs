@@ -966,6 +966,7 @@ public class MainMenu : MonoBehaviour {
 			GameState.Reset();
 			GameState.SaveGame();
 		}
+		GameState.LastEvent = GameEvent.START_GAME;
 		// All sound is stopped before the load, so nothing carries into the next scene.
 		SoundManager.StopAll();
 		
