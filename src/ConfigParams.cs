@@ -196,8 +196,9 @@ public class ConfigParams{
 
 	public static bool gameDialogues{
 		get{
-			// Dialogues always show in Level1-1 whatever the stored setting is.
-			return Application.loadedLevelName == "Level1-1" || _gameDialogues;
+			// Dialogues always show in Level1-1 and in the area-complete cutscene, which go on
+			// through them, whatever the stored setting is.
+			return Application.loadedLevelName == "Level1-1" || Application.loadedLevelName == SceneLevelWin || _gameDialogues;
 		}
 		set{
 			_gameDialogues = value;

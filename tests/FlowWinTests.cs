@@ -72,12 +72,14 @@ public class FlowWinTests : IDisposable {
 	}
 
 	[Theory]
-	[InlineData(1024, 768, 1)]
-	[InlineData(480, 320, 1)]
-	[InlineData(1024, 768, 4)]
-	public void WinningAnAreasLastRoomPlaysTheCutsceneAndUnlocksTheNextArea(int width, int height, int area) {
+	[InlineData(1024, 768, 1, true)]
+	[InlineData(480, 320, 1, true)]
+	[InlineData(1024, 768, 4, true)]
+	[InlineData(1024, 768, 1, false)]
+	public void WinningAnAreasLastRoomPlaysTheCutsceneAndUnlocksTheNextArea(int width, int height, int area, bool dialogues) {
 		Screen.width = width; Screen.height = height;
 		ConfigParams.DEMOVERSION = false;
+		ConfigParams.gameDialogues = dialogues;
 		string room = "Level" + area + "-10";
 		Room(room);
 		Program.Start(Saved(area), room);
