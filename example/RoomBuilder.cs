@@ -212,6 +212,11 @@ public static class RoomBuilder {
 		Scenes.Add<MsgBoxRoomCleared>(managers);
 		Scenes.Art(managers.AddComponent<CrateMaterialManager>(), "box", 5, "buddyBox", 5, "grayBox", 5, "crunchBox", 5);
 		managers.AddComponent<CheatManagerInGame>();
+		// The settings panel, its buttons, its confirmation box and the room-cleared box, as large as on this screen.
+		Scenes.Sized("SettingsBackDrop", Screen.width * 0.625f, Screen.height * 0.73f);
+		Scenes.Sized("panButton", Screen.width * 0.28f, Screen.height * 0.09f);
+		Scenes.Sized("msgboxPanel", Screen.width * 0.4f, Screen.height * 0.26f);
+		Scenes.Sized("Debrief/frame", Screen.width * 0.6f, Screen.height * 0.52f);
 		managers.AddComponent<MarkManager>();
 		Obj("mark", managers.transform, Vector3.zero).AddComponent<MeshRenderer>();
 		Obj("markError", managers.transform, Vector3.zero).AddComponent<MeshRenderer>();

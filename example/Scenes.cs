@@ -160,6 +160,7 @@ public static class Scenes {
 		cam.transform.rotation = Quaternion.Euler(0, 180, 0);
 		cam.AddComponent<CameraBasicEasing>();
 		Add<MsgBoxRoomStats>("MsgBoxStats").enabled = false;
+		Sized("Debrief/frame", Screen.width * 0.6f, Screen.height * 0.52f);
 		GameObject w1 = RoomGrid<LevelSelectLvlHD>("LevelSelectW1");
 		LevelSelect3D map = Add<LevelSelect3D>(w1);
 		LevelSelect3DEnabler areas = Add<LevelSelect3DEnabler>(w1);
@@ -344,6 +345,11 @@ public static class Scenes {
 
 	/// <summary>Placeholder art of the size the real art has on this screen.</summary>
 	static void Size(Texture t, float width, float height) { t.width = (int)width; t.height = (int)height; }
+
+	/// <summary>The same for art that the code loads from its Resources folder (RD set on screens wider than 480, else LD).</summary>
+	public static void Sized(string path, float width, float height) {
+		Size((Texture)Resources.Load("InGameGUI/" + (Screen.width > 480 ? "RD/" : "LD/") + path, typeof(Texture2D)), width, height);
+	}
 
 	static GameObject Obj(string name, string tag) {
 		GameObject go = new GameObject(name);

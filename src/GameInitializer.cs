@@ -10,6 +10,7 @@ public class GameInitializer : MonoBehaviour {
 		ConfigParams.GetLanguage();
 		GameObject go = GameObject.Find("RateUs");
 		RateUs ru = go.GetComponent<RateUs>();
+		RateUs.SessionStart();
 		ru.Check();
 		// Strings load only once, so a later language change needs the strings reloaded elsewhere.
 		if(!Strings.IsLoaded()){

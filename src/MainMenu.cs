@@ -167,6 +167,9 @@ public class MainMenu : MonoBehaviour {
 	// Use this for initialization
 	private void Start() {
 		GamePrefs.LoadPrefs();
+		// The licence listener that loaded this scene stops drawing its loading text.
+		GameObject license = GameObject.Find("ARMLicenseListener");
+		if (license != null) license.GetComponent<ARMLicenseListener>().HideLoadingMessage();
 		
 		_isThereGameState = GameState.IsThereSavedGame();
 		
@@ -814,6 +817,7 @@ public class MainMenu : MonoBehaviour {
 	
 	private void onContinueClicked() {
 		GameState.LoadSavedGame();
+		GameState.LastEvent = GameEvent.ROOM_START;
 		// Continue resumes the last played level of the current world and its last unlocked room.
 		NowPlaying.levelNum = GameState.GetLastPlayedLevelNum(NowPlaying.worldNum);
 		NowPlaying.roomNum = GameState.GetLastUnlockRoom(NowPlaying.worldNum, NowPlaying.levelNum);
