@@ -48,7 +48,7 @@ public class FlowTests : IDisposable {
 		Program.Frames(5);
 		Program.Click(Screen.width / 2, Screen.height / 2);
 		Program.Frames(3);
-		Tap(Strings.Get(StringConsts.MENU_PLAY));
+		Tap("Play");
 		Program.Frames(30);
 		Tap("Story mode");
 		Program.Frames(40);
@@ -270,7 +270,7 @@ public class FlowTests : IDisposable {
 		Tap("Yes");
 		Tap("backArrow");
 		Program.Frames(30);
-		Tap(Strings.Get(StringConsts.MENU_PLAY));
+		Tap("Play");
 		Program.Frames(30);
 		Tap("Story mode");
 		Program.Frames(40);
