@@ -75,6 +75,12 @@ public class ARMLicenseListener : MonoBehaviour {
 		}
 	}
 	
+	// The scene it loads is there: the loading text goes.
+	void OnLevelWasLoaded(int level)
+	{
+		HideLoadingMessage();
+	}
+	
 	public void Response(string code)
 	{
 		loadMainMenuScene = true;

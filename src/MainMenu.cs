@@ -167,9 +167,6 @@ public class MainMenu : MonoBehaviour {
 	// Use this for initialization
 	private void Start() {
 		GamePrefs.LoadPrefs();
-		// The licence listener that loaded this scene stops drawing its loading text.
-		GameObject license = GameObject.Find("ARMLicenseListener");
-		if (license != null) license.GetComponent<ARMLicenseListener>().HideLoadingMessage();
 		
 		_isThereGameState = GameState.IsThereSavedGame();
 		
