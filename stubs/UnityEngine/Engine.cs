@@ -332,7 +332,7 @@ namespace UnityEngine {
 			if (t.IsArray) return t.GetArrayRank() == 1 ? Array.CreateInstance(t.GetElementType(), 0) : null;
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
 			if (t == typeof(GUIStyle)) return new GUIStyle();
-			if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t)
+			if (t.IsClass && !typeof(Object).IsAssignableFrom(t) && !t.IsAbstract && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t)
 				&& t.GetConstructor(Type.EmptyTypes) != null) return Activator.CreateInstance(t);
 			return null;
 		}
