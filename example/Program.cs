@@ -22,6 +22,11 @@ public static class Program {
 			else if (a == "--log") { UnityEngine.Debug.LogWriter = Console.Error; }
 			else { Console.Error.WriteLine("unknown option " + a); return 2; }
 		}
+		// On Android the boot scene checks the licence: no run may start past it there.
+		if (Application.platform == RuntimePlatform.Android && scene != Scenes.First && scene != "SceneLanguage" && scene != "SceneMenuDemo") {
+			Console.Error.WriteLine("on Android the game starts before its licence check: at Preloader, SceneLanguage or SceneMenuDemo");
+			return 2;
+		}
 		Start(prefs, scene);
 		string line;
 		while ((line = Console.In.ReadLine()) != null && !Application.QuitCalled) {

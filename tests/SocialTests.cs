@@ -135,7 +135,6 @@ public class SocialTests {
 	[InlineData(false)]
 	[InlineData(true)]
 	public void BuyingTheFullVersionUnlocksItOnlyWhenBillingPays(bool billingPays) {
-		Application.platform = RuntimePlatform.Android;
 		IABAndroid.testPurchasePaid = billingPays;
 		Boot(SolnoLioBackend.OPENFEINT);
 		Load("Menu", delegate {
