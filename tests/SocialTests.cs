@@ -1,20 +1,19 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Sign-in, achievements, scores, the purchase and the licence check, through the game's screens.
+// The social jobs: sign-in, achievements, scores, the purchase and the licence check, each started
+// at a scene of the host's table and clicked through the game.
 public class SocialTests {
-	readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-
 	public SocialTests() { NewRun(); }
 
-	// A new run: the engine and the game's statics the social jobs touch, as at start.
-	void NewRun() {
+	// A new run: the engine and the game's statics these jobs touch, as at start.
+	static void NewRun() {
 		Engine.Reset();
+		Screen.width = 1024; Screen.height = 768;
 		foreach (Type t in new Type[] { typeof(SolnoLio), typeof(SolnoLioOF), typeof(SolnoLioGC), typeof(SolnoLioInApp), typeof(OpenFeintListener), typeof(IABAndroidManager) })
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.IsLiteral && !f.IsInitOnly)
@@ -22,146 +21,92 @@ public class SocialTests {
 		SolnoLio.Enable = true;
 		IABAndroid.testPurchasePaid = false;
 		ConfigParams.DEMOVERSION = true;
+		ConfigParams.language = "en";
 		GameMode.PuzzleTimed = true;
 		GameState.Reset();
 		GameState.unlockAchievement = string.Empty;
 		NowPlaying.LastLoadedScene = string.Empty;
-		Engine.SceneLoader = delegate(string name) { if (scenes.ContainsKey(name)) scenes[name](); };
+		MsgBoxObjective.IsOpened = false;
+		OccludedObjs.Clear();
 	}
 
-	// A component with placeholder art in its asset fields and seven items in its arrays.
-	static T Add<T>(GameObject go) where T : Component {
-		T c = go.AddComponent<T>();
-		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public)) {
-			string n = f.Name;
-			if (f.FieldType == typeof(Texture)) f.SetValue(c, Texture.Placeholder(n));
-			else if (f.FieldType == typeof(GUISkin)) f.SetValue(c, new GUISkin());
-			else if (f.FieldType == typeof(Texture[])) f.SetValue(c, Enumerable.Range(0, 7).Select(i => (Texture)Texture.Placeholder(n + i)).ToArray());
-			else if (f.FieldType == typeof(GUIStyle[])) f.SetValue(c, Enumerable.Range(0, 7).Select(i => new GUIStyle { name = n + i }).ToArray());
-			else if (f.FieldType == typeof(GUIStyle)) f.SetValue(c, new GUIStyle { name = n });
-		}
-		return c;
-	}
+	static string[] Labels() { return GUI.Drawn.Where(r => r.kind == "Label").Select(r => r.text).ToArray(); }
+	static string[] Textures() { return GUI.Drawn.Where(r => r.kind == "Texture").Select(r => r.texture).ToArray(); }
+	static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); Program.Frames(3); }
+	static void Load(string scene) { Application.LoadLevel(scene); Program.Frames(3); }
 
-	void Load(string name, Action build) {
-		scenes[name] = build;
-		Engine.LoadNow(name);
-	}
-
-	// The boot scene's SolnoLio manager, signing in through the given backend.
-	void Boot(SolnoLioBackend backend) {
-		Load("Boot", delegate {
-			GameObject go = new GameObject("SolnoLio") { tag = "SolnoLioManager" };
-			go.AddComponent<OpenFeintGameInfo>();
-			go.AddComponent<OpenFeintListener>();
-			go.AddComponent<GameLeaderboards>();
-			go.AddComponent<SolnoLioInitializer>().backendToUse = backend;
-		});
-		Frames(3);
-	}
-
-	static void MainCamera() {
-		new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
-	}
-
-	static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
-
-	static void Click(GUIRecord r) {
-		Input.SetMousePosition(r.rect.center.x, Screen.height - r.rect.center.y);
-		Input.SetMouseButton(0, true); Engine.Frame();
-		Input.SetMouseButton(0, false); Engine.Frame();
-	}
-
-	static List<string> Labels() { return GUI.Drawn.Where(r => r.kind == "Label").Select(r => r.text).ToList(); }
-	static List<string> Textures() { return GUI.Drawn.Where(r => r.kind == "Texture").Select(r => r.texture).ToList(); }
-
-	void Achievements() {
-		Load("Achievements", delegate { Add<AchievementList>(new GameObject("Achievements")); });
-		Frames(2);
-	}
-
+	// The boot scene signs in through OpenFeint, the leaderboard scene through GameCenter.
 	[Theory]
-	[InlineData(SolnoLioBackend.OPENFEINT)]
-	[InlineData(SolnoLioBackend.GAMECENTER)]
-	public void SigningInLetsTheAchievementsScreenLeaveLoading(SolnoLioBackend backend) {
-		Boot(backend);
-		Achievements();
+	[InlineData("SceneMenuDemo")]
+	[InlineData("LeaderboardList")]
+	public void SigningInLetsTheAchievementsScreenLeaveLoading(string scene) {
+		Program.Start(null, scene);
+		Program.Frames(3);
+		Load(ConfigParams.SceneAchievements);
+		Assert.Contains(Strings.Get(StringConsts.ACHIEVEMENTS), Labels());
 		Assert.DoesNotContain(Strings.Get(StringConsts.MENU_LOADING), Labels());
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
-	public void AWonAreaUnlocksItsAchievementAlsoInALaterRun() {
+	public void AWonAreasAchievementShowsUnlockedAlsoAfterARestart() {
 		string prefs = Path.GetTempFileName();
-		PlayerPrefs.UseFile(prefs);
-		Boot(SolnoLioBackend.OPENFEINT);
+		Program.Start(prefs, "SceneMenuDemo");
+		Program.Frames(3);
 		GameState.SetWonRoom(0, 0, GameState.ROOMS_PER_LEVEL - 1, 30);
-		Load("LevelSelect", delegate {
-			MainCamera();
-			LevelSelect3D select = Add<LevelSelect3D>(new GameObject("LevelSelect"));
-			select.lvlLights = Enumerable.Range(0, 4).Select(i => new GameObject("Light" + i).AddComponent<Light>()).ToArray();
-		});
-		Frames(3);
+		Load(ConfigParams.SceneLevelSelect);
 		Assert.Contains(Strings.Get(StringConsts.ACH_UNLOCKED_AND_NEW_LVL), Labels());
-
 		NewRun();
-		PlayerPrefs.UseFile(prefs);
-		Boot(SolnoLioBackend.OPENFEINT);
-		Achievements();
+		Program.Start(prefs, "SceneMenuDemo");
+		Program.Frames(3);
+		Load(ConfigParams.SceneAchievements);
 		Assert.Contains("achIcons0", Textures());
 		Assert.Contains("achIconsLocked1", Textures());
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
-	public void AWonTimedRoomsScoresAreListedWithThePlayersName() {
-		Application.platform = RuntimePlatform.IPhonePlayer;
-		Boot(SolnoLioBackend.GAMECENTER);
+	public void AWonTimedRoomsScoresAreListedOnTheAreaAndOverallBoards() {
+		Program.Start(null, "Level1-3");
 		GameState.SetWonRoom(0, 1, 0, 17);
-		GameState.SetWonRoom(0, 0, 0, 42);
-		Frames(5);
-		Load("Leaderboards", delegate { Add<LeaderboardList>(new GameObject("Leaderboards")); });
-		Frames(2);
+		Program.Frames(300);
+		Program.Key(KeyCode.C);
+		for (int i = 0; i < 600 && !MsgBoxRoomCleared.IsOpened(); i++) Engine.Frame();
+		Assert.True(MsgBoxRoomCleared.IsOpened());
+		int score = GameState.GetTimeLeft(0, 0, 2);
+		Load("LeaderboardList");
+		Tap(Strings.Get(StringConsts.ALL_TIME));
+		Assert.Contains((score + 17).ToString(), Labels());
 		Assert.Contains("Player", Labels());
-		Assert.Contains("59", Labels());
-		Click(GUI.Drawn.First(r => r.kind == "Button" && r.style == "locStyles1"));
-		Engine.Frame();
-		Assert.Contains("42", Labels());
-		Assert.DoesNotContain("59", Labels());
+		Tap("locStyles1");
+		Assert.Contains(score.ToString(), Labels());
+		Assert.DoesNotContain((score + 17).ToString(), Labels());
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
-	public void BuyingTheFullVersionUnlocksItOnlyWhenBillingPays(bool billingPays) {
+	public void TheBuyButtonUnlocksTheFullVersionOnlyWhenBillingPays(bool billingPays) {
 		IABAndroid.testPurchasePaid = billingPays;
-		Boot(SolnoLioBackend.OPENFEINT);
-		Load("Menu", delegate {
-			MainCamera();
-			Camera.mainCamera.gameObject.AddComponent<CameraMenuMove>();
-			GameObject go = new GameObject("Menu");
-			Add<BuyButton>(go);
-			Add<MsgBox>(go);
-			Add<MsgBoxBuyFullVersion>(go);
-			Add<MainMenu>(go);
-		});
-		Frames(3);
-		Input.SetMouseButton(0, true); Engine.Frame();
-		Input.SetMouseButton(0, false); Frames(3);
-		Click(GUI.Drawn.First(r => r.kind == "Button" && r.style == "butBuyStyle"));
-		Frames(3);
+		Program.Start(null, "SceneMenuDemo");
+		Program.Frames(5);
+		Program.Click(512, 384);
+		Program.Frames(3);
+		Tap("butBuyStyle");
 		Assert.Equal(!billingPays, ConfigParams.DEMOVERSION);
 		Assert.Equal(billingPays, Labels().Contains(Strings.Get(StringConsts.ACHIEVEMENTS)));
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
-	public void OnAndroidTheRefusedLicenceKeepsTheGameFromGoingOn() {
+	public void OnAndroidTheRefusedLicenceKeepsTheGameAtTheBootScene() {
 		Application.platform = RuntimePlatform.Android;
-		Load("Boot", delegate { Add<ARMLicenseListener>(new GameObject("License")); });
-		Frames(10);
-		Assert.DoesNotContain(ConfigParams.SceneMainMenu, Engine.LoadedScenes);
+		Program.Start(null, Scenes.First);
+		Program.Frames(2);
+		Tap("LangEN");
+		Program.Frames(100);
+		Assert.Equal(new[] { Scenes.First, "SceneLanguage", "SceneMenuDemo" }, Engine.LoadedScenes);
 		Assert.Empty(Engine.Errors);
 	}
 }
