@@ -1,43 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 // The flow issue's jobs: the level select, rooms in sequence, the room-cleared box, the in-game
 // settings panel, the timer, the cheats and the saved progress, through the host's scene table and
 // the sample rooms.
-public class FlowTests : IDisposable {
-	public void Dispose() { Screen.width = 1024; Screen.height = 768; }
+public class FlowTests {
+	public FlowTests() { GameRun.Reset(); }
 
-	public FlowTests() {
-		Engine.Reset();
-		Screen.width = 1024; Screen.height = 768;
-		typeof(Strings).GetField("table", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		foreach (Type t in new Type[] { typeof(SolnoLio), typeof(SolnoLioOF), typeof(SolnoLioGC), typeof(OpenFeintListener) })
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType || typeof(System.Collections.ICollection).IsAssignableFrom(f.FieldType) ? Activator.CreateInstance(f.FieldType) : null);
-		SolnoLio.Enable = true;
-		ConfigParams.DEMOVERSION = true;
-		ConfigParams.language = "en";
-		ConfigParams.gameDialogues = true;
-		ConfigParams.gameSpeedNormal = false;
-		ConfigParams.musicVolume = ConfigParams.fxVolume = 1f;
-		GameMode.PuzzleTimed = true;
-		GameState.Reset();
-		GameState.unlockAchievement = string.Empty;
-		NowPlaying.LastLoadedScene = string.Empty;
-		NowPlaying.worldNum = NowPlaying.levelNum = NowPlaying.roomNum = 0;
-		MsgBoxObjective.IsOpened = false;
-		OccludedObjs.Clear();
-	}
-
-	static string[] Labels() { return GUI.Drawn.Where(r => r.kind == "Label").Select(r => r.text).ToArray(); }
-	static string[] Textures() { return GUI.Drawn.Where(r => r.kind == "Texture").Select(r => r.texture).ToArray(); }
-	static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); }
-	static string Loaded() { return Engine.LoadedScenes.Last(); }
 	static void Until(Func<bool> done) { for (int i = 0; i < 2000 && !done(); i++) Engine.Frame(); }
 	static void ClickMiddle(GUIRecord r) { Program.Click(r.rect.x + r.rect.width / 2, r.rect.y + r.rect.height / 2); }
 

@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 // The flow's win jobs: an area's last room won, the challenges, the web build's share prompt.
 public class FlowWinTests : IDisposable {
@@ -11,25 +11,7 @@ public class FlowWinTests : IDisposable {
 	readonly string _oldFolder = Scenes.RoomsFolder;
 
 	public FlowWinTests() {
-		Engine.Reset();
-		Screen.width = 1024; Screen.height = 768;
-		typeof(Strings).GetField("table", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		foreach (Type t in new Type[] { typeof(SolnoLio), typeof(SolnoLioOF), typeof(OpenFeintListener), typeof(FacebookAPI) })
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType || typeof(System.Collections.ICollection).IsAssignableFrom(f.FieldType) ? Activator.CreateInstance(f.FieldType) : null);
-		SolnoLio.Enable = true;
-		ConfigParams.DEMOVERSION = true;
-		ConfigParams.FACEBOOK = false;
-		ConfigParams.language = "en";
-		ConfigParams.gameDialogues = true;
-		GameMode.PuzzleTimed = true;
-		GameState.Reset();
-		GameState.unlockAchievement = string.Empty;
-		NowPlaying.LastLoadedScene = string.Empty;
-		NowPlaying.worldNum = NowPlaying.levelNum = NowPlaying.roomNum = 0;
-		MsgBoxObjective.IsOpened = false;
-		OccludedObjs.Clear();
+		GameRun.Reset();
 		Directory.CreateDirectory(_folder);
 		Scenes.RoomsFolder = _folder;
 	}
@@ -37,7 +19,6 @@ public class FlowWinTests : IDisposable {
 	public void Dispose() {
 		Scenes.RoomsFolder = _oldFolder;
 		Directory.Delete(_folder, true);
-		Screen.width = 1024; Screen.height = 768;
 	}
 
 	void Room(string name) { File.WriteAllText(Path.Combine(_folder, name + ".txt"), ">]e.[<\n"); }
@@ -54,9 +35,7 @@ public class FlowWinTests : IDisposable {
 	}
 
 	static bool Shows(string text) { return GUI.Drawn.Any(r => r.text == text); }
-	static string Loaded() { return Engine.LoadedScenes.Last(); }
 	static void Until(Func<bool> done, int frames) { for (int i = 0; i < frames && !done(); i++) Engine.Frame(); }
-	static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); }
 
 	/// <summary>Plays the room's intro, finishes it with the desktop cheat key and takes Next in the
 	/// room-cleared box.</summary>

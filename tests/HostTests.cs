@@ -1,39 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 // The host issue's jobs: each starts at a scene of the host's table and clicks through the game.
-public class HostTests : IDisposable {
-	public void Dispose() { Screen.width = 1024; Screen.height = 768; }
+public class HostTests {
+	public HostTests() { GameRun.Reset(); }
 
-	public HostTests() {
-		Engine.Reset();
-		Screen.width = 1024; Screen.height = 768;
-		// The game's statics these jobs touch, as at the start of a run.
-		typeof(Strings).GetField("table", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		foreach (Type t in new Type[] { typeof(SolnoLio), typeof(SolnoLioOF), typeof(SolnoLioGC), typeof(SolnoLioInApp), typeof(OpenFeintListener) })
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType || typeof(System.Collections.ICollection).IsAssignableFrom(f.FieldType) ? Activator.CreateInstance(f.FieldType) : null);
-		SolnoLio.Enable = true;
-		IABAndroid.testPurchasePaid = false;
-		ConfigParams.DEMOVERSION = true;
-		ConfigParams.language = "en";
-		ConfigParams.gameDialogues = true;
-		ConfigParams.gameSpeedNormal = false;
-		GameMode.PuzzleTimed = true;
-		GameState.Reset();
-		NowPlaying.LastLoadedScene = string.Empty;
-		NowPlaying.worldNum = 0;
-	}
-
-	static string[] Labels() { return GUI.Drawn.Where(r => r.kind == "Label").Select(r => r.text).ToArray(); }
-	static string[] Textures() { return GUI.Drawn.Where(r => r.kind == "Texture").Select(r => r.texture).ToArray(); }
-	static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); }
-	static string Loaded() { return Engine.LoadedScenes.Last(); }
 
 	// From the first scene, through the language flag, to the main menu past its splash.
 	static void Menu(string flag) {

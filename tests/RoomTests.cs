@@ -9,13 +9,7 @@ public class RoomTests : IDisposable {
 	readonly string _oldFolder = Scenes.RoomsFolder;
 
 	public RoomTests() {
-		Engine.Reset();
-		NowPlaying.worldNum = NowPlaying.levelNum = NowPlaying.roomNum = 0;
-		ConfigParams.gameSpeedNormal = false;
-		ConfigParams.gameDialogues = true;
-		GameMode.PuzzleTimed = true;
-		MsgBoxObjective.IsOpened = false;
-		OccludedObjs.Clear();
+		GameRun.Reset();
 		Directory.CreateDirectory(Path.Combine(_folder, "Strings"));
 		Scenes.RoomsFolder = _folder;
 	}

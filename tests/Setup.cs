@@ -1,4 +1,42 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 // The engine is one static world, so tests run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// A new run of the game: the engine and the game's statics as at start, and what tests read of a frame.
+static class GameRun {
+	public static void Reset() {
+		Engine.Reset();
+		Screen.width = 1024; Screen.height = 768;
+		typeof(Strings).GetField("table", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		foreach (Type t in new Type[] { typeof(SolnoLio), typeof(SolnoLioOF), typeof(SolnoLioGC), typeof(SolnoLioInApp), typeof(OpenFeintListener), typeof(IABAndroidManager), typeof(FacebookAPI) })
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly)
+					f.SetValue(null, f.FieldType.IsValueType || typeof(System.Collections.ICollection).IsAssignableFrom(f.FieldType) ? Activator.CreateInstance(f.FieldType) : null);
+		SolnoLio.Enable = true;
+		IABAndroid.testPurchasePaid = false;
+		ConfigParams.DEMOVERSION = true;
+		ConfigParams.FACEBOOK = false;
+		ConfigParams.language = "en";
+		ConfigParams.gameDialogues = true;
+		ConfigParams.gameSpeedNormal = false;
+		ConfigParams.masterVolume = ConfigParams.fxVolume = ConfigParams.musicVolume = ConfigParams.backgroundVolume = 1f;
+		ConfigParams.useGameMusic = true;
+		GameMode.PuzzleTimed = true;
+		GameState.Reset();
+		GameState.unlockAchievement = string.Empty;
+		NowPlaying.LastLoadedScene = string.Empty;
+		NowPlaying.worldNum = NowPlaying.levelNum = NowPlaying.roomNum = 0;
+		MsgBoxObjective.IsOpened = false;
+		OccludedObjs.Clear();
+	}
+
+	public static string[] Labels() { return GUI.Drawn.Where(r => r.kind == "Label").Select(r => r.text).ToArray(); }
+	public static string[] Textures() { return GUI.Drawn.Where(r => r.kind == "Texture").Select(r => r.texture).ToArray(); }
+	public static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); }
+	public static string Loaded() { return Engine.LoadedScenes.Last(); }
+}

@@ -1,37 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 // The social jobs: sign-in, achievements, scores, the purchase and the licence check, each started
 // at a scene of the host's table and clicked through the game.
 public class SocialTests {
-	public SocialTests() { NewRun(); }
+	public SocialTests() { GameRun.Reset(); }
 
-	// A new run: the engine and the game's statics these jobs touch, as at start.
-	static void NewRun() {
-		Engine.Reset();
-		Screen.width = 1024; Screen.height = 768;
-		foreach (Type t in new Type[] { typeof(SolnoLio), typeof(SolnoLioOF), typeof(SolnoLioGC), typeof(SolnoLioInApp), typeof(OpenFeintListener), typeof(IABAndroidManager) })
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType || typeof(System.Collections.ICollection).IsAssignableFrom(f.FieldType) ? Activator.CreateInstance(f.FieldType) : null);
-		SolnoLio.Enable = true;
-		IABAndroid.testPurchasePaid = false;
-		ConfigParams.DEMOVERSION = true;
-		ConfigParams.language = "en";
-		GameMode.PuzzleTimed = true;
-		GameState.Reset();
-		GameState.unlockAchievement = string.Empty;
-		NowPlaying.LastLoadedScene = string.Empty;
-		MsgBoxObjective.IsOpened = false;
-		OccludedObjs.Clear();
-	}
 
-	static string[] Labels() { return GUI.Drawn.Where(r => r.kind == "Label").Select(r => r.text).ToArray(); }
-	static string[] Textures() { return GUI.Drawn.Where(r => r.kind == "Texture").Select(r => r.texture).ToArray(); }
 	static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); Program.Frames(3); }
 	static void Load(string scene) { Application.LoadLevel(scene); Program.Frames(3); }
 
@@ -56,7 +35,7 @@ public class SocialTests {
 		GameState.SetWonRoom(0, 0, GameState.ROOMS_PER_LEVEL - 1, 30);
 		Load(ConfigParams.SceneLevelSelect);
 		Assert.Contains(Strings.Get(StringConsts.ACH_UNLOCKED_AND_NEW_LVL), Labels());
-		NewRun();
+		GameRun.Reset();
 		Program.Start(prefs, "SceneMenuDemo");
 		Program.Frames(3);
 		Load(ConfigParams.SceneAchievements);
