@@ -11,23 +11,16 @@ using static GameRun;
 public class FlowTests {
 	public FlowTests() { GameRun.Reset(); }
 
-	static void Until(Func<bool> done) { for (int i = 0; i < 2000 && !done(); i++) Engine.Frame(); }
 	static void ClickMiddle(GUIRecord r) { Program.Click(r.rect.x + r.rect.width / 2, r.rect.y + r.rect.height / 2); }
 
 	// From the first scene (started) to the story mode's New game / Continue menu.
 	static void StoryMenu() {
-		Program.Frames(2);
-		Tap("LangEN");
-		Program.Frames(5);
-		Program.Click(Screen.width / 2, Screen.height / 2);
-		Program.Frames(3);
+		Menu("LangEN");
 		Tap("Play");
 		Program.Frames(30);
 		Tap("Story mode");
 		Program.Frames(40);
 	}
-
-	static void Open(string item) { Tap(item); Program.Frames(100); }
 
 	// Starts at a room and plays its walk-in.
 	static void Room(string name) { Program.Start(null, name); Program.Frames(300); }
@@ -35,7 +28,7 @@ public class FlowTests {
 	// The in-room cheat: the four quarters of the screen twice; then the player walks out.
 	static void WinByCheat() {
 		for (int i = 0; i < 8; i++) Program.Click(i % 2 == 0 ? 300 : 700, i % 4 < 2 ? 200 : 600);
-		Until(MsgBoxRoomCleared.IsOpened);
+		Until(MsgBoxRoomCleared.IsOpened, 2000);
 		Program.Frames(60);
 	}
 
@@ -116,7 +109,7 @@ public class FlowTests {
 		Assert.Contains("InGameGUI/RD/Debrief/gold", Textures());
 		Assert.Equal(2, Labels().Count(l => l == score));
 		Tap("Next");
-		Until(() => Loaded() == "Level1-4");
+		Until(() => Loaded() == "Level1-4", 2000);
 		Assert.Equal("Level1-4", Loaded());
 		Assert.True(GameState.IsRoomUnLocked(0, 0, 3));
 		Assert.Empty(Engine.Errors);
@@ -144,7 +137,7 @@ public class FlowTests {
 		Room("Level1-6");
 		WinByCheat();
 		Tap("Next");
-		Until(() => Loaded() == "SceneBuyFullVersion");
+		Until(() => Loaded() == "SceneBuyFullVersion", 2000);
 		Assert.Equal("SceneBuyFullVersion", Loaded());
 		Assert.False(GameState.IsRoomUnLocked(0, 0, 6));
 		Assert.Empty(Engine.Errors);
@@ -197,11 +190,11 @@ public class FlowTests {
 		Program.Frames(100);
 		Assert.Equal(start - 2, TimerShown());
 		Assert.Contains("texTimeBarContent", Textures());
-		Until(() => TimerShown() < 45);
+		Until(() => TimerShown() < 45, 2000);
 		Assert.Contains("texTimeBarContent2", Textures());
 		Program.TapObject("Crate1");
 		Program.TapCell(2, 3);
-		Until(MsgBoxRoomCleared.IsOpened);
+		Until(MsgBoxRoomCleared.IsOpened, 2000);
 		int score = GameTimer.GetScore();
 		Assert.InRange(score, 1, 44);
 		Assert.Equal(score, GameState.GetTimeLeft(0, 0, 3));
@@ -263,7 +256,7 @@ public class FlowTests {
 		WinByCheat();
 		int best = GameState.GetTimeLeft(0, 0, 2);
 		Tap("Next");
-		Until(() => Loaded() == "Level1-4");
+		Until(() => Loaded() == "Level1-4", 2000);
 		Program.Frames(300);
 		Tap("settings");
 		Program.Frames(60);

@@ -35,7 +35,6 @@ public class FlowWinTests : IDisposable {
 	}
 
 	static bool Shows(string text) { return GUI.Drawn.Any(r => r.text == text); }
-	static void Until(Func<bool> done, int frames) { for (int i = 0; i < frames && !done(); i++) Engine.Frame(); }
 
 	/// <summary>Plays the room's intro, finishes it with the desktop cheat key and takes Next in the
 	/// room-cleared box.</summary>

@@ -10,18 +10,6 @@ public class HostTests {
 	public HostTests() { GameRun.Reset(); }
 
 
-	// From the first scene, through the language flag, to the main menu past its splash.
-	static void Menu(string flag) {
-		Program.Frames(2);
-		Tap(flag);
-		Program.Frames(5);
-		Program.Click(Screen.width / 2, Screen.height / 2);
-		Program.Frames(3);
-	}
-
-	// Taps a menu item and waits out its click delay and the music fade before the next scene.
-	static void Open(string item) { Tap(item); Program.Frames(80); }
-
 	[Theory]
 	[InlineData("LangEN", "Tap to continue", "Play")]
 	[InlineData("LangES", "Toca para continuar", "Jugar")]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static GameRun;
 
 // Rooms built by the host's room builder from small room files, played by frames and taps.
 public class RoomTests : IDisposable {
@@ -25,7 +26,6 @@ public class RoomTests : IDisposable {
 	/// <summary>Starts at the room and plays its intro, up to the player's first move.</summary>
 	static void Play(string name) { Program.Start(null, name); Program.Frames(300); }
 
-	static void Until(Func<bool> done, int frames) { for (int i = 0; i < frames && !done(); i++) Engine.Frame(); }
 
 	static GameObject Player { get { return GameObject.FindWithTag("Player"); } }
 

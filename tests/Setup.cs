@@ -38,5 +38,19 @@ static class GameRun {
 	public static string[] Labels() { return GUI.Drawn.Where(r => r.kind == "Label").Select(r => r.text).ToArray(); }
 	public static string[] Textures() { return GUI.Drawn.Where(r => r.kind == "Texture").Select(r => r.texture).ToArray(); }
 	public static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); }
+	// Runs frames until done, at most the given number.
+	public static void Until(Func<bool> done, int frames) { for (int i = 0; i < frames && !done(); i++) Engine.Frame(); }
 	public static string Loaded() { return Engine.LoadedScenes.Last(); }
+
+	// From the first scene, through the language flag, to the main menu past its splash.
+	public static void Menu(string flag) {
+		Program.Frames(2);
+		Tap(flag);
+		Program.Frames(5);
+		Program.Click(Screen.width / 2, Screen.height / 2);
+		Program.Frames(3);
+	}
+
+	// Taps a menu item and waits out its click delay and the music fade before the next scene.
+	public static void Open(string item) { Tap(item); Program.Frames(100); }
 }
