@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class Program {
@@ -22,11 +23,8 @@ public static class Program {
 			else if (a == "--log") { UnityEngine.Debug.LogWriter = Console.Error; }
 			else { Console.Error.WriteLine("unknown option " + a); return 2; }
 		}
-		// On Android the boot scene checks the licence: no run may start past it there.
-		if (Application.platform == RuntimePlatform.Android && scene != Scenes.First && scene != "SceneLanguage" && scene != "SceneMenuDemo") {
-			Console.Error.WriteLine("on Android the game starts before its licence check: at Preloader, SceneLanguage or SceneMenuDemo");
-			return 2;
-		}
+		string refused = Refused(scene);
+		if (refused != null) { Console.Error.WriteLine(refused); return 2; }
 		Start(prefs, scene);
 		string line;
 		while ((line = Console.In.ReadLine()) != null && !Application.QuitCalled) {
@@ -38,13 +36,38 @@ public static class Program {
 		return 0;
 	}
 
-	/// <summary>Prepares the engine as the player does and loads the first scene.</summary>
+	static bool BeforeBoot(string scene) { return scene == Scenes.First || scene == "SceneLanguage" || scene == "SceneMenuDemo"; }
+
+	/// <summary>Why a run may not start at the scene, or null. On Android the boot scene checks the licence:
+	/// no run starts past it there. The demo's purchase check keeps the rooms past the demo's last and the
+	/// scenes that only the full version reaches.</summary>
+	public static string Refused(string scene) {
+		if (Application.platform == RuntimePlatform.Android && !BeforeBoot(scene))
+			return "on Android the game starts before its licence check: at Preloader, SceneLanguage or SceneMenuDemo";
+		if (ConfigParams.DEMOVERSION && (RoomBuilder.IsRoom(scene) ? !RoomBuilder.InDemo(scene) : FullVersionOnly.IsMatch(scene)))
+			return "the demo does not offer " + scene + ": only the full version, once bought, reaches it";
+		return null;
+	}
+
+	static readonly Regex FullVersionOnly = new Regex(
+		"^(SceneExtras|SceneAchievements|SceneWinLevel|SceneBuddyBoxWin|SceneTempleWin)|^(LeaderboardList|BuddyChallengeWin)$");
+
+	/// <summary>Prepares the engine as the player does and loads the first scene. A start past the boot first
+	/// does what the boot scene and the menus would have done: language, settings, saved game, string table
+	/// and the room being played, and once the scene is there, the boot's lasting social sign-in.</summary>
 	public static void Start(string prefsFile, string scene) {
 		PlayerPrefs.UseFile(prefsFile);
 		Engine.SceneLoader = name => { Scenes.Build(name); Out.WriteLine("scene: " + name); };
-		Engine.Levels.AddRange(Scenes.Names);
-		if (RoomBuilder.IsRoom(scene)) RoomBuilder.StartAt(scene);
+		if (Engine.Levels.Count == 0) Engine.Levels.AddRange(Scenes.Names);
+		if (!BeforeBoot(scene)) {
+			ConfigParams.GetLanguage();
+			GamePrefs.LoadPrefs();
+			GameState.LoadSavedGame();
+			Strings.LoadFromResources("Strings/strings-" + ConfigParams.language);
+			if (RoomBuilder.IsRoom(scene)) RoomBuilder.StartAt(scene);
+		}
 		Engine.LoadNow(scene);
+		if (!BeforeBoot(scene) && GameObject.FindWithTag("SolnoLioManager") == null) Scenes.SignIn();
 	}
 
 	public static void Frames(int n) { for (int i = 0; i < n && !Application.QuitCalled; i++) Engine.Frame(); }
@@ -66,6 +89,17 @@ public static class Program {
 			Frames(1);
 		}
 		Input.SetMouseButton(0, false); Frames(1);
+	}
+
+	/// <summary>Two touches centred on a GUI point, moving from one distance apart to another over the given frames.</summary>
+	public static void Pinch(float x, float y, float from, float to, int frames) {
+		for (int i = 0; i <= frames; i++) {
+			float d = (from + (to - from) * i / frames) / 2;
+			Input.SetTouches(new[] { new Touch { fingerId = 0, position = new Vector2(x - d, Screen.height - y) },
+				new Touch { fingerId = 1, position = new Vector2(x + d, Screen.height - y) } });
+			Frames(1);
+		}
+		Input.SetTouches(null); Frames(1);
 	}
 
 	public static void Key(KeyCode k) { Input.SetKey(k, true); Frames(1); Input.SetKey(k, false); Frames(1); }
@@ -129,6 +163,7 @@ public static class Program {
 		case "click": Click(F(p[1]), F(p[2])); return true;
 		case "tap": return Tap(rest);
 		case "drag": Drag(F(p[1]), F(p[2]), F(p[3]), F(p[4]), p.Length > 5 ? int.Parse(p[5]) : 10); return true;
+		case "pinch": Pinch(F(p[1]), F(p[2]), F(p[3]), F(p[4]), p.Length > 5 ? int.Parse(p[5]) : 10); return true;
 		case "tapcell": return TapCell(int.Parse(p[1]), int.Parse(p[2]));
 		case "tapobject": return TapObject(rest);
 		case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); return true;

@@ -24,13 +24,14 @@ public static class RoomBuilder {
 		}
 	}
 
-	/// <summary>Starting the run at a room does first what the boot scene, the menu and the level select
-	/// would have done: language, settings, saved game, string table and the room being played.</summary>
+	/// <summary>The demo offers the first area's rooms up to its last.</summary>
+	public static bool InDemo(string name) {
+		Match m = _roomName.Match(name);
+		return m.Groups[1].Value == "1" && int.Parse(m.Groups[2].Value) - 1 <= ConfigParams.DEMOVERSION_LAST_LVL;
+	}
+
+	/// <summary>Starting the run at a room sets, as the level select would have done, the room being played.</summary>
 	public static void StartAt(string name) {
-		ConfigParams.GetLanguage();
-		GamePrefs.LoadPrefs();
-		GameState.LoadSavedGame();
-		Strings.LoadFromResources("Strings/strings-" + ConfigParams.language);
 		Match m = _roomName.Match(name);
 		int w = int.Parse(m.Groups[1].Value), r = int.Parse(m.Groups[2].Value) - 1;
 		NowPlaying.worldNum = w == 5 ? 1 : w == 6 ? 2 : 0;

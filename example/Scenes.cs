@@ -22,7 +22,7 @@ public static class Scenes {
 		{ "SceneBuyFullVersion", () => { Sounds<SoundListMainMenu>(); Add<BuyFullVersion>(Box(new GameObject("BuyFullVersion"))); } },
 		// Components that no scene name of the code reaches, each in a scene named after it.
 		{ "HowToPlay", () => { Add<StandAloneLoader>("StandAloneLoader"); Art(Add<HowToPlay>("HowToPlay"), "helpPage", 4); } },
-		{ "LeaderboardList", () => { Social(SolnoLioBackend.GAMECENTER); Art(Menu<LeaderboardList>(), "levelsSel", 7, "levelsNotSel", 7, "locStyles", 7); } },
+		{ "LeaderboardList", () => Art(Menu<LeaderboardList>(), "levelsSel", 7, "levelsNotSel", 7, "locStyles", 7) },
 		{ "BuddyChallengeWin", () => Add<BuddyChallengeWin>("BuddyChallengeWin") },
 		{ "LevelSelect", OldLevelSelect },
 		{ "LevelSelectHD", FlatLevelSelect },
@@ -94,18 +94,18 @@ public static class Scenes {
 		rate.PROMPT_AT = 5;
 		rate.DAYS_AFTER_INSTALL = 3;
 		rate.LINK_TO_MARKET = ConfigParams.appStoreURL;
-		Social(SolnoLioBackend.OPENFEINT);
+		SignIn();
 		Add<ARMLicenseListener>("ARMLicenseListener");
 	}
 
-	// The social sign-in, on the object that MainMenu and LeaderboardList find by its tag; the
-	// leaderboard screen lists the scores of the GameCenter backend.
-	static void Social(SolnoLioBackend backend) {
+	/// <summary>The boot's social sign-in, on the object that MainMenu and LeaderboardList find by its tag:
+	/// GameCenter on the iPhone, OpenFeint on every other platform.</summary>
+	public static void SignIn() {
 		GameObject social = Obj("SolnoLioManager", "SolnoLioManager");
 		Add<OpenFeintGameInfo>(social);
 		Add<GameLeaderboards>(social);
 		Add<OpenFeintListener>(social);
-		Add<SolnoLioInitializer>(social).backendToUse = backend;
+		Add<SolnoLioInitializer>(social).backendToUse = Application.platform == RuntimePlatform.IPhonePlayer ? SolnoLioBackend.GAMECENTER : SolnoLioBackend.OPENFEINT;
 		Art(social.GetComponent<SolnoLioStatusGUI>());
 	}
 

@@ -25,13 +25,6 @@ public class FlowTests {
 	// Starts at a room and plays its walk-in.
 	static void Room(string name) { Program.Start(null, name); Program.Frames(300); }
 
-	// The in-room cheat: the four quarters of the screen twice; then the player walks out.
-	static void WinByCheat() {
-		for (int i = 0; i < 8; i++) Program.Click(i % 2 == 0 ? 300 : 700, i % 4 < 2 ? 200 : 600);
-		Until(MsgBoxRoomCleared.IsOpened, 2000);
-		Program.Frames(60);
-	}
-
 	static void WonRooms(params int[] timeLeft) { for (int r = 0; r < timeLeft.Length; r++) GameState.SetWonRoom(0, 0, r, timeLeft[r]); }
 
 	[Fact]
@@ -297,6 +290,8 @@ public class FlowTests {
 
 	[Fact]
 	public void AWonRoomUnlocksTheNextTheLastRoomTheNextAreaAndTheDemoStopsAtItsLastRoom() {
+		Program.Start(null, Scenes.First);
+		Menu("LangEN");
 		Assert.False(GameState.IsRoomUnLocked(0, 0, 1));
 		GameState.SetWonRoom(0, 0, 0, 10);
 		GameState.SetWonRoom(0, 0, 0, 5);
@@ -309,7 +304,7 @@ public class FlowTests {
 		Assert.True(GameState.IsRoomUnLocked(0, 1, 0));
 		GameState.SetWonRoom(0, 0, ConfigParams.DEMOVERSION_LAST_LVL, 10);
 		Assert.False(GameState.IsRoomUnLocked(0, 0, ConfigParams.DEMOVERSION_LAST_LVL + 1));
-		ConfigParams.DEMOVERSION = false;
+		BuyFullVersion();
 		Assert.True(GameState.IsRoomUnLocked(0, 0, ConfigParams.DEMOVERSION_LAST_LVL + 1));
 	}
 }

@@ -56,17 +56,18 @@ public class FlowWinTests : IDisposable {
 	[InlineData(1024, 768, 1, false)]
 	public void WinningAnAreasLastRoomPlaysTheCutsceneAndUnlocksTheNextArea(int width, int height, int area, bool dialogues) {
 		Screen.width = width; Screen.height = height;
-		ConfigParams.DEMOVERSION = false;
 		ConfigParams.gameDialogues = dialogues;
 		string room = "Level" + area + "-10";
 		Room(room);
+		BuyFullVersion();
+		int bought = Engine.LoadedScenes.Count;
 		Program.Start(Saved(area), room);
 		WinRoom(room);
 		bool banner = false;
 		string back = area < 4 ? ConfigParams.SceneLevelSelect : ConfigParams.SceneMainMenu;
 		Until(() => { banner |= Shows("Story mode completed!"); return Loaded() == back; }, 5000);
 		Program.Frames(5);
-		Assert.Equal(new[] { room, ConfigParams.SceneLevelWin, back }, Engine.LoadedScenes);
+		Assert.Equal(new[] { room, ConfigParams.SceneLevelWin, back }, Engine.LoadedScenes.Skip(bought));
 		Assert.Equal(area == 4, banner);
 		if (area < 4) Assert.True(GameState.IsLevelEnabled(0, area));
 		Assert.True(SolnoLio.HasAchievement("ACH0" + area + "_RD"));
@@ -77,14 +78,10 @@ public class FlowWinTests : IDisposable {
 	[InlineData("Buddy Box challenge", 5, "SceneBuddyBoxWin", "ACH05_RD")]
 	[InlineData("Maya challenge", 6, "SceneTempleWin", "ACH06_RD")]
 	public void AChallengeOpensOnceUnlockedPlaysItsRoomsAndEndsInItsWinScreen(string item, int world, string win, string achievement) {
-		ConfigParams.DEMOVERSION = false;
 		for (int r = 1; r <= 10; r++) Room("Level" + world + "-" + r);
 		Program.Start(Saved(5), Scenes.First);
-		Program.Frames(2);
-		Tap("LangEN");
-		Program.Frames(5);
-		Program.Click(512, 384);
-		Program.Frames(3);
+		Menu("LangEN");
+		BuyFullVersion();
 		foreach (string menu in new[] { "Play", item, "New game" }) { Tap(menu); Program.Frames(80); }
 		for (int r = 1; r <= 10; r++) WinRoom("Level" + world + "-" + r);
 		Until(() => Loaded() == win, 1000);

@@ -162,10 +162,10 @@ public class HostTests {
 
 	[Fact]
 	public void TheExtrasOfTheFullVersionShowAWonAreasStripAndExplainTheLockedOnes() {
-		ConfigParams.DEMOVERSION = false;
 		Program.Start(null, Scenes.First);
 		GameState.SetWonRoom(0, 0, GameState.ROOMS_PER_LEVEL - 1, 30);
 		Menu("LangEN");
+		BuyFullVersion();
 		Open("Extras");
 		Assert.Equal("SceneExtrasHD", Loaded());
 		Tap("texPostcardIconsDis1");
@@ -184,9 +184,9 @@ public class HostTests {
 
 	[Fact]
 	public void TheAchievementsOfTheFullVersionShowWhichAreUnlocked() {
-		ConfigParams.DEMOVERSION = false;
 		Program.Start(null, Scenes.First);
 		Menu("LangEN");
+		BuyFullVersion();
 		SolnoLio.UnlockAchievement("ACH02_RD", StringConsts.ACH_UNLOCKED);
 		Open("Achievements");
 		Assert.Equal("SceneAchievementsHD", Loaded());
@@ -195,8 +195,11 @@ public class HostTests {
 		Assert.Empty(Engine.Errors);
 	}
 
+	// The leaderboard screen is the iPhone's, whose boot signs in through GameCenter.
 	[Fact]
 	public void TheLeaderboardListsThePlayersScores() {
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		BuyFullVersion();
 		Program.Start(null, "LeaderboardList");
 		Program.Frames(3);
 		SolnoLio.ReportTwoScores("ALL_RD", 120, "HSP_RD", 120);
@@ -205,6 +208,29 @@ public class HostTests {
 		Program.Frames(3);
 		Assert.Contains("120", Labels());
 		Assert.Contains(SolnoLio.GetPlayerName(), Labels());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheDemoRefusesAStartPastItsLastRoomOrAtAFullVersionScene() {
+		Assert.NotNull(Program.Refused("Level1-" + (ConfigParams.DEMOVERSION_LAST_LVL + 2)));
+		Assert.NotNull(Program.Refused("SceneExtrasHD"));
+		Assert.Null(Program.Refused("Level1-" + (ConfigParams.DEMOVERSION_LAST_LVL + 1)));
+	}
+
+	// A start past the boot does first what the boot and the menus would have done: the saved game, the strings.
+	[Fact]
+	public void TheFlatLevelSelectStartedThereOpensAnAreasRoomGridWithTheSavedScore() {
+		string prefs = Path.GetTempFileName();
+		PlayerPrefs.UseFile(prefs);
+		GameState.SetWonRoom(0, 0, 0, 33);
+		GameState.Reset();
+		Program.Start(prefs, "LevelSelectHD");
+		Program.Frames(5);
+		Tap("InvisibleButton");
+		Program.Frames(30);
+		Assert.Contains("Select room", Labels());
+		Assert.Contains("Score: 33", Labels());
 		Assert.Empty(Engine.Errors);
 	}
 

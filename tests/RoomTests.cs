@@ -207,6 +207,17 @@ public class RoomTests : IDisposable {
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Fact]
+	public void APinchZoomsTheRoomCameraWithinItsLimits() {
+		Room("Level1-1", ">]e..");
+		Play("Level1-1");
+		float start = Camera.main.orthographicSize;
+		Program.Pinch(512, 384, 100, 150, 10);
+		Assert.Equal(start - 50, Camera.main.orthographicSize, 3);
+		Program.Pinch(512, 384, 100, 900, 10);
+		Assert.Equal(start * 0.5f, Camera.main.orthographicSize);
+	}
+
 	/// <summary>Runs the dialogue box to its next objective: types the line out, goes on, and closes
 	/// the objective's box.</summary>
 	static void NextObjective() {

@@ -53,4 +53,24 @@ static class GameRun {
 
 	// Taps a menu item and waits out its click delay and the music fade before the next scene.
 	public static void Open(string item) { Tap(item); Program.Frames(100); }
+
+	// Buys the full version as a user does: the billing stand-in set to pay (only test code does so),
+	// then, from the main menu (a run not started yet is first walked there), the buy screen's purchase,
+	// which reloads the menu. Fails the test if the purchase did not take.
+	public static void BuyFullVersion() {
+		IABAndroid.testPurchasePaid = true;
+		if (Engine.LoadedScenes.Count == 0) { Program.Start(null, Scenes.First); Menu("LangEN"); }
+		Tap("BuyFullVersion/WhatIsInFullVersion");
+		Program.Frames(3);
+		Tap("butBuyStyle");
+		Program.Frames(5);
+		Assert.False(ConfigParams.DEMOVERSION, "the purchase did not take");
+	}
+
+	// The in-room cheat: the four quarters of the screen twice; then the player walks out.
+	public static void WinByCheat() {
+		for (int i = 0; i < 8; i++) Program.Click(i % 2 == 0 ? 300 : 700, i % 4 < 2 ? 200 : 600);
+		Until(MsgBoxRoomCleared.IsOpened, 2000);
+		Program.Frames(60);
+	}
 }

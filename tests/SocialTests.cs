@@ -14,12 +14,13 @@ public class SocialTests {
 	static void Tap(string what) { Assert.True(Program.Tap(what), "nothing drawn as " + what); Program.Frames(3); }
 	static void Load(string scene) { Application.LoadLevel(scene); Program.Frames(3); }
 
-	// The boot scene signs in through OpenFeint, the leaderboard scene through GameCenter.
+	// The boot scene signs in through GameCenter on the iPhone, through OpenFeint elsewhere.
 	[Theory]
-	[InlineData("SceneMenuDemo")]
-	[InlineData("LeaderboardList")]
-	public void SigningInLetsTheAchievementsScreenLeaveLoading(string scene) {
-		Program.Start(null, scene);
+	[InlineData(RuntimePlatform.WindowsPlayer)]
+	[InlineData(RuntimePlatform.IPhonePlayer)]
+	public void SigningInLetsTheAchievementsScreenLeaveLoading(RuntimePlatform platform) {
+		Application.platform = platform;
+		Program.Start(null, "SceneMenuDemo");
 		Program.Frames(3);
 		Load(ConfigParams.SceneAchievements);
 		Assert.Contains(Strings.Get(StringConsts.ACHIEVEMENTS), Labels());
@@ -44,13 +45,14 @@ public class SocialTests {
 		Assert.Empty(Engine.Errors);
 	}
 
+	// On the iPhone the scores go through GameCenter to the engine's Social, which the leaderboard lists.
 	[Fact]
 	public void AWonTimedRoomsScoresAreListedOnTheAreaAndOverallBoards() {
+		Application.platform = RuntimePlatform.IPhonePlayer;
 		Program.Start(null, "Level1-3");
 		GameState.SetWonRoom(0, 1, 0, 17);
 		Program.Frames(300);
-		Program.Key(KeyCode.C);
-		for (int i = 0; i < 600 && !MsgBoxRoomCleared.IsOpened(); i++) Engine.Frame();
+		WinByCheat();
 		Assert.True(MsgBoxRoomCleared.IsOpened());
 		int score = GameState.GetTimeLeft(0, 0, 2);
 		Load("LeaderboardList");
