@@ -133,7 +133,7 @@ public class Dialog
 	}
 	
 	/// <summary>
-	/// Returns 0 for an unknown label, which cannot be told apart from a label on the first line.
+	/// Returns -1 for an unknown label.
 	/// </summary>
 	public static int GetLineNumAtLabel(string lbl)
 	{
@@ -149,7 +149,7 @@ public class Dialog
 			}
 		}
 		
-		return 0;
+		return -1;
 	}
 	
 	/// <summary>

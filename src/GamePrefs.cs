@@ -3,7 +3,8 @@ using UnityEngine;
 public class GamePrefs
 {
 	/// <summary>
-	/// With no saved values every volume is 1 and timed mode is on.
+	/// With no saved values every volume is 1, timed mode and dialogues are on and the game speed
+	/// is fast.
 	/// </summary>
 	public static void LoadPrefs()
 	{
@@ -11,6 +12,8 @@ public class GamePrefs
 		ConfigParams.fxVolume = PlayerPrefs.GetFloat("fxVolume", 1f);
 		ConfigParams.musicVolume = PlayerPrefs.GetFloat("musicVolume", 1f);
 		ConfigParams.backgroundVolume = PlayerPrefs.GetFloat("backgroundVolume", 1f);
+		ConfigParams.gameDialogues = (PlayerPrefs.GetInt("gameDialogues", 1) == 1);
+		ConfigParams.gameSpeedNormal = (PlayerPrefs.GetInt("gameSpeedNormal", 0) == 1);
 		if (PlayerPrefs.HasKey("TIMEDMODE"))
 		{
 			// Any stored value other than 1 means untimed.
@@ -28,6 +31,8 @@ public class GamePrefs
 		PlayerPrefs.SetFloat("fxVolume", ConfigParams.fxVolume);
 		PlayerPrefs.SetFloat("musicVolume", ConfigParams.musicVolume);
 		PlayerPrefs.SetFloat("backgroundVolume", ConfigParams.backgroundVolume);
+		PlayerPrefs.SetInt("gameDialogues", ConfigParams._gameDialogues ? 1 : 0);
+		PlayerPrefs.SetInt("gameSpeedNormal", ConfigParams.gameSpeedNormal ? 1 : 0);
 		if (GameMode.PuzzleTimed)
 		{
 			PlayerPrefs.SetInt("TIMEDMODE", 1);

@@ -151,6 +151,7 @@ public class LevelSelectManager : MonoBehaviour {
 	public static void EnableRoomSelection(int worldNum){
 		if (worldNum == 0){
 			instance.lvlSelectW1.active = true;
+			instance._lvlSelectW13D.enabled = false;
 			// A level number of -1 falls back to level 0.
 			if (NowPlaying.levelNum != -1)
 				instance._lvlSelectLvlW1HD.EnableForLevel (0, NowPlaying.levelNum);

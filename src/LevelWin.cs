@@ -176,6 +176,7 @@ public class LevelWin : MonoBehaviour
                         // Starts the banner timer in Update and the banner in OnGUI.
                         showGameOver = true;
                         SoundManager.PlayMusic(SoundManager.AUDIO_MUSIC_GAMEOVER);
+                        SolnoLio.UnlockAchievement("ACH04_RD", StringConsts.ACH_UNLOCKED_AND_BB);
                         break;
                     }
                 }

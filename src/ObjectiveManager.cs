@@ -243,11 +243,12 @@ public class ObjectiveManager : MonoBehaviour {
     
     /// <summary>
     /// Skips the wait for crates. With a go-to label it ends the current objective and resumes the
-    /// dialogue there; with none it opens the exit door directly. It needs a current objective,
-    /// since that objective's name is read first.
+    /// dialogue there; with none it opens the exit door directly. With no current objective it
+    /// does nothing.
     /// </summary>
     public static void FinishLevelForCheat()
     {
+        if(_instance._curObjective == null) return;
         string goTo = Dialog.GetObjectiveGoTo(_instance._curObjective.Name);
         if(goTo != string.Empty) {
             if(_instance._curObjective != null) {

@@ -133,6 +133,17 @@ public class FlowTests {
 	}
 
 	[Fact]
+	public void BackToTheRoomGridLeavesTheAreaSelectOff() {
+		Room("Level1-3");
+		WinByCheat();
+		Tap("Back");
+		Program.Frames(80);
+		Assert.Contains("Select room", Labels());
+		Assert.DoesNotContain("Select asylum", Labels());
+		Assert.Single(GUI.Drawn, r => r.style == "backArrow");
+	}
+
+	[Fact]
 	public void TheDemoEndsAfterRoomSixAndKeepsTheLaterRoomsLocked() {
 		Room("Level1-6");
 		WinByCheat();
@@ -220,6 +231,15 @@ public class FlowTests {
 		Program.Frames(30);
 		Assert.Contains("Welcome to the Mansion", Labels());
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheRoomCheatDuringTheWalkInDoesNothing() {
+		Program.Start(null, "Level1-3");
+		Program.Frames(10);
+		Program.Key(KeyCode.C);
+		Assert.Empty(Engine.Errors);
+		Assert.False(MsgBoxRoomCleared.IsOpened());
 	}
 
 	[Fact]

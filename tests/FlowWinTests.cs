@@ -52,19 +52,20 @@ public class FlowWinTests : IDisposable {
 	[Theory]
 	[InlineData(1024, 768, 1, true)]
 	[InlineData(480, 320, 1, true)]
+	[InlineData(480, 320, 4, true)]
 	[InlineData(1024, 768, 4, true)]
 	[InlineData(1024, 768, 1, false)]
 	public void WinningAnAreasLastRoomPlaysTheCutsceneAndUnlocksTheNextArea(int width, int height, int area, bool dialogues) {
 		Screen.width = width; Screen.height = height;
 		ConfigParams.DEMOVERSION = false;
-		ConfigParams.gameDialogues = dialogues;
 		string room = "Level" + area + "-10";
 		Room(room);
 		Program.Start(Saved(area), room);
+		ConfigParams.gameDialogues = dialogues;
 		WinRoom(room);
 		bool banner = false;
 		string back = area < 4 ? ConfigParams.SceneLevelSelect : ConfigParams.SceneMainMenu;
-		Until(() => { banner |= Shows("Story mode completed!"); return Loaded() == back; }, 5000);
+		Until(() => { banner |= Shows("Story mode completed!"); if (Shows("OK")) Tap("OK"); return Loaded() == back; }, 5000);
 		Program.Frames(5);
 		Assert.Equal(new[] { room, ConfigParams.SceneLevelWin, back }, Engine.LoadedScenes);
 		Assert.Equal(area == 4, banner);

@@ -32,4 +32,22 @@ public class GamePrefsTests {
 		Assert.Equal(1f, ConfigParams.musicVolume);
 		Assert.True(GameMode.PuzzleTimed);
 	}
+
+	[Fact]
+	public void TheGameSpeedAndDialoguesSetInTheOptionsComeBackAtTheNextRun() {
+		string prefs = System.IO.Path.GetTempFileName();
+		System.Action options = () => {
+			GameRun.Reset();
+			Screen.width = 480; Screen.height = 320;
+			Program.Start(prefs, Scenes.First);
+			GameRun.Menu("LangEN");
+			GameRun.Open("Options");
+		};
+		options();
+		GameRun.Tap("texSpeedNormal");
+		GameRun.Tap("texNoDialoguesOff");
+		options();
+		Assert.Contains(GUI.Drawn, r => r.texture == "texSpeedNormalOn");
+		Assert.Contains(GUI.Drawn, r => r.texture == "texNoDialoguesOn");
+	}
 }

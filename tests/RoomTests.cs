@@ -77,9 +77,10 @@ public class RoomTests : IDisposable {
 
 	[Fact]
 	public void ClimbAndLeapChangeTheHeightSmoothly() {
-		ConfigParams.gameSpeedNormal = true;
 		Room("Level1-1", ".^e]>");
-		Play("Level1-1");
+		Program.Start(null, "Level1-1");
+		ConfigParams.gameSpeedNormal = true;
+		Program.Frames(300);
 		Program.TapCell(0, 0);
 		float last = Player.transform.position.y, maxStep = 0, highest = 0;
 		for (int i = 0; i < 150; i++) {
@@ -281,6 +282,19 @@ public class RoomTests : IDisposable {
 		Program.Frames(150);
 		Assert.True(At(GameObject.Find("Crate1"), 2, 2));
 		Assert.Equal(Dialog.GetLineNumAtLabel("B"), ResumedAt());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AnUnknownGotoLabelDoesNotRestartTheDialogue() {
+		Room("Level1-1", ">]e..", "#.c..", "#....");
+		Dialogue("Level1-1", "<string id='A' who='ZIP' value='Move.'/><objective id='OBJ_TAP_ON_SELS' goto='Z'/>"
+			+ "<string id='B' who='ZIP' value='Good.'/>");
+		Play("Level1-1");
+		NextObjective();
+		Program.TapCell(2, 2);
+		Program.Frames(150);
+		Assert.DoesNotContain("Move.", Labels());
 		Assert.Empty(Engine.Errors);
 	}
 
