@@ -149,6 +149,13 @@ public static class Program {
 				Out.WriteLine("  " + crate.name + " " + r + "," + c);
 			}
 		}
+		// In the scenes of their own of the components that act by themselves or on input: the object each
+		// moves (a torch: its light's intensity; the panel slider: its anchor).
+		foreach (MonoBehaviour m in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour))) {
+			if (m is CameraAutoRotate || m is MarkerRotator || m is Billboard) Out.WriteLine("  " + m.name + " position " + m.transform.position + " rotation " + m.transform.eulerAngles);
+			else if (m is Torch) Out.WriteLine("  " + m.name + " intensity " + m.light.intensity.ToString("F2"));
+			else if (m is PanelSlider) Out.WriteLine("  " + m.name + " anchor " + new Vector2(((PanelSlider)m).anchorX, ((PanelSlider)m).anchorY));
+		}
 		foreach (string s in AudioSource.Started) Out.WriteLine("  sound " + s);
 		foreach (string s in Application.OpenedURLs) Out.WriteLine("  url " + s);
 		foreach (string s in Application.ExternalCalls) Out.WriteLine("  call " + s);

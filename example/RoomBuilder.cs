@@ -176,9 +176,12 @@ public static class RoomBuilder {
 			spr.AddComponent<ModuleSprite>().spriteName = "dude-hd";
 		}
 		Obj("shadow", player.transform, start).AddComponent<MeshRenderer>();
+		// The sprite manager: the top view's material, and the loader that gives the "dude-hd" sprite the
+		// sprite and material of the screen's size.
 		MaterialDictionary sprites = new GameObject("AuroraSpriteManager").AddComponent<MaterialDictionary>();
 		sprites.spriteMat = new[] { Material.Placeholder("dude-hd") };
 		sprites.spriteMat[0].mainTexture = Texture.Placeholder("dude-hd");
+		sprites.gameObject.AddComponent<SpriteTextureLoader>();
 
 		GameObject cam = Obj("Main Camera", null, Vector3.zero);
 		cam.tag = "MainCamera";
@@ -218,6 +221,10 @@ public static class RoomBuilder {
 		Scenes.Sized("panButton", Screen.width * 0.28f, Screen.height * 0.09f);
 		Scenes.Sized("msgboxPanel", Screen.width * 0.4f, Screen.height * 0.26f);
 		Scenes.Sized("Debrief/frame", Screen.width * 0.6f, Screen.height * 0.52f);
+		// The dialogue box and its Skip button, from the set HUDTexts picks: a 768x128 box and a 128x64 button on a 1024x768 screen.
+		string set = "InGameGUI/" + (ConfigParams.ScreenIsAndroidRD() || ConfigParams.ScreenIsAndroidTablet() ? "Android" : Screen.width > 800 ? "RD" : "LD") + "/Dialogue/";
+		Scenes.Size((Texture)Resources.Load(set + "DialogueBox", typeof(Texture2D)), Screen.width * 0.75f, Screen.height / 6f);
+		Scenes.Size((Texture)Resources.Load(set + "Skip-normal", typeof(Texture2D)), Screen.width / 8f, Screen.height / 12f);
 		managers.AddComponent<MarkManager>();
 		Obj("mark", managers.transform, Vector3.zero).AddComponent<MeshRenderer>();
 		Obj("markError", managers.transform, Vector3.zero).AddComponent<MeshRenderer>();
@@ -225,7 +232,10 @@ public static class RoomBuilder {
 		// One objective of each kind, under the box that shows them; the tutorial's crate is the hidden
 		// one, or else the first.
 		GameObject box = new GameObject("MsgBoxObjective");
-		Scenes.Add<MsgBoxObjective>(box).enabled = false;
+		MsgBoxObjective objectiveBox = Scenes.Add<MsgBoxObjective>(box);
+		objectiveBox.enabled = false;
+		// The panel of the size its code draws (393x196).
+		Scenes.Size(objectiveBox.Panel, 393, 196);
 		GameObject crate = hidden ?? (crates.Count > 0 ? crates[0] : null);
 		List<GameObject> objectives = new List<GameObject>();
 		Vector3 spot = marks.ContainsKey('p') ? marks['p'] : start;

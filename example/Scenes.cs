@@ -33,7 +33,13 @@ public static class Scenes {
 		{ "GUISpriteGO", GUISprites },
 		{ "OnCharTriggerDialog", CharDialog },
 		{ "SpriteTextureLoader", SpriteTextures },
-		{ "Billboard", () => Add<Billboard>("Billboard").cameraToLook = Camera().camera },
+		{ "Billboard", () => Add<Billboard>("Billboard").cameraToLook = TurningCamera().camera },
+		{ "CameraAutoRotate", () => TurningCamera() },
+		{ "PanelSlider", () => {
+			PanelSlider panel = Add<PanelSlider>("PanelSlider");
+			panel.minXValue = -Screen.width / 2f; panel.maxXValue = Screen.width / 2f;
+			panel.minYValue = -Screen.height / 2f; panel.maxYValue = Screen.height / 2f;
+		} },
 		{ "Torch", () => Lamp().AddComponent<Torch>() },
 		{ "Tube", () => { Sounds<SoundListGame>(); Lamp().AddComponent<Tube>(); } },
 		{ "DoorSwitchDeactivator", () => {
@@ -60,7 +66,7 @@ public static class Scenes {
 		Sizes("SceneLevelSelect3D", "SceneLevelSelect3DAndroid", "SceneLevelSelect3DHD", LevelSelect3D);
 		Sizes("SceneWinLevelLD", "SceneWinLevelAndroid", "SceneWinLevelHD", WinLD, WinHD);
 		// Components that need nothing but their own object.
-		foreach (Type t in new[] { typeof(CameraAutoRotate), typeof(MarkerRotator), typeof(PanelSlider), typeof(KoreanStringsTexCleaner),
+		foreach (Type t in new[] { typeof(MarkerRotator), typeof(KoreanStringsTexCleaner),
 				typeof(StrLoader), typeof(OrientationChanger), typeof(StateManager), typeof(TileObject), typeof(TileMainMesh) }) {
 			Type c = t;
 			_table[c.Name] = () => new GameObject(c.Name).AddComponent(c);
@@ -346,7 +352,7 @@ public static class Scenes {
 	static GameObject Box(GameObject go) { Size(Add<MsgBox>(go).backdrop, 338, 154); return go; }
 
 	/// <summary>Placeholder art of the size the real art has on this screen.</summary>
-	static void Size(Texture t, float width, float height) { t.width = (int)width; t.height = (int)height; }
+	public static void Size(Texture t, float width, float height) { t.width = (int)width; t.height = (int)height; }
 
 	/// <summary>The same for art that the code loads from its Resources folder (RD set on screens wider than 480, else LD).</summary>
 	public static void Sized(string path, float width, float height) {
@@ -360,6 +366,14 @@ public static class Scenes {
 	}
 
 	static GameObject Lamp() { GameObject go = Obj("Lamp", null); go.AddComponent<Light>(); return go; }
+
+	/// <summary>The main camera, swinging its yaw from -45 to 45 degrees and back.</summary>
+	static GameObject TurningCamera() {
+		GameObject go = Camera();
+		CameraAutoRotate turn = go.AddComponent<CameraAutoRotate>();
+		turn.startRot = -45; turn.finalRot = 45;
+		return go;
+	}
 
 	/// <summary>The scene's sound table, on the object tagged "SoundList".</summary>
 	static void Sounds<T>() where T : SoundList { Obj("SoundList", "SoundList").AddComponent<T>(); }

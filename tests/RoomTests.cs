@@ -207,6 +207,16 @@ public class RoomTests : IDisposable {
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Fact]
+	public void OnASmallScreenThePlayerWearsTheSmallSprite() {
+		Screen.width = 480; Screen.height = 320;
+		Room("Level1-1", ">]e..");
+		Play("Level1-1");
+		ModuleSprite sprite = GameObject.Find("Player/dude-hd").GetComponent<ModuleSprite>();
+		Assert.Equal("dude", sprite.spriteName);
+		Assert.NotNull(sprite.GetComponent<MeshFilter>().sharedMesh);
+	}
+
 	/// <summary>Runs the dialogue box to its next objective: types the line out, goes on, and closes
 	/// the objective's box.</summary>
 	static void NextObjective() {
