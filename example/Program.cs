@@ -59,7 +59,8 @@ public static class Program {
 		PlayerPrefs.UseFile(prefsFile);
 		Engine.SceneLoader = name => { Scenes.Build(name); Out.WriteLine("scene: " + name); };
 		if (Engine.Levels.Count == 0) Engine.Levels.AddRange(Scenes.Names);
-		if (!BeforeBoot(scene)) {
+		bool pastBoot = !BeforeBoot(scene);
+		if (pastBoot) {
 			ConfigParams.GetLanguage();
 			GamePrefs.LoadPrefs();
 			GameState.LoadSavedGame();
@@ -67,7 +68,7 @@ public static class Program {
 			if (RoomBuilder.IsRoom(scene)) RoomBuilder.StartAt(scene);
 		}
 		Engine.LoadNow(scene);
-		if (!BeforeBoot(scene) && GameObject.FindWithTag("SolnoLioManager") == null) Scenes.SignIn();
+		if (pastBoot && GameObject.FindWithTag("SolnoLioManager") == null) Scenes.SignIn();
 	}
 
 	public static void Frames(int n) { for (int i = 0; i < n && !Application.QuitCalled; i++) Engine.Frame(); }
