@@ -20,6 +20,13 @@ namespace UnityEngine {
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum EventType { Repaint, Layout }
+
+	/// <summary>The GUI event OnGUI is running for: each frame a Layout pass, then the pass that draws and takes input.</summary>
+	public class Event {
+		public EventType type;
+		public static Event current = new Event();
+	}
 
 	public class GUIContent {
 		public string text = "";
@@ -116,12 +123,15 @@ namespace UnityEngine {
 			List<MonoBehaviour> order = new List<MonoBehaviour>(scripts);
 			// Lower depth is in front and takes the input first; ties keep the scripts' order.
 			order = new List<MonoBehaviour>(System.Linq.Enumerable.OrderBy(order, m => m._guiDepth));
-			foreach (MonoBehaviour m in order) {
-				if (m._destroyed || !m.enabled || !m.gameObject._active) continue;
-				_current = m;
-				_skin = null; color = Color.white; backgroundColor = Color.white; contentColor = Color.white; enabled = true; changed = false;
-				_groups.Clear(); _offset = Vector2.zero; _layoutY = 0;
-				Engine.Call(m, "OnGUI", null);
+			foreach (EventType type in new EventType[] { EventType.Layout, EventType.Repaint }) {
+				Event.current.type = type;
+				foreach (MonoBehaviour m in order) {
+					if (m._destroyed || !m.enabled || !m.gameObject._active) continue;
+					_current = m;
+					_skin = null; color = Color.white; backgroundColor = Color.white; contentColor = Color.white; enabled = true; changed = false;
+					_groups.Clear(); _offset = Vector2.zero; _layoutY = 0;
+					Engine.Call(m, "OnGUI", null);
+				}
 			}
 			_current = null;
 		}
@@ -129,6 +139,7 @@ namespace UnityEngine {
 		static Rect Place(Rect r) { return new Rect(r.x + _offset.x, r.y + _offset.y, r.width, r.height); }
 
 		static void Record(string kind, Rect r, string text, Texture tex, GUIStyle style) {
+			if (Event.current.type == EventType.Layout) return;
 			_drawn.Add(new GUIRecord { kind = kind, rect = Place(r), text = text, texture = tex != null ? tex.name : null,
 				style = style != null ? style.name : null, depth = depth });
 		}
@@ -162,6 +173,7 @@ namespace UnityEngine {
 
 		static bool DoButton(Rect r, string text, Texture image, GUIStyle style) {
 			Record("Button", r, text, image, style);
+			if (Event.current.type == EventType.Layout) return false;
 			Rect placed = Place(r);
 			if (!_pressUsed && enabled && Input.GetMouseButtonDown(0) && placed.Contains(Input.GUIMousePosition())) { _pressUsed = true; _pressed = placed; }
 			if (_clickUsed || !enabled || !Input.GetMouseButtonUp(0) || _pressed != placed) return false;
