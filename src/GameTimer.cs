@@ -101,7 +101,7 @@ public class GameTimer : MonoBehaviour
 		{
 			// Moves 20 pixels per second, so the 85-pixel slide from -80 to 5 takes about 4.25
 			// seconds.
-			instance.yPos += Time.deltaTime * 100 * .2f;
+			if (Event.current.type == EventType.Repaint) instance.yPos += Time.deltaTime * 100 * .2f;
 	      
 			if (instance.yPos >= 5)
 			{
@@ -111,7 +111,7 @@ public class GameTimer : MonoBehaviour
 		}
 		else if (instance.hidingBar)
 		{
-			instance.yPos -= Time.deltaTime * 100 * .2f;
+			if (Event.current.type == EventType.Repaint) instance.yPos -= Time.deltaTime * 100 * .2f;
 	     
 			if (instance.yPos < -80) 
 			{

@@ -247,7 +247,7 @@ public class HUDManager : MonoBehaviour
 					
 				case SettState.OPENING:
 					//do the tween
-					accumTime += Time.deltaTime;
+					if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 					// Mathf.Lerp clamps t to 0..1, so the panel cannot overshoot. For example,
 					// with a 600 pixel panel and accumTime 0.5, y = -300.
 					drawPanel((Screen.width >> 1) - (texPanelWidth >> 1), 
@@ -261,7 +261,7 @@ public class HUDManager : MonoBehaviour
 				
 				case SettState.CLOSING:
 					//do the tween
-					accumTime += Time.deltaTime;
+					if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 					drawPanel((Screen.width >> 1) - (texPanelWidth >> 1), 
 						(int)Mathf.Lerp(0, -texPanelHeight, accumTime), false);
 					

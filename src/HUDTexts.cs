@@ -300,7 +300,7 @@ public class HUDTexts : MonoBehaviour {
 				{
 					// _accumTime here counts typing time; it was reset by onOpen, gotoNextLine or
 					// Resume.
-					_accumTime += Time.deltaTime;
+					if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 					if (_accumTime < txtSpeed)
 					{
 						content = Dialog.GetTxt(_curDlgLineNum);
@@ -404,7 +404,7 @@ public class HUDTexts : MonoBehaviour {
 					// test cursor
 					drawCursor((int)(texDlgHudWidth - (texCursor.width) - 0.02f * texDlgHudWidth));
 					
-					typingAccumTime += Time.deltaTime;
+					if (Event.current.type == EventType.Repaint) typingAccumTime += Time.deltaTime;
 					// A tap or the timeout advances; passing typingAccumTime lets gotoNextLine
 					// silence the click sound for automatic advances.
 					if(drawNextButton(Screen.height - butNextPosY) || (typingAccumTime > textTimeout))
@@ -423,7 +423,7 @@ public class HUDTexts : MonoBehaviour {
 				// STATIC holds the empty box for 0.25 seconds before the first line starts typing.
 				drawSkipButton(yPos - butSkipPosY + texDlgHudHeight);
 				
-				_accumTime += Time.deltaTime;
+				if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 				// _onOpened must be set by Open before this state is reached, or the call throws.
 				if (_accumTime > 0.25f)
 				{
@@ -432,7 +432,7 @@ public class HUDTexts : MonoBehaviour {
 				}
 				break;
 		case State.OPENING:
-				_accumTime += Time.deltaTime;
+				if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 				// Slides from fully below the screen up to the resting position over openTime
 				// seconds.
 				yPos = Mathf.Lerp(Screen.height + texDlgHud.height, openedDlgYPos, _accumTime/openTime);
@@ -452,7 +452,7 @@ public class HUDTexts : MonoBehaviour {
 		// Same slide as OPENING, but returns directly to OPENED to continue the current line
 		// without the wait.
 		case State.UNPAUSING:
-				_accumTime += Time.deltaTime;
+				if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 				yPos = Mathf.Lerp(Screen.height + texDlgHud.height, openedDlgYPos, _accumTime/openTime);
 				drawDialogBkg(yPos);
 				drawDialogFore(yPos);
@@ -465,7 +465,7 @@ public class HUDTexts : MonoBehaviour {
 				}
 				break;
 		case State.OPENED_WAIT:
-				_accumTime += Time.deltaTime;
+				if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 				yPos = openedDlgYPos;
 				drawDialogBkg(yPos);
 				drawDialogFore(yPos);
@@ -485,7 +485,7 @@ public class HUDTexts : MonoBehaviour {
 				}
 				break;
 		case State.CLOSING:
-				_accumTime += Time.deltaTime;
+				if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 				yPos = Mathf.Lerp(openedDlgYPos, Screen.height + texDlgHud.height, _accumTime/closeTime);
 				drawDialogBkg(yPos);
 				drawDialogFore(yPos);
@@ -500,7 +500,7 @@ public class HUDTexts : MonoBehaviour {
 		// Same slide as CLOSING but fires no callback and ends in PAUSED, where nothing is drawn
 		// until Resume or ResumeOn.
 		case State.PAUSING:
-				_accumTime += Time.deltaTime;
+				if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 				yPos = Mathf.Lerp(openedDlgYPos, Screen.height + texDlgHud.height, _accumTime/closeTime);
 				drawDialogBkg(yPos);
 				drawDialogFore(yPos);
@@ -708,7 +708,7 @@ public class HUDTexts : MonoBehaviour {
   /// </summary>
   private void drawCursor(int x)
   {
-	cursorAccumTime += Time.deltaTime;
+	if (Event.current.type == EventType.Repaint) cursorAccumTime += Time.deltaTime;
 	if(cursorAccumTime < 0.4f)
 		GUI.DrawTexture(new Rect(x, Screen.height - texCursor.height - 8, 
 			texCursor.width, texCursor.height), texCursor);

@@ -139,7 +139,7 @@ public class LevelSelect : MonoBehaviour
                 GUI.Label(new Rect(6, 6, Screen.width, 40), Strings.Get(StringConsts.MENU_ASYLUMSELECT), gs.GetStyle("mainMenuLabelBigRed"));
 
                 this.backButton.Draw();
-                accumTime += Time.deltaTime;
+                if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 
                 // Each area is drawn the same either way; only the highlighted one also gets the
                 // shine sprite near its lock position.

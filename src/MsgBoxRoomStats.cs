@@ -125,7 +125,7 @@ public class MsgBoxRoomStats : MonoBehaviour
 		// Updates movement
 		if (_state == State.OPENING)
 		{
-			_accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 			msgY = Mathf.Lerp(-texPanel.height, ((Screen.height >> 1) - (texPanel.height >> 1)), _accumTime / openTime);
 
 			if (_accumTime >= openTime)
@@ -137,7 +137,7 @@ public class MsgBoxRoomStats : MonoBehaviour
 		// Closing movement
 		else if (_state == State.CLOSING || _state == State.CANCEL || _state == State.NEXT)
 		{
-			_accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 			msgY = Mathf.Lerp(((Screen.height >> 1) - (texPanel.height >> 1)), -(texPanel.height), _accumTime / openTime);
 
 			// CLOSING only slides the panel out and disables it, with no callback. CANCEL and NEXT

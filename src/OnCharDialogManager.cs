@@ -43,7 +43,7 @@ public class OnCharDialogManager : MonoBehaviour {
 				if(_dialogEntry[i].initialDelay == 0.0f)
                 {
 					// Time counts only after the initial delay has run out.
-					_dialogEntry[i].accumTime += Time.deltaTime;
+					if (Event.current.type == EventType.Repaint) _dialogEntry[i].accumTime += Time.deltaTime;
 					
 					// If it's still time to show this text
 					if (_dialogEntry[i].accumTime < _dialogEntry[i].timeout)
@@ -88,7 +88,7 @@ public class OnCharDialogManager : MonoBehaviour {
 				}
 				else
 				{
-					_dialogEntry[i].initialDelay -= Time.deltaTime;
+					if (Event.current.type == EventType.Repaint) _dialogEntry[i].initialDelay -= Time.deltaTime;
 					// Clamped to exactly 0 because the branch above tests for equality with 0.
 					if(_dialogEntry[i].initialDelay < 0.0f)
 						_dialogEntry[i].initialDelay = 0.0f;

@@ -98,11 +98,10 @@ public class RoomIcon {
 					drawMedal();
 				}
 				
-				// The callback fires after 0.3 seconds of draw-time deltas. OnGUI can run more
-				// than once per frame, each adding Time.deltaTime, so the real delay can be
-				// shorter. The state returns to IDLE before the call, so each click fires exactly
-				// once.
-				accumTime += Time.deltaTime;
+				// The callback fires after 0.3 seconds, counted in the Repaint pass only, as OnGUI
+				// runs more than once per frame. The state returns to IDLE before the call, so each
+				// click fires exactly once.
+				if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 				if( accumTime >= CLICK_DELAY){
 					status = eSTATUS.IDLE;
 					if( fnCb != null){

@@ -151,7 +151,9 @@ public class FlowTests {
 	public void TheSettingsPanelSetsVolumesAndModeShowsTheHelpAndConfirmsResetAndExits() {
 		Room("Level1-3");
 		Tap("settings");
-		Program.Frames(60);
+		Program.Frames(25);
+		Assert.True(GUI.Drawn.First(r => r.text == "Settings").rect.y < 0, "the panel slid in faster than its second");
+		Program.Frames(35);
 		GUIRecord[] volumes = GUI.Drawn.Where(r => r.style == "invisibleButton").ToArray();
 		ClickMiddle(volumes[1]);
 		ClickMiddle(volumes[3]);
