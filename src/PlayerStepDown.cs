@@ -116,14 +116,15 @@ public class PlayerStepDown {
 			}
 			break;
 		case SteppingStatus.WALK:
-			// Both the landing and WALK check t against 0.7. Whether the finish fires on the
-			// landing frame or later depends on when the next Update runs.
-			if (t >= 0.7){
+			// The landing walk runs from the landing point to the target from t 0.7 to 1.
+			if (t >= 1f){
 				_playerTransform.position = _toPos;
 				if (_onFinish != null){
 					_onFinish.Invoke(this);
 					_onFinish = null;
 				}
+			}else{
+				_playerTransform.position = Vector3.Lerp(_fromPos, _toPos, (t - 0.7f) / (1f - 0.7f));
 			}
 			break;
 		}

@@ -82,17 +82,22 @@ public class RoomTests : IDisposable {
 		ConfigParams.gameSpeedNormal = true;
 		Program.Frames(300);
 		Program.TapCell(0, 0);
-		float last = Player.transform.position.y, maxStep = 0, highest = 0;
+		Vector3 lastPos = Player.transform.position;
+		float last = lastPos.y, maxStep = 0, highest = 0, maxSlide = 0;
 		for (int i = 0; i < 150; i++) {
 			Engine.Frame();
 			float y = Player.transform.position.y;
 			maxStep = Mathf.Max(maxStep, Mathf.Abs(y - last));
 			highest = Mathf.Max(highest, y);
+			// Landed, the player walks the rest of the way to the cell's centre.
+			if (y == 0 && last == 0) maxSlide = Mathf.Max(maxSlide, Vector3Util.DistanceXZ(Player.transform.position, lastPos));
 			last = y;
+			lastPos = Player.transform.position;
 		}
 		Assert.True(At(Player, 0, 0));
 		Assert.True(highest > 40);
 		Assert.True(maxStep < 15, "the height jumped by " + maxStep);
+		Assert.True(maxSlide < 5, "the player slid by " + maxSlide);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -345,4 +350,5 @@ public class RoomTests : IDisposable {
 		Assert.Equal("Level1-2", Application.loadedLevelName);
 		Assert.Empty(Engine.Errors);
 	}
+
 }
