@@ -147,9 +147,9 @@ public class PlayerMover : MonoBehaviour {
 							Vector3 last = _path[_curNode - 1];
 							_playerTransform.position = new Vector3(last.x, last.y, last.z);
 							GoBreath();
+							_path = null;
 							notifyGoalReached();
 						}
-						_path = null;
 					}
 				}else{
 					_playerTransform.position = _playerTransform.position + _translationDir * speed * Time.deltaTime;
@@ -213,8 +213,10 @@ public class PlayerMover : MonoBehaviour {
 
 	void notifyGoalReached(){
 		if (_reachGoalNotification != null){
-			_reachGoalNotification.Invoke(this);
+			// Cleared before the call, so a move that the callback starts keeps its own notification.
+			EventNotification notification = _reachGoalNotification;
 			_reachGoalNotification = null;
+			notification.Invoke(this);
 		}
 	}
 
@@ -421,13 +423,13 @@ public class PlayerMover : MonoBehaviour {
 
 	public bool MoveTo(Vector3 pnt, EventNotification notification){
 		stopIdleSounds();
-		_reachGoalNotification = notification;
 		speed = DEF_SPEED;
 		StopIdle();
 		// Returns false and leaves the player idle when TileManager finds no path; the
-		// notification stays stored.
+		// notification is kept only for a move that starts.
 		Vector3[] solution = TileManager.GetSolution(pnt);
 		if (solution != null){
+			_reachGoalNotification = notification;
 			MoveTo(solution);
 			return true;
 		}
@@ -440,9 +442,10 @@ public class PlayerMover : MonoBehaviour {
 		speed = DEF_SPEED;
 		StopIdle();
 		_curNode = 0;
-		// An empty path sets no heading; the next FixedUpdate ends the move at once.
-		if (_curNode < _path.Length)
-			headTo(_path[_curNode]);
+		// An empty path heads for where the player stands, so the next FixedUpdate ends the move at once.
+		if (_curNode == _path.Length)
+			_path = new Vector3[]{ transform.position };
+		headTo(_path[_curNode]);
 	}
 
 	public void Stop(){

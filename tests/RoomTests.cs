@@ -351,4 +351,33 @@ public class RoomTests : IDisposable {
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Fact]
+	public void AnUnreachablePushLeavesTheNextPushToEndBehindItsCrate() {
+		Room("Level1-1", ">]ec..#...", "#.....#.c.", "#.....#...");
+		Play("Level1-1");
+		Program.TapObject("Crate2");
+		Program.TapCell(1, 9);
+		Assert.NotNull(GameObject.Find("markError"));
+		GameObject crate = GameObject.Find("Crate1");
+		Program.TapObject("Crate1");
+		Program.TapCell(0, 5);
+		Until(() => At(crate, 0, 5) && InputStateManager.GetInstace().GetState() == InputState2.DEFAULT, 400);
+		Program.Frames(100);
+		Assert.True(At(crate, 0, 5));
+		Assert.True(At(Player, 0, 4));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AMoveStartedWhenTheLastEndsReportsItsOwnEndEvenOnAnEmptyPath() {
+		Room("Level1-1", ">]e..");
+		Play("Level1-1");
+		PlayerMover mover = Player.GetComponent<PlayerMover>();
+		bool ended = false;
+		Assert.True(TileManager.MovePlayerTo(TileManager.GetWorldPosAtRowCol(0, 4), s => mover.MoveTo(new Vector3[0], t => ended = true)));
+		Until(() => ended, 200);
+		Assert.True(ended);
+		Assert.True(At(Player, 0, 4));
+		Assert.Empty(Engine.Errors);
+	}
 }
