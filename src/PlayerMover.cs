@@ -306,6 +306,7 @@ public class PlayerMover : MonoBehaviour {
 			goalReached = true;
 			GoBreath();
 			_moveType = MoveType.IDLE;
+			_callEnter = false;
 			notifyGoalReached();
 		}
 	}

@@ -369,6 +369,21 @@ public class RoomTests : IDisposable {
 	}
 
 	[Fact]
+	public void AWalkCancelledBetweenTwoStepsLeavesTheNextWalkWhole() {
+		Room("Level1-1", "..##", ".^e]>");
+		Play("Level1-1");
+		Program.TapCell(1, 0);
+		Program.Frames(8);
+		Program.Click(900, 700);
+		Until(() => InputStateManager.GetInstace().GetState() == InputState2.DEFAULT, 200);
+		Assert.True(At(Player, 1, 1));
+		Program.TapCell(0, 0);
+		Until(() => At(Player, 0, 0) && InputStateManager.GetInstace().GetState() == InputState2.DEFAULT, 300);
+		Assert.True(At(Player, 0, 0));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AMoveStartedWhenTheLastEndsReportsItsOwnEndEvenOnAnEmptyPath() {
 		Room("Level1-1", ">]e..");
 		Play("Level1-1");
