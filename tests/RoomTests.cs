@@ -82,17 +82,22 @@ public class RoomTests : IDisposable {
 		ConfigParams.gameSpeedNormal = true;
 		Program.Frames(300);
 		Program.TapCell(0, 0);
-		float last = Player.transform.position.y, maxStep = 0, highest = 0;
+		Vector3 lastPos = Player.transform.position;
+		float last = lastPos.y, maxStep = 0, highest = 0, maxSlide = 0;
 		for (int i = 0; i < 150; i++) {
 			Engine.Frame();
 			float y = Player.transform.position.y;
 			maxStep = Mathf.Max(maxStep, Mathf.Abs(y - last));
 			highest = Mathf.Max(highest, y);
+			// Landed, the player walks the rest of the way to the cell's centre.
+			if (y == 0 && last == 0) maxSlide = Mathf.Max(maxSlide, Vector3Util.DistanceXZ(Player.transform.position, lastPos));
 			last = y;
+			lastPos = Player.transform.position;
 		}
 		Assert.True(At(Player, 0, 0));
 		Assert.True(highest > 40);
 		Assert.True(maxStep < 15, "the height jumped by " + maxStep);
+		Assert.True(maxSlide < 5, "the player slid by " + maxSlide);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -343,6 +348,51 @@ public class RoomTests : IDisposable {
 		Program.TapCell(2, 2);
 		Until(() => Application.loadedLevelName == "Level1-2", 1200);
 		Assert.Equal("Level1-2", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AnUnreachablePushLeavesTheNextPushToEndBehindItsCrate() {
+		Room("Level1-1", ">]ec..#...", "#.....#.c.", "#.....#...");
+		Play("Level1-1");
+		Program.TapObject("Crate2");
+		Program.TapCell(1, 9);
+		Assert.NotNull(GameObject.Find("markError"));
+		GameObject crate = GameObject.Find("Crate1");
+		Program.TapObject("Crate1");
+		Program.TapCell(0, 5);
+		Until(() => At(crate, 0, 5) && InputStateManager.GetInstace().GetState() == InputState2.DEFAULT, 400);
+		Program.Frames(100);
+		Assert.True(At(crate, 0, 5));
+		Assert.True(At(Player, 0, 4));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AWalkCancelledBetweenTwoStepsLeavesTheNextWalkWhole() {
+		Room("Level1-1", "..##", ".^e]>");
+		Play("Level1-1");
+		Program.TapCell(1, 0);
+		Program.Frames(8);
+		Program.Click(900, 700);
+		Until(() => InputStateManager.GetInstace().GetState() == InputState2.DEFAULT, 200);
+		Assert.True(At(Player, 1, 1));
+		Program.TapCell(0, 0);
+		Until(() => At(Player, 0, 0) && InputStateManager.GetInstace().GetState() == InputState2.DEFAULT, 300);
+		Assert.True(At(Player, 0, 0));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AMoveStartedWhenTheLastEndsReportsItsOwnEndEvenOnAnEmptyPath() {
+		Room("Level1-1", ">]e..");
+		Play("Level1-1");
+		PlayerMover mover = Player.GetComponent<PlayerMover>();
+		bool ended = false;
+		Assert.True(TileManager.MovePlayerTo(TileManager.GetWorldPosAtRowCol(0, 4), s => mover.MoveTo(new Vector3[0], t => ended = true)));
+		Until(() => ended, 200);
+		Assert.True(ended);
+		Assert.True(At(Player, 0, 4));
 		Assert.Empty(Engine.Errors);
 	}
 }
