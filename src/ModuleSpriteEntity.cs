@@ -251,8 +251,8 @@ public class ModuleSpriteEntity {
 	}
 	
 	/// <summary>
-	/// Images must be added in index order. On a failed lookup the cursor does not advance, so the
-	/// next call overwrites the same slot while the name is still kept in bitmapNames.
+	/// Images must be added in index order. A failed lookup leaves its slot null and the cursor still
+	/// advances, so each slot keeps the image number of its name in bitmapNames.
 	/// </summary>
 	public bool SetImage(string bitmapFilename, Color ck)
 	{
@@ -264,12 +264,11 @@ public class ModuleSpriteEntity {
 		
 		// Color is a struct passed by value, so this change is not seen by the caller, and ck is
 		// not used further.
-		ck.a = 255;
+		ck.a = 1f;
 		_materialList[_lastImageNumAdded] = MaterialDictionary.GetMaterial(bitmapFilename);
-		if (_materialList[_lastImageNumAdded] == null) {
+		if (_materialList[_lastImageNumAdded++] == null) {
 			return false;
 		}
-		_lastImageNumAdded++;
 		
 		return true;
 	}
@@ -341,7 +340,8 @@ public class ModuleSpriteEntity {
 	}
 	
 	public Texture GetTexture(int idx) {
-		if (_materialList[idx] == null) {
+		// A size-only module has image number -1 and no texture.
+		if (idx < 0 || _materialList[idx] == null) {
 			return null;
 		}
 		return _materialList[idx].mainTexture;

@@ -70,4 +70,28 @@ public class StringsTests {
 		Assert.Equal(0, anim.FrameList[0].FrameIndex);
 		Assert.Equal(5, anim.FrameList[0].Time);
 	}
+
+	// An image missing from the material dictionary keeps its slot, and a size-only module has no
+	// image, so meshes build around it.
+	[Fact]
+	public void AuroraSpriteImagesKeepTheirNumbersAndSizeOnlyModulesBuild() {
+		string dir = Path.Combine(Path.GetTempPath(), "sprites-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Sprites"));
+		File.WriteAllText(Path.Combine(dir, "Sprites", "pair.txt"), string.Join("\n", new[] {
+			"/*SPRITE*/", "\t// Images: 2", "\t// Modules: 2", "\t// Frames: 1", "\t// Anims: 0",
+			"IMAGE 0x0000 \"gone.png\" TRANSP 0x00FF00FF", "IMAGE 0x0001 \"pair.png\" TRANSP 0x00FF00FF",
+			"MODULES", "{", "MD 0x1000 MD_IMAGE 1 0 0 16 16 \"body\"", "MD 0x1001 MD_RECT 0 8 8 \"area\"", "}",
+			"FRAME \"f\" // Index = 0, FModules = 2", "{", "0x2000", "FM 0x1000 0 0", "FM 0x1001 0 0", "}" }));
+		Resources.Folders.Add(dir);
+		MaterialDictionary dic = new GameObject("AuroraSpriteManager").AddComponent<MaterialDictionary>();
+		dic.spriteMat = new[] { Material.Placeholder("pair") };
+		dic.spriteMat[0].mainTexture = Texture.Placeholder("pair");
+
+		ModuleSpriteEntity mse = AuroraSpriteParser.FromFile("Sprites/pair.sprite");
+
+		Assert.Null(mse.GetTexture(0));
+		Assert.Equal("pair", mse.GetTexture(1).name);
+		mse.GenerateMeshes();
+		Assert.Equal(8, mse.GetMeshOfFrame(0).vertices.Length);
+	}
 }
