@@ -28,14 +28,14 @@ public class GUISpriteGO : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// OnGUI can run several times per frame, and each call adds deltaTime, so the rate may run
-	/// faster than fps.
+	/// OnGUI runs several times per frame; only the repaint pass adds deltaTime, so the rate is fps.
 	/// </summary>
 	void OnGUI () {
 		
 		if (isPlaying)
 		{
-	        accumTime += Time.deltaTime;
+	        if (Event.current.type == EventType.Repaint)
+	        	accumTime += Time.deltaTime;
 		
 			if (accumTime >= (1.0f / fps))
 			{

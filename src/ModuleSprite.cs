@@ -4,8 +4,8 @@ using UnityEngine;
 public class ModuleSprite : MonoBehaviour {
 	public delegate void SpriteEventHandler(object sender, string animName);
     /// <summary>
-    /// Cleared right after it fires and on every Play with a callback, so a handler runs at most
-    /// once per play.
+    /// Cleared just before it fires and on every Play with a callback, so a handler runs at most
+    /// once per play, and a handler may register the next one with Play.
     /// </summary>
     public event ModuleSprite.SpriteEventHandler EventFinishAnimation;
 
@@ -92,8 +92,9 @@ public class ModuleSprite : MonoBehaviour {
 						Stop();
 
 						if (EventFinishAnimation != null) {
-                        	EventFinishAnimation(this, _currentAnim.Name);
+							SpriteEventHandler cb = EventFinishAnimation;
 							EventFinishAnimation = null;
+                        	cb(this, _currentAnim.Name);
                     	}
 					} else {
 						// The remainder carries into the next frame so overshoot is not lost, e.g.
@@ -115,8 +116,9 @@ public class ModuleSprite : MonoBehaviour {
 								}						
 								Stop();
 								if (EventFinishAnimation != null) {
-                                	EventFinishAnimation(this, _currentAnim.Name);
+									SpriteEventHandler cb = EventFinishAnimation;
 									EventFinishAnimation = null;
+                                	cb(this, _currentAnim.Name);
                             	}
 							}
 						}
@@ -282,14 +284,12 @@ public class ModuleSprite : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Returns true without loading when no animation is set yet, or when the name already matches,
-	/// so the running animation keeps its timing.
+	/// Returns true without restarting when the name already matches, so the running animation
+	/// keeps its timing; otherwise, also when no animation is set yet, it sets the animation.
 	/// </summary>
 	public bool SetAnimIfNotCur(string animName) {
-		if (_currentAnim != null) {
-			if (_currentAnim.Name != animName) {
-				return SetAnim(animName);
-			}
+		if (_currentAnim == null || _currentAnim.Name != animName) {
+			return SetAnim(animName);
 		}
 
 		return true;

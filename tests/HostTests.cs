@@ -249,4 +249,32 @@ public class HostTests {
 		Assert.Equal(new[] { "SceneMenuBuy", "SceneMenuDemo", "SceneMenuHD" }, Engine.LoadedScenes);
 		Assert.Empty(Engine.Errors);
 	}
+
+	// OnGUI runs for a layout and a repaint pass each frame; the 2 fps sprite steps once in 0.6 s.
+	[Fact]
+	public void TheGUISpriteSceneAnimatesAtItsFps() {
+		Program.Start(null, "GUISpriteGO");
+		Program.Frames(30);
+		Assert.Equal(1, GameObject.Find("GUISprite").GetComponent<GUISpriteGO>().curFrame);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// The loaded player's sprite plays an animation asked for before any other, and a finish handler
+	// that plays the next one with its own handler has that one called too.
+	[Fact]
+	public void TheLoadedPlayerSpritePlaysItsFirstAnimationAndChainsFinishHandlers() {
+		Program.Start(null, "SpriteTextureLoader");
+		Program.Frames(3);
+		ModuleSprite sprite = GameObject.Find("Player/dude-hd").GetComponent<ModuleSprite>();
+		var finished = new System.Collections.Generic.List<string>();
+		Assert.True(sprite.SetAnimIfNotCur("WALK_SW"));
+		sprite.Play(false, false, (s, anim) => {
+			finished.Add(anim);
+			sprite.SetAnim("WALK_NE");
+			sprite.Play(false, false, (s2, anim2) => finished.Add(anim2));
+		});
+		Program.Frames(20);
+		Assert.Equal(new[] { "WALK_SW", "WALK_NE" }, finished);
+		Assert.Empty(Engine.Errors);
+	}
 }
