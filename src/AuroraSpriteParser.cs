@@ -285,14 +285,14 @@ public class AuroraSpriteParser
         string str = words[2].Substring(1, (words[2].Length - 2));
         long mask = StringUtil.ConvertToHex(words[4]);
 
-        // Splits the mask into 8-bit channels with alpha highest; for example, 0x80FF0000 gives
-        // a=128, r=255, g=0, b=0.
+        // Splits the mask into 8-bit channels with alpha highest, each scaled to 0..1 for Color;
+        // for example, 0x80FF0000 gives a=128, r=255, g=0, b=0.
         int a = (int)((0xFF000000 & mask) >> 24);
         int r = (int)((0x00FF0000 & mask) >> 16);
         int g = (int)((0x0000FF00 & mask) >> 8);
         int b = (int)(0x000000FF & mask);
 
-        Color color = new Color(r, g, b, a);
+        Color color = new Color(r / 255f, g / 255f, b / 255f, a / 255f);
         obj.SetImage(FileUtil.ExtraceFileExt(FileUtil.GetFileName(str)), color);			
     }
 	

@@ -117,14 +117,14 @@ public class GUISprite {
 	}
 	
 	/// <summary>
-	/// Always restarts at frame 0, also when inReverse is set.
+	/// Always restarts at the first frame, or at the last when inReverse is set.
 	/// </summary>
 	public void Play(bool loop, OnAnimationFinish cb) {
 		enabled = true;
 		isPlaying = true;
 		isLooped = loop;
 		accumTime = 0.0f;
-		curFrame = 0;
+		curFrame = inReverse ? sprMgm.frameCount - 1 : 0;
 		_cbOnFinish = cb;
 	}
 	
