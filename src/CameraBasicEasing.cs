@@ -21,7 +21,7 @@ public class CameraBasicEasing : MonoBehaviour
          accumTime += Time.deltaTime;
 
          // The lerp direction flips with movingUp so the camera swings between minY and maxY.
-         float desiredY = Mathf.Lerp( movingUp ? minY : maxY, movingUp ? maxY : minY, accumTime/10);
+         float desiredY = Mathf.Lerp( movingUp ? minY : maxY, movingUp ? maxY : minY, accumTime/switchTime);
          transform.position = new Vector3( transform.position.x, desiredY, transform.position.z);
 
          transform.LookAt(targetPos);

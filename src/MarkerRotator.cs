@@ -5,11 +5,10 @@ public class MarkerRotator : MonoBehaviour
 	
 	void Update()
 	{
-		// Spins at roughly 100 degrees per second around Y. The current X and Z Euler angles are
-		// passed in again as extra rotation each frame.
+		// Spins at roughly 100 degrees per second around its Y axis.
 		gameObject.transform.Rotate(new Vector3(
-			gameObject.transform.rotation.eulerAngles.x,
+			0,
 			Time.deltaTime*100,
-			gameObject.transform.rotation.eulerAngles.z));
+			0));
 	}
 }

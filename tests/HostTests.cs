@@ -249,4 +249,33 @@ public class HostTests {
 		Assert.Equal(new[] { "SceneMenuBuy", "SceneMenuDemo", "SceneMenuHD" }, Engine.LoadedScenes);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void TheMapCameraEasesAllTheWayBetweenItsHeightsWithoutAJumpAtTheTurn() {
+		Program.Start(null, "SceneLevelSelect3DHD");
+		Program.Frames(1);
+		float last = Camera.main.transform.position.y, maxStep = 0, highest = last;
+		for (int i = 0; i < 400; i++) {
+			Engine.Frame();
+			float y = Camera.main.transform.position.y;
+			maxStep = Mathf.Max(maxStep, Mathf.Abs(y - last));
+			highest = Mathf.Max(highest, y);
+			last = y;
+		}
+		Assert.True(highest > 1.29f, "the camera rose only to " + highest);
+		Assert.True(maxStep < 0.01f, "the camera jumped by " + maxStep);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ATiltedMarkerSpinsAboutItsOwnAxisWithoutTumbling() {
+		Program.Start(null, "MarkerRotator");
+		Transform marker = GameObject.Find("MarkerRotator").transform;
+		marker.rotation = Quaternion.Euler(30, 0, 0);
+		Vector3 up = marker.up, forward = marker.forward;
+		Program.Frames(60);
+		Assert.True(Vector3.Angle(up, marker.up) < 0.5f, "the marker's axis moved by " + Vector3.Angle(up, marker.up));
+		Assert.True(Vector3.Angle(forward, marker.forward) > 90f);
+		Assert.Empty(Engine.Errors);
+	}
 }
