@@ -23,8 +23,6 @@ public class Layers {
 	public const int ObstacleNum = 25;
 
 	public static int GetAllExcept(int layer){
-		// Masks only bits 0 to 15, so all the game layers from 20 up are cleared too, not just the
-		// one given.
-		return 65535 & ~layer;
+		return ~layer;
 	}
 }
