@@ -72,8 +72,8 @@ public class Crate : InteractiveObject {
 			else
 				base.gameObject.renderer.material = CrateMaterialManager.GetMaterial(crateType, CrateState.ONPLATE);
 			
-			// Unselecting walks TileSelection, which may hold tiles and goal triggers; crates
-			// added there are skipped by this loop.
+			// Unselecting walks TileSelection, which may hold tiles, goal triggers and crates whose
+			// ceiling the scan marked.
 			for (object io = TileSelection.GetFirst(); io != null; io = TileSelection.GetNext()) {
 				Tile t = io as Tile;
 				if (t != null) {
@@ -82,6 +82,10 @@ public class Crate : InteractiveObject {
 					CrateGoalTrigger cgt = io as CrateGoalTrigger;
 					if (cgt != null) {
 						cgt.Select(false);
+					}
+					Crate cr = io as Crate;
+					if (cr != null) {
+						cr.SelectCeil(false);
 					}
 				}
 			}
@@ -198,6 +202,7 @@ public class Crate : InteractiveObject {
 							CrateGoalTrigger cgt = hit.transform.gameObject.GetComponent(typeof(CrateGoalTrigger)) as CrateGoalTrigger;
 							if (cgt != null) {
 								cgt.Select(true);
+								TileSelection.Add(cgt);
 							}
 						}
 					}
@@ -380,11 +385,11 @@ public class Crate : InteractiveObject {
 		// A counter, not a flag, so overlapping plates are tracked; state changes only when the
 		// count crosses zero.
 		onPlateCounter += (val ? 1 : -1);
-		if (onPlateCounter <= 0) {
+		if (!val && onPlateCounter == 0) {
 			base.gameObject.renderer.material = CrateMaterialManager.GetMaterial(crateType, CrateState.NORMAL);
 			SoundManager.PlaySound(Sound.CRATE_LEAVING_PLATE);
 		}
-		else {
+		else if (val && onPlateCounter == 1) {
 			base.gameObject.renderer.material = CrateMaterialManager.GetMaterial(crateType, CrateState.ONPLATE);
 			SoundManager.PlaySound(Sound.CRATE_ON_PLATE);
 		}

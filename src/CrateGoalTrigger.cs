@@ -65,7 +65,11 @@ public class CrateGoalTrigger : MonoBehaviour {
 		if(co!=null && co.crateType == plateForCrate){
 			GoalManager.SetCrateOnGoal(false);
 			gameObject.renderer.enabled = true;
+			if(marker!=null){
+				marker.renderer.enabled = false;
+			}
 			co.SetOnPlate(false);
+			notifyingEvent = false;
 		}
 	}
 
