@@ -185,6 +185,7 @@ public class InGameDoor : MonoBehaviour
 					this.rightSheetXPos = (float)Screen.width + (float)num;
 					// NONE stops all movement; the sheets stay off screen until GetIn is called.
 					this._state = InGameDoor.State.NONE;
+					SoundManager.StopSound(this.sndMovingId);
 					if (this._cb != null)
 					{
 						this._cb();
@@ -235,6 +236,7 @@ public class InGameDoor : MonoBehaviour
 					this.topSheetYPos = (float)(-(float)height);
 					this.botSheetYPos = (float)Screen.height;
 					this._state = InGameDoor.State.NONE;
+					SoundManager.StopSound(this.sndMovingId);
 					if (this._cb != null)
 					{
 						this._cb();

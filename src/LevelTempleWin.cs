@@ -73,12 +73,11 @@ public class LevelTempleWin : MonoBehaviour
         {
             triggerMusic = false;
             SoundManager.PlayMusic(2);
-            // The extra sound plays only when the unlock call returns true.
+            // The unlock sound plays only when the unlock call returns true.
             if (SolnoLio.UnlockAchievement("ACH06_RD", StringConsts.ACH_UNLOCKED))
             {
                 SoundManager.PlaySound(4);
             }
-            SoundManager.PlaySound(4);
         }
     }
 

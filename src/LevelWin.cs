@@ -94,6 +94,7 @@ public class LevelWin : MonoBehaviour
                 if (GameState.LastEvent == GameEvent.WON_THE_GAME_FOR_FIRST_TIME) {
                     SoundManager.PlaySound(SoundManager.AUDIO_WON_EVENT);
                     msgBox.Show(Strings.Get(StringConsts.UNLOCK_BUDDY_CHALLENGE), new OnMsgBoxUnLockEvent(OnFinalMsgBoxClosed));
+                    showGameOver = false;
                 } else {
                     Application.LoadLevel(ConfigParams.SceneMainMenu);
                 }

@@ -38,7 +38,7 @@ public class SoundListGame : SoundList {
 		new SoundProp (SND_NIGHTAMBIENT_CREEPY, "creepymansion-sound1", 1, 80),
 		new SoundProp (SND_NIGHTAMBIENT_CREEPY2, "creepymansion-sound2", 1, 80),
 		new SoundProp (SND_NIGHTAMBIENT_PRISON, "prison-sound1", 1, 80),
-		new SoundProp (SND_NIGHTAMBIENT_PRISON2, "prison-sound1", 1, 80),
+		new SoundProp (SND_NIGHTAMBIENT_PRISON2, "prison-sound2", 1, 80),
 		new SoundProp (SND_NIGHTAMBIENT_TESLA, "tesla-sound1", 1, 80),
 		new SoundProp (SND_NIGHTAMBIENT_TESLA2, "tesla-sound2", 1, 80),
 		new SoundProp (SND_NIGHTAMBIENT_FCC, "tesla-sound1", 1, 80),
