@@ -31,15 +31,17 @@ public class OccludedObjs {
 	
 	public static void Occlude() {
 		Texture runningTex;
+		Color runningColor;
 		BoxCollider bc;
 		foreach (GameObject go in gos) {
 			// put in transparent mode
 			runningTex = go.renderer.material.mainTexture;
+			runningColor = go.renderer.material.color;
 			// A new material each call; the stored originals are left alone, so UnOcclude can
 			// restore them.
 			go.renderer.material = new Material(Shader.Find("Transparent/Diffuse"));
 			go.renderer.material.mainTexture = runningTex;
-			go.renderer.material.color = new Color(go.renderer.material.color.r, go.renderer.material.color.g, go.renderer.material.color.b, ALPHA_VALUE);
+			go.renderer.material.color = new Color(runningColor.r, runningColor.g, runningColor.b, ALPHA_VALUE);
 			// settup collider
 			bc = go.collider as BoxCollider;
 			if (bc != null) {

@@ -68,6 +68,7 @@ public class TileSelection
     public static void DebugShow(){
         for(int i=0; i<_selTiles.Count; i++) {
 			Tile ts = _selTiles[i] as Tile;
+			if (ts == null) continue;
             Debug.Log(string.Format("Tile: {0} - {1}",ts.row, ts.col));
 		}
 	}
