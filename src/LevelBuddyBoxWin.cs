@@ -74,10 +74,9 @@ public class LevelBuddyBoxWin : MonoBehaviour
 		{
 			triggerMusic = false;
 			SoundManager.PlayMusic(2);
-			// Sound 4 plays once always, and a second time when the unlock call returns true.
+			// The unlock sound plays only when the unlock call returns true.
 			if (SolnoLio.UnlockAchievement("ACH05_RD", StringConsts.ACH_UNLOCKED))
 				SoundManager.PlaySound(4);
-			SoundManager.PlaySound(4);
 		}
     }
 
