@@ -51,7 +51,7 @@ public class MainMenuOption
 
 	public bool Enabled
 	{
-		get { return status == eSTATUS.DISABLED; }
+		get { return status == eSTATUS.IDLE || status == eSTATUS.CLICKED; }
 		set {
 			if (value)
 			{

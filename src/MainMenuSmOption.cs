@@ -50,7 +50,7 @@ public class MainMenuSmOption
 
 	public bool Enabled
 	{
-		get { return status == eSTATUS.DISABLED; }
+		get { return status == eSTATUS.IDLE || status == eSTATUS.CLICKED; }
 		set {
 			if (value)
 			{
