@@ -76,7 +76,7 @@ public class Options : MonoBehaviour {
 		GUI.Label(new Rect(4,0, Screen.width,40), Strings.Get(StringConsts.MENU_OPTIONS), this.gs.GetStyle("mainMenuLabelBigRedBkg"));
 		GUI.Label(new Rect(6,2, Screen.width,40), Strings.Get(StringConsts.MENU_OPTIONS), this.gs.GetStyle("mainMenuLabelBigRed"));
 		
-		backButton.Draw();
+		backButton.Draw(_menuState == State.NORMAL);
 		
 		int x=20, y=19;
 		

@@ -86,7 +86,7 @@ public class OptionsHD : MonoBehaviour {
 		StringUtil.DrawLabel(new Rect(6.0f, 2.0f, Screen.width, labelSize), StringConsts.MENU_OPTIONS, gs.GetStyle("mainMenuLabelBigHD"), gs.GetStyle("mainMenuLabelBigHDBkg"));
 
 		if(backButton != null){
-			backButton.Draw();
+			backButton.Draw(_menuState == State.NORMAL);
 		}
 		
 		// Clicks work only in NORMAL. While the erase box or the loading screen is up, the four
