@@ -490,7 +490,7 @@ public class MainMenu : MonoBehaviour {
 						GUI.DrawTexture(new Rect((Screen.width >> 1) - (texWasInAppPurchased.width >> 1), buyButton.GetY2Pos() + 10, texWasInAppPurchased.width, texWasInAppPurchased.height), texWasInAppPurchased);
 						// The invisible button is 1.5 times the texture's height, so it also
 						// catches taps just below the image.
-						if(GUI.Button(new Rect((Screen.width >> 1) - (texWasInAppPurchased.width >> 1), buyButton.GetY2Pos() + 10, texWasInAppPurchased.width, texWasInAppPurchased.height * 1.5f), string.Empty, gs.GetStyle("InvisibleButton")) && !isShowingMsgBox) {
+						if(GUI.Button(new Rect((Screen.width >> 1) - (texWasInAppPurchased.width >> 1), buyButton.GetY2Pos() + 10, texWasInAppPurchased.width, texWasInAppPurchased.height * 1.5f), string.Empty, gs.GetStyle("InvisibleButton")) && !isShowingMsgBox && !showNetworkUsageDialog) {
 							SoundManager.PlaySound(0);
 							isLoading = true;
 							Application.LoadLevel(ConfigParams.SceneBuyFullGame);
@@ -498,7 +498,7 @@ public class MainMenu : MonoBehaviour {
 					}
 				}
 				
-				miMoreGames.Draw(_menuState == State.NORMAL);
+				miMoreGames.Draw(_menuState == State.NORMAL && !showNetworkUsageDialog && !isShowingMsgBox);
 				
 				if (!ConfigParams.DEMOVERSION) {
 					miExtras.Draw(_menuState == State.NORMAL && !showNetworkUsageDialog);
@@ -513,7 +513,7 @@ public class MainMenu : MonoBehaviour {
 					} else {
 						GUI.DrawTexture(new Rect(10, 10, texOpenFeint.width, texOpenFeint.height), texOpenFeint);
 						if (GUI.Button(new Rect(10, 10, texOpenFeint.width, texOpenFeint.height), string.Empty, gs.GetStyle("InvisibleButton"))) {
-							if (!isShowingMsgBox) {
+							if (!isShowingMsgBox && !showNetworkUsageDialog) {
 								SoundManager.PlaySound(0);
 								SolnoLio.OpenDashboard(onDashboardClosed);
 							}
