@@ -247,6 +247,7 @@ public class FlowTests {
 		Open("Options");
 		Tap("Erase progress");
 		Tap("Yes");
+		Program.Frames(1);
 		Tap("backArrow");
 		Program.Frames(30);
 		Tap("Play");

@@ -96,6 +96,7 @@ public class HostTests {
 		Tap("Erase progress");
 		Tap("Reset achievements");
 		Tap("Yes");
+		Program.Frames(1);
 		Assert.Contains("i\tTIMEDMODE\t0", File.ReadAllLines(prefs));
 		Assert.Contains("f\tmusicVolume\t0", File.ReadAllLines(prefs));
 		Assert.False(ConfigParams.gameDialogues);
@@ -118,6 +119,7 @@ public class HostTests {
 		Tap("texSpeedNormal");
 		Tap("Borrar progreso");
 		Tap("No");
+		Program.Frames(1);
 		Assert.True(ConfigParams.gameSpeedNormal);
 		Assert.True(GameState.IsThereSavedGame());
 		Tap("backArrow");
