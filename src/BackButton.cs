@@ -111,7 +111,7 @@ public class BackButton
 			
 			case eSTATUS.CLICKED:
 				GUI.Button(rct, string.Empty, butStyle);
-				accumTime += Time.deltaTime;
+				if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 				// The callback fires CLICK_DELAY seconds after the click, so the press and its
 				// sound are visible first. The status returns to IDLE before the callback runs.
 				if (accumTime >= CLICK_DELAY)

@@ -125,9 +125,10 @@ public class LevelIcon
                 if (this.texSelected != null)
                     GUI.DrawTexture(rct, this.texSelected);
 
-                // Time.deltaTime inside OnGUI advances once per GUI event, and OnGUI can get
-                // several events per frame, so the 0.3 s delay can end sooner in real time.
-                this.accumTime += Time.deltaTime;
+                // OnGUI runs for several events per frame, so the frame's time is added in the
+                // Repaint pass only.
+                if (Event.current.type == EventType.Repaint)
+                    this.accumTime += Time.deltaTime;
 
                 if (this.accumTime >= CLICK_DELAY)
                 {
@@ -147,7 +148,8 @@ public class LevelIcon
 
                 GUI.DrawTexture(this.lockRct, this.texLock);
 
-                this.accumTime += Time.deltaTime;
+                if (Event.current.type == EventType.Repaint)
+                    this.accumTime += Time.deltaTime;
 
                 if (this.accumTime >= CLICK_DELAY)
                 {

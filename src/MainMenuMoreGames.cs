@@ -168,7 +168,7 @@ public class MainMenuMoreGames
 		case eSTATUS.CLICKED:
 			GUI.Label(new Rect(rct.x-2, rct.y-2, rct.width, rct.height), Strings.Get(scTxt), MainMenuMoreGames.menuItemBkg);
 			GUI.Label(rct, Strings.Get(scTxt), MainMenuMoreGames.menuItemSel);
-			accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 			if (accumTime >= CLICK_DELAY)
 			{
 				// Status is reset before the callback runs, so a state the callback sets, such as
@@ -180,7 +180,7 @@ public class MainMenuMoreGames
 		case eSTATUS.CLICKED_DISABLED:
 			GUI.Label(new Rect(rct.x-2, rct.y-2, rct.width, rct.height), Strings.Get(scTxt), MainMenuMoreGames.menuItemBkg);
 			GUI.Label(rct, Strings.Get(scTxt), MainMenuMoreGames.menuItemSel);
-			accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 			if (accumTime >= CLICK_DELAY)
 			{
 				status = eSTATUS.DISABLED;

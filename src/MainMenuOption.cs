@@ -162,7 +162,7 @@ public class MainMenuOption
 		case eSTATUS.CLICKED:
 			GUI.Label(new Rect(rct.x-2, rct.y-2, rct.width, rct.height), Strings.Get(scTxt), MainMenuOption.menuItemBkg);
 			GUI.Label(rct, Strings.Get(scTxt), MainMenuOption.menuItemSel);
-			accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 			if (accumTime >= CLICK_DELAY)
 			{
 				// The state returns to IDLE before the callback, so the callback may disable the
@@ -174,7 +174,7 @@ public class MainMenuOption
 		case eSTATUS.CLICKED_DISABLED:
 			GUI.Label(new Rect(rct.x-2, rct.y-2, rct.width, rct.height), Strings.Get(scTxt), MainMenuOption.menuItemBkg);
 			GUI.Label(rct, Strings.Get(scTxt), MainMenuOption.menuItemSel);
-			accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 			if (accumTime >= CLICK_DELAY)
 			{
 				status = eSTATUS.DISABLED;

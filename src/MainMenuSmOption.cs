@@ -163,7 +163,7 @@ public class MainMenuSmOption
 		case eSTATUS.CLICKED:
 			GUI.Label(new Rect(rct.x-2, rct.y-2, rct.width, rct.height), Strings.Get(scTxt), MainMenuSmOption.menuItemBkg);
 			GUI.Label(rct, Strings.Get(scTxt), MainMenuSmOption.menuItemSel);
-			accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 			if (accumTime >= CLICK_DELAY)
 			{
 				// The state is reset first so a callback that changes Enabled keeps its change.
@@ -174,7 +174,7 @@ public class MainMenuSmOption
 		case eSTATUS.CLICKED_DISABLED:
 			GUI.Label(new Rect(rct.x-2, rct.y-2, rct.width, rct.height), Strings.Get(scTxt), MainMenuSmOption.menuItemBkg);
 			GUI.Label(rct, Strings.Get(scTxt), MainMenuSmOption.menuItemSel);
-			accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 			if (accumTime >= CLICK_DELAY)
 			{
 				status = eSTATUS.DISABLED;

@@ -64,7 +64,7 @@ public class MsgBoxObjective : MonoBehaviour
 	{
 		if (_state == State.OPENING)
 		{
-			_accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 			// Moves from just above the screen to vertical centre over openTime seconds; Lerp
 			// clamps t, so any overshoot in the last frame stays at centre.
 			msgY = Mathf.Lerp(-PANEL_REAL_HEIGHT, (Screen.height >> 1) - (PANEL_REAL_HEIGHT >> 1),
@@ -77,7 +77,7 @@ public class MsgBoxObjective : MonoBehaviour
 		}
 		else if (_state == State.CLOSING)
 		{
-			_accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 			msgY = Mathf.Lerp((Screen.height >> 1) - (PANEL_REAL_HEIGHT >> 1), -PANEL_REAL_HEIGHT,
 				_accumTime/openTime);			
 			if (_accumTime >= openTime)

@@ -113,7 +113,7 @@ public class MsgBoxRoomCleared : MonoBehaviour
 		// Updates movement
 		if (_state == State.OPENING)
 		{
-			_accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 			// The panel slides from just above the screen down to the vertical centre. For
 			// example, with a 320 pixel screen and a 200 pixel panel, it moves from -200 to 60.
 			msgY = Mathf.Lerp(-texPanel.height, ((Screen.height >> 1) - (texPanel.height >> 1)), _accumTime / openTime);
@@ -131,7 +131,7 @@ public class MsgBoxRoomCleared : MonoBehaviour
 		{
 			// All three closing states share the same slide-out. The state that caused the close
 			// picks the action once the slide is done.
-			_accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) _accumTime += Time.deltaTime;
 			msgY = Mathf.Lerp(((Screen.height >> 1) - (texPanel.height >> 1)), -(texPanel.height), _accumTime / openTime);
 			if (_accumTime >= openTime) {
 				// The panel is disabled before the action runs, so the action happens once and
