@@ -12,8 +12,8 @@ public class LevelIcon
     private const float CLICK_DELAY = 0.3f;
 
     /// <summary>
-    /// CLICKED_DIS draws the lock and then calls fnCbDisabled, but nothing in this class ever
-    /// enters it; a click on a disabled icon only plays the error sound.
+    /// A click on a disabled icon plays the error sound and enters CLICKED_DIS, which draws the lock
+    /// and then calls fnCbDisabled.
     /// </summary>
     enum eSTATUS { IDLE, CLICKED, DISABLED, CLICKED_DIS };
 
@@ -59,8 +59,7 @@ public class LevelIcon
 
     public bool Enabled
     {
-        // CLICKED and CLICKED_DIS both count as enabled here.
-        get { return this.status != eSTATUS.DISABLED; }
+        get { return this.status == eSTATUS.IDLE || this.status == eSTATUS.CLICKED; }
         set
         {
             // Setting either value drops any pending click, so a callback waiting in CLICKED is
@@ -96,6 +95,8 @@ public class LevelIcon
                 {
                     if (GUI.Button(rctButton, string.Empty, butStyle))
                     {
+                        this.status = eSTATUS.CLICKED_DIS;
+                        this.accumTime = 0f;
                         SoundManager.PlaySound((int)sndType.SND_MENU_ERROR);
                     }
                 }
