@@ -355,9 +355,9 @@ public class ShowStrips : MonoBehaviour
 				{
 					stripXPos -= (lastMouseXPos - mouseXPos);
 					lastMouseXPos = mouseXPos;
-					// The range is from -currentStripWidth to 0; if the strip is narrower than the
-					// screen the limit becomes positive and Mathf.Clamp receives min > max.
-					stripXPos = Mathf.Clamp(stripXPos,-currentStripWidth,0);
+					// The range is from -currentStripWidth to 0; a strip narrower than the screen
+					// stays at 0.
+					stripXPos = Mathf.Clamp(stripXPos,Mathf.Min(-currentStripWidth,0),0);
 				}
 			}
 		}
