@@ -132,7 +132,7 @@ public class MainMenuSmOption
 					// height 480, y 100 and height 40, the band is 338 to 378.
 					if (((Screen.height - rct.y-2 - rct.height) < Input.mousePosition.y) && (Input.mousePosition.y < (Screen.height - rct.y-2)))
 					{
-						StringUtil.DrawLabel(rct, scTxt, MainMenuSmOption.menuItem, MainMenuSmOption.menuItemBkg);
+						StringUtil.DrawLabel(rct, scTxt, MainMenuSmOption.menuItemHover, MainMenuSmOption.menuItemBkg);
 					}
 					else
 					{
