@@ -99,6 +99,8 @@ public class Options : MonoBehaviour {
 
 		drawDialoguesOptions( x, y + 132, canClick);
 
+		miCredits.Draw(canClick);
+
 		//#################################################
 		//- ventanas modales
 
