@@ -609,7 +609,7 @@ public class MainMenu : MonoBehaviour {
 					}
 				}
 				
-				backButton.Draw(true);
+				backButton.Draw(_menuState == State.GAME);
 				
 				break;
 		}
