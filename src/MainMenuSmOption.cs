@@ -50,7 +50,7 @@ public class MainMenuSmOption
 
 	public bool Enabled
 	{
-		get { return status == eSTATUS.DISABLED; }
+		get { return status == eSTATUS.IDLE || status == eSTATUS.CLICKED; }
 		set {
 			if (value)
 			{
@@ -132,7 +132,7 @@ public class MainMenuSmOption
 					// height 480, y 100 and height 40, the band is 338 to 378.
 					if (((Screen.height - rct.y-2 - rct.height) < Input.mousePosition.y) && (Input.mousePosition.y < (Screen.height - rct.y-2)))
 					{
-						StringUtil.DrawLabel(rct, scTxt, MainMenuSmOption.menuItem, MainMenuSmOption.menuItemBkg);
+						StringUtil.DrawLabel(rct, scTxt, MainMenuSmOption.menuItemHover, MainMenuSmOption.menuItemBkg);
 					}
 					else
 					{
@@ -163,7 +163,7 @@ public class MainMenuSmOption
 		case eSTATUS.CLICKED:
 			GUI.Label(new Rect(rct.x-2, rct.y-2, rct.width, rct.height), Strings.Get(scTxt), MainMenuSmOption.menuItemBkg);
 			GUI.Label(rct, Strings.Get(scTxt), MainMenuSmOption.menuItemSel);
-			accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 			if (accumTime >= CLICK_DELAY)
 			{
 				// The state is reset first so a callback that changes Enabled keeps its change.
@@ -174,7 +174,7 @@ public class MainMenuSmOption
 		case eSTATUS.CLICKED_DISABLED:
 			GUI.Label(new Rect(rct.x-2, rct.y-2, rct.width, rct.height), Strings.Get(scTxt), MainMenuSmOption.menuItemBkg);
 			GUI.Label(rct, Strings.Get(scTxt), MainMenuSmOption.menuItemSel);
-			accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 			if (accumTime >= CLICK_DELAY)
 			{
 				status = eSTATUS.DISABLED;
