@@ -79,10 +79,8 @@ public class LevelSelectLvl : MonoBehaviour
             	rect = new Rect(rectTop.x + (i-5) * (rectTop.width + 12), rectTop.y+90, rectTop.width, rectTop.height);
 			}
 		
-       		// Unlock state uses NowPlaying.worldNum, while layout uses _worldNum set by
-       		// EnableForLevel.
        		roomIcons[i] = new RoomIcon(i, rect, texRoom[_levelNum], texRoomSel[_levelNum],
-				texRoomDis[_levelNum], gs, texMedal[0], new OnRoomClick(onRoomClicked), GameState.IsRoomUnLocked(NowPlaying.worldNum, _levelNum, i));   					
+				texRoomDis[_levelNum], gs, texMedal[0], new OnRoomClick(onRoomClicked), GameState.IsRoomUnLocked(_worldNum, _levelNum, i));   					
         }
 		
 		// OnEnable runs when EnableForLevel sets enabled, so the event check happens each time the
@@ -190,13 +188,13 @@ public class LevelSelectLvl : MonoBehaviour
 	{
 		// World 0 goes back to the LevelSelect component on this object; world 1 reloads the main
 		// menu. Other worlds do nothing.
-		if(NowPlaying.worldNum == 0)
+		if(_worldNum == 0)
 		{			
 			LevelSelect ls = gameObject.GetComponent(typeof(LevelSelect)) as LevelSelect;
 			ls.enabled = true;
 			enabled = false;
 		}
-		else if(NowPlaying.worldNum == 1)
+		else if(_worldNum == 1)
 		{
 			Application.LoadLevel(ConfigParams.SceneMainMenu);
 		}

@@ -249,4 +249,27 @@ public class HostTests {
 		Assert.Equal(new[] { "SceneMenuBuy", "SceneMenuDemo", "SceneMenuHD" }, Engine.LoadedScenes);
 		Assert.Empty(Engine.Errors);
 	}
+
+	// After the Buddy Box challenge is chosen, the flat area select's room list still shows and leaves world 0's rooms.
+	[Fact]
+	public void TheFlatRoomListAfterTheBuddyBoxChallengeShowsTheStorysRoomsAndGoesBackToItsAreas() {
+		string prefs = Path.GetTempFileName();
+		Program.Start(prefs, Scenes.First);
+		GameState.SetWonRoom(0, 0, 0, 30);
+		GameState.SetWonRoom(0, GameState.LEVELS_PER_GAME - 1, 9, 30);
+		Menu("LangEN");
+		BuyFullVersion();
+		Open("Play");
+		Tap("Buddy Box challenge");
+		Program.Frames(20);
+		Program.Start(prefs, "LevelSelect");
+		Program.Frames(5);
+		Tap("InvisibleButton");
+		Program.Frames(30);
+		Assert.Equal(2, Textures().Count(t => t == "texRoom0"));
+		Tap("backArrow");
+		Program.Frames(30);
+		Assert.Contains("Select asylum", Labels());
+		Assert.Empty(Engine.Errors);
+	}
 }
