@@ -114,10 +114,12 @@ public class HowToPlayHD : MonoBehaviour
 			}
 			if (Input.GetMouseButtonUp(0))
 			{
-				// Releases in the bottom 50 pixels are ignored here, leaving the drag state alone,
-				// because the back button sits there and handles its own click.
+				// Releases in the bottom 50 pixels do not turn the page, because the back button sits
+				// there and handles its own click; they only end the drag, leaving the page at rest.
 				if (Input.mousePosition.y < 50f)
 				{
+					this.firstMousePosX = 0f;
+					this.leftPos = 0f;
 					return;
 				}
 				this.firstMousePosX = 0f;

@@ -272,4 +272,15 @@ public class HostTests {
 		Assert.Contains("Select asylum", Labels());
 		Assert.Empty(Engine.Errors);
 	}
+
+	// The bottom strip holds the back button: a drag let go there turns no page and leaves the page at rest.
+	[Fact]
+	public void AHelpPageDraggedAndLetGoAtTheBottomComesBackToRest() {
+		Program.Start(null, "SceneHowToPlayHD");
+		Program.Frames(3);
+		Program.Drag(700, 300, 400, Screen.height - 20, 10);
+		Program.Frames(5);
+		Assert.Equal(new[] { "Help/RD/Page1" }, Textures().Where(t => t.StartsWith("Help/RD/Page")));
+		Assert.Empty(Engine.Errors);
+	}
 }
