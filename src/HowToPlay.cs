@@ -82,7 +82,7 @@ public class HowToPlay : MonoBehaviour
 
         if (flipingPage)
         {
-            accumTime += Time.deltaTime;
+            if (Event.current.type == EventType.Repaint) accumTime += Time.deltaTime;
 
             if (-(W >> 2) <= leftPos && leftPos <= (W >> 2))
             {

@@ -167,7 +167,10 @@ public class HowToPlayHD : MonoBehaviour
 		int width = Screen.width;
 		if (this.flipingPage)
 		{
-			this.accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint)
+			{
+				this.accumTime += Time.deltaTime;
+			}
 			// Within a quarter of the screen width of rest (for example within ±200 px on an 800
 			// px screen), the page springs back to 0 over about one second as accumTime reaches 1.
 			if (-(width >> 2) <= this.leftPos && this.leftPos <= width >> 2)

@@ -108,9 +108,10 @@ public class LevelSelectLvl : MonoBehaviour
 		
 		if(_state == State.ANIM_NEW_LEVEL)
 		{
-			// Timing lives in OnGUI, which can run several times per frame, so deltaTime can be
-			// added more than once a frame.
-			_accumTime += Time.deltaTime;
+			// Timing lives in OnGUI, which runs for the layout and the repaint event each frame, so
+			// deltaTime is added in the repaint pass only.
+			if(Event.current.type == EventType.Repaint)
+				_accumTime += Time.deltaTime;
 			for (int i = 0; i < 10; i++)
 	        {
 				// The room after the last won one blinks: shown for 0.25 s, hidden until 0.5 s,

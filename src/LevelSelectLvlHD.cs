@@ -177,7 +177,8 @@ public class LevelSelectLvlHD : MonoBehaviour
         // Draw room icons
         if (_state == State.ANIM_NEW_LEVEL)
         {
-            _accumTime += Time.deltaTime;
+            if (Event.current.type == EventType.Repaint)
+                _accumTime += Time.deltaTime;
 
             for (int roomNum = 0; roomNum < 10; roomNum++)
             {
@@ -246,7 +247,7 @@ public class LevelSelectLvlHD : MonoBehaviour
                     gs.GetStyle("lbScore"),
                     gs.GetStyle("lbScoreBkg"));
                 
-                GUI.Label(new Rect(_frectTopx - 138,  532, 600, 32),
+                GUI.Label(new Rect(_frectTopx + 138,  532, 600, 32),
                         levelScore.ToString(), gs.GetStyle("lbScoreBkg"));
 
                 GUI.Label(new Rect(_frectTopx + 140, 534, 600, 32),
