@@ -61,10 +61,9 @@ public class LevelSelectLvl : MonoBehaviour
 		BackButton.gs = gs;
 		backButton = new BackButton(new OnMenuItemClick(onBackClicked));
 		
-		// Always ten slots, but only roomsPerLevel are filled; drawing loops touch all ten, so
-		// fewer rooms leaves null entries.
-		roomIcons = new RoomIcon[10];
+		// One slot per room of the level; the drawing loops and Reload go over these slots.
 		int roomsPerLevel = GameState.GetRoomsPerLevel(_worldNum);
+		roomIcons = new RoomIcon[roomsPerLevel];
 		for (int i = 0; i < roomsPerLevel; i++)
         {
 			Rect rect;
@@ -112,7 +111,7 @@ public class LevelSelectLvl : MonoBehaviour
 			// deltaTime is added in the repaint pass only.
 			if(Event.current.type == EventType.Repaint)
 				_accumTime += Time.deltaTime;
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < roomIcons.Length; i++)
 	        {
 				// The room after the last won one blinks: shown for 0.25 s, hidden until 0.5 s,
 				// then the cycle restarts with a sound.
@@ -143,7 +142,7 @@ public class LevelSelectLvl : MonoBehaviour
 		}
 		else
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < roomIcons.Length; i++)
 	        {
 				roomIcons[i].Draw(true);
 	        }
@@ -225,7 +224,7 @@ public class LevelSelectLvl : MonoBehaviour
 		{
 			return;
 		}		
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < roomIcons.Length; i++)
         {            
 			roomIcons[i].Enabled = GameState.IsRoomUnLocked(_worldNum, _levelNum, i);
         }

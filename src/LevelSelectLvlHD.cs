@@ -81,13 +81,12 @@ public class LevelSelectLvlHD : MonoBehaviour
         BackButton.gs = this.gs;
         backButton = new BackButton(new OnMenuItemClick(onBackClicked));
 
-        // Always ten slots; Update, OnGUI and Reload touch all ten, so a level with fewer rooms
-        // leaves null entries that those loops would hit.
-        roomIcons = new RoomIcon[10];
-
         // _worldNum and _levelNum come from EnableForLevel, which sets them before enabling, so
         // this OnEnable sees the new values.
         int roomsPerLvl = GameState.GetRoomsPerLevel(_worldNum);
+
+        // One slot per room of the level; Update, OnGUI and Reload go over these slots.
+        roomIcons = new RoomIcon[roomsPerLvl];
 
         Rect rect;
 
@@ -143,9 +142,9 @@ public class LevelSelectLvlHD : MonoBehaviour
         }
 
         levelScore = 0;
-        // Level score is the sum of time left over all ten rooms, queried with NowPlaying.worldNum
-        // rather than _worldNum.
-        for (int _i = 0; _i < 10; ++_i)
+        // Level score is the sum of time left over the level's rooms, queried with
+        // NowPlaying.worldNum rather than _worldNum.
+        for (int _i = 0; _i < roomsPerLvl; ++_i)
         {
             levelScore +=
                 GameState.GetTimeLeft(NowPlaying.worldNum, _levelNum, _i);
@@ -180,7 +179,7 @@ public class LevelSelectLvlHD : MonoBehaviour
             if (Event.current.type == EventType.Repaint)
                 _accumTime += Time.deltaTime;
 
-            for (int roomNum = 0; roomNum < 10; roomNum++)
+            for (int roomNum = 0; roomNum < roomIcons.Length; roomNum++)
             {
                 // Only the room after the one just won blinks: visible for the first 0.25 s of
                 // each 0.5 s cycle, hidden for the rest.
@@ -213,7 +212,7 @@ public class LevelSelectLvlHD : MonoBehaviour
         }
         else
         {
-            for (int roomNum = 0; roomNum < 10; roomNum++)
+            for (int roomNum = 0; roomNum < roomIcons.Length; roomNum++)
             {
                 roomIcons[roomNum].Draw(!isShowingMsgBox);
             }
@@ -297,7 +296,7 @@ public class LevelSelectLvlHD : MonoBehaviour
             {
                 // Icons are not polled on iPhone, and not while a message box or loading screen is
                 // up.
-                for (int roomNum = 0; roomNum < 10; roomNum++)
+                for (int roomNum = 0; roomNum < roomIcons.Length; roomNum++)
                 {
                     roomIcons[roomNum].Update(); 
                 }
@@ -506,7 +505,7 @@ public class LevelSelectLvlHD : MonoBehaviour
             return;
         }
 
-        for (int roomNum = 0; roomNum < 10; roomNum++)
+        for (int roomNum = 0; roomNum < roomIcons.Length; roomNum++)
         {
             roomIcons[roomNum].Enabled = GameState.IsRoomUnLocked(_worldNum, _levelNum, roomNum);
         }
