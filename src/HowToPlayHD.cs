@@ -114,10 +114,12 @@ public class HowToPlayHD : MonoBehaviour
 			}
 			if (Input.GetMouseButtonUp(0))
 			{
-				// Releases in the bottom 50 pixels are ignored here, leaving the drag state alone,
-				// because the back button sits there and handles its own click.
+				// Releases in the bottom 50 pixels do not turn the page, because the back button sits
+				// there and handles its own click; they only end the drag, leaving the page at rest.
 				if (Input.mousePosition.y < 50f)
 				{
+					this.firstMousePosX = 0f;
+					this.leftPos = 0f;
 					return;
 				}
 				this.firstMousePosX = 0f;
@@ -165,7 +167,10 @@ public class HowToPlayHD : MonoBehaviour
 		int width = Screen.width;
 		if (this.flipingPage)
 		{
-			this.accumTime += Time.deltaTime;
+			if (Event.current.type == EventType.Repaint)
+			{
+				this.accumTime += Time.deltaTime;
+			}
 			// Within a quarter of the screen width of rest (for example within ±200 px on an 800
 			// px screen), the page springs back to 0 over about one second as accumTime reaches 1.
 			if (-(width >> 2) <= this.leftPos && this.leftPos <= width >> 2)

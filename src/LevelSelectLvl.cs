@@ -61,10 +61,9 @@ public class LevelSelectLvl : MonoBehaviour
 		BackButton.gs = gs;
 		backButton = new BackButton(new OnMenuItemClick(onBackClicked));
 		
-		// Always ten slots, but only roomsPerLevel are filled; drawing loops touch all ten, so
-		// fewer rooms leaves null entries.
-		roomIcons = new RoomIcon[10];
+		// One slot per room of the level; the drawing loops and Reload go over these slots.
 		int roomsPerLevel = GameState.GetRoomsPerLevel(_worldNum);
+		roomIcons = new RoomIcon[roomsPerLevel];
 		for (int i = 0; i < roomsPerLevel; i++)
         {
 			Rect rect;
@@ -79,10 +78,8 @@ public class LevelSelectLvl : MonoBehaviour
             	rect = new Rect(rectTop.x + (i-5) * (rectTop.width + 12), rectTop.y+90, rectTop.width, rectTop.height);
 			}
 		
-       		// Unlock state uses NowPlaying.worldNum, while layout uses _worldNum set by
-       		// EnableForLevel.
        		roomIcons[i] = new RoomIcon(i, rect, texRoom[_levelNum], texRoomSel[_levelNum],
-				texRoomDis[_levelNum], gs, texMedal[0], new OnRoomClick(onRoomClicked), GameState.IsRoomUnLocked(NowPlaying.worldNum, _levelNum, i));   					
+				texRoomDis[_levelNum], gs, texMedal[0], new OnRoomClick(onRoomClicked), GameState.IsRoomUnLocked(_worldNum, _levelNum, i));   					
         }
 		
 		// OnEnable runs when EnableForLevel sets enabled, so the event check happens each time the
@@ -110,10 +107,11 @@ public class LevelSelectLvl : MonoBehaviour
 		
 		if(_state == State.ANIM_NEW_LEVEL)
 		{
-			// Timing lives in OnGUI, which can run several times per frame, so deltaTime can be
-			// added more than once a frame.
-			_accumTime += Time.deltaTime;
-			for (int i = 0; i < 10; i++)
+			// Timing lives in OnGUI, which runs for the layout and the repaint event each frame, so
+			// deltaTime is added in the repaint pass only.
+			if(Event.current.type == EventType.Repaint)
+				_accumTime += Time.deltaTime;
+			for (int i = 0; i < roomIcons.Length; i++)
 	        {
 				// The room after the last won one blinks: shown for 0.25 s, hidden until 0.5 s,
 				// then the cycle restarts with a sound.
@@ -144,7 +142,7 @@ public class LevelSelectLvl : MonoBehaviour
 		}
 		else
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < roomIcons.Length; i++)
 	        {
 				roomIcons[i].Draw(true);
 	        }
@@ -190,13 +188,13 @@ public class LevelSelectLvl : MonoBehaviour
 	{
 		// World 0 goes back to the LevelSelect component on this object; world 1 reloads the main
 		// menu. Other worlds do nothing.
-		if(NowPlaying.worldNum == 0)
+		if(_worldNum == 0)
 		{			
 			LevelSelect ls = gameObject.GetComponent(typeof(LevelSelect)) as LevelSelect;
 			ls.enabled = true;
 			enabled = false;
 		}
-		else if(NowPlaying.worldNum == 1)
+		else if(_worldNum == 1)
 		{
 			Application.LoadLevel(ConfigParams.SceneMainMenu);
 		}
@@ -226,7 +224,7 @@ public class LevelSelectLvl : MonoBehaviour
 		{
 			return;
 		}		
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < roomIcons.Length; i++)
         {            
 			roomIcons[i].Enabled = GameState.IsRoomUnLocked(_worldNum, _levelNum, i);
         }

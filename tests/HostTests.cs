@@ -308,4 +308,38 @@ public class HostTests {
 		Assert.True(Vector3.Angle(forward, marker.forward) > 90f);
 		Assert.Empty(Engine.Errors);
 	}
+
+	// After the Buddy Box challenge is chosen, the flat area select's room list still shows and leaves world 0's rooms.
+	[Fact]
+	public void TheFlatRoomListAfterTheBuddyBoxChallengeShowsTheStorysRoomsAndGoesBackToItsAreas() {
+		string prefs = Path.GetTempFileName();
+		Program.Start(prefs, Scenes.First);
+		GameState.SetWonRoom(0, 0, 0, 30);
+		GameState.SetWonRoom(0, GameState.LEVELS_PER_GAME - 1, 9, 30);
+		Menu("LangEN");
+		BuyFullVersion();
+		Open("Play");
+		Tap("Buddy Box challenge");
+		Program.Frames(20);
+		Program.Start(prefs, "LevelSelect");
+		Program.Frames(5);
+		Tap("InvisibleButton");
+		Program.Frames(30);
+		Assert.Equal(2, Textures().Count(t => t == "texRoom0"));
+		Tap("backArrow");
+		Program.Frames(30);
+		Assert.Contains("Select asylum", Labels());
+		Assert.Empty(Engine.Errors);
+	}
+
+	// The bottom strip holds the back button: a drag let go there turns no page and leaves the page at rest.
+	[Fact]
+	public void AHelpPageDraggedAndLetGoAtTheBottomComesBackToRest() {
+		Program.Start(null, "SceneHowToPlayHD");
+		Program.Frames(3);
+		Program.Drag(700, 300, 400, Screen.height - 20, 10);
+		Program.Frames(5);
+		Assert.Equal(new[] { "Help/RD/Page1" }, Textures().Where(t => t.StartsWith("Help/RD/Page")));
+		Assert.Empty(Engine.Errors);
+	}
 }
