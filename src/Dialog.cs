@@ -19,7 +19,7 @@ public class Dialog
 		FileStream fileStream;
 		try
 		{
-			fileStream = File.Open(filename, FileMode.Open);
+			fileStream = File.Open(filename, FileMode.Open, FileAccess.Read, FileShare.Read);
 		}
 		catch(FileNotFoundException exc)
 		{
@@ -28,8 +28,14 @@ public class Dialog
 		
 		// Dialogue and objective entries share one index space, so a line number is a position in
 		// this list.
-		DialogParser.ParseDialogStream(fileStream, dialogueLines);
-        fileStream.Close();
+		try
+		{
+			DialogParser.ParseDialogStream(fileStream, dialogueLines);
+		}
+		finally
+		{
+			fileStream.Close();
+		}
 		
 		return true;
 	}

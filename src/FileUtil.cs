@@ -65,8 +65,8 @@ public class FileUtil
 			return strFilename.Substring(0, idx) + strExt;
 		}
 
-		// If not found, return original one.
-		return strFilename;
+		// If not found, add the extension.
+		return strFilename + strExt;
 	}
 
 	public static string GetFileExt(string strFilename)
@@ -78,7 +78,7 @@ public class FileUtil
 			return strFilename.Substring(idx, strFilename.Length - idx);
 		}
 
-		// If not found, return original one.
-		return strFilename;
+		// If not found, there is no extension.
+		return string.Empty;
 	}
 }

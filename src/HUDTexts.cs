@@ -390,7 +390,7 @@ public class HUDTexts : MonoBehaviour {
 						if (ConfigParams.language == "ko")
 							StringUtil.DrawDialogLabel(
 		                    	new Rect(offset.x, Screen.height - texDlgHudHeight + offset.y, 
-		                            	 texDlgHudWidth - offset.x, texDlgHudHeight), Dialog.GetLineId(_curDlgLineNum), textRD, textBackRD, scale
+		                            	 texDlgHudWidth - offset.x, texDlgHudHeight), Dialog.GetLineId(_curDlgLineNum), text, textBackRD, scale
 		                    );
 						else
 						{
@@ -644,6 +644,8 @@ public class HUDTexts : MonoBehaviour {
   {
     txtSpeed = Dialog.GetTxt(_curDlgLineNum).Length * txtSpeedK;
     _accumTime = 0f;
+    typingAccumTime = 0;
+    _txtState = TxtState.TYPING;
   }
 
   private void onClose ()

@@ -18,12 +18,12 @@ public class OnCharTriggerDialog : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Looked up each frame until found; FindGameObjectWithTag returning null makes the next
-		// line throw.
+		// Looked up each frame until found.
 		if(_attachToTransform == null)
 		{
 			GameObject go = GameObject.FindGameObjectWithTag(attachToTag);
-			_attachToTransform = go.transform;
+			if(go != null)
+				_attachToTransform = go.transform;
 		}
 	}
 	

@@ -127,7 +127,7 @@ public class SolnoLioOF : SolnoLioBase
         }
         // The listener holds one result slot; a later request replaces this callback if it arrives
         // before the reply.
-        OpenFeintListener.SetResultDelegate(this.onCmdResult);
+        OpenFeintListener.SetResultDelegate(OnReportScoreFinish);
 
         Debug.Log("Achievement OpenFeint id: " + string.Format("{0}", GameAchievements.GetAchievementNumericId(id)));
         of.SubmitAchievement(GameAchievements.GetAchievementNumericId(id));

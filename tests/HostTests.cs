@@ -342,4 +342,20 @@ public class HostTests {
 		Assert.Equal(new[] { "Help/RD/Page1" }, Textures().Where(t => t.StartsWith("Help/RD/Page")));
 		Assert.Empty(Engine.Errors);
 	}
+
+	// A walking character's bubble waits for a player that comes later, then shows each text for its whole timeout.
+	[Fact]
+	public void ACharactersBubbleWaitsForItsPlayerAndShowsEachTextForItsTimeout() {
+		Program.Start(null, "OnCharTriggerDialog");
+		GameObject player = GameObject.FindWithTag("Player");
+		player.SetActiveRecursively(false);
+		Program.Frames(3);
+		Assert.Empty(Engine.Errors);
+		player.SetActiveRecursively(true);
+		Until(() => GUI.Drawn.Any(r => r.text == "Hello!"), 300);
+		int shown = 0;
+		for (; shown < 300 && GUI.Drawn.Any(r => r.text == "Hello!"); shown++) Engine.Frame();
+		Assert.InRange(shown, 95, 105);
+		Assert.Empty(Engine.Errors);
+	}
 }

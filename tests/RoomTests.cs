@@ -297,6 +297,35 @@ public class RoomTests : IDisposable {
 		Assert.Empty(Engine.Errors);
 	}
 
+	// A dialogue started after one ended on a fully typed line types its first line again.
+	[Fact]
+	public void ADialogueStartedAfterOneEndedTypesItsFirstLine() {
+		Room("Level1-1", ">]e..");
+		Dialogue("Level1-1", "<string id='A' who='ZIP' value='Hello there.'/>");
+		Play("Level1-1");
+		Program.Frames(120);
+		Program.Tap("InvisibleButton");
+		Program.Frames(5);
+		Program.Tap("InvisibleButton");
+		Program.Frames(80);
+		Assert.False(HUDTexts.IsOpened());
+		HUDTexts.StartDialogue("Level1-1");
+		bool typing = false;
+		Until(() => typing = Array.Exists(Labels(), l => l.Length > 0 && l.Length < 12 && "Hello there.".StartsWith(l)), 300);
+		Assert.True(typing);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// A dialogue script that another reader holds open still loads.
+	[Fact]
+	public void ADialogueFileThatAnotherReaderHoldsLoads() {
+		Dialogue("Level1-1", "<string id='A' who='ZIP' value='Hi.'/>");
+		string file = Path.Combine(_folder, "Strings", "Level1-1-en.xml");
+		using (File.OpenRead(file))
+			Assert.True(Dialog.LoadFromFile(file));
+		Assert.Equal("Hi.", Dialog.GetTxt(0));
+	}
+
 	[Fact]
 	public void TheMoveTheCrateObjectiveHandsItsCrateToTheInput() {
 		Room("Level1-1", ">]e..", "#.c..", "#....");

@@ -36,6 +36,8 @@ public class SocialTests {
 		GameState.SetWonRoom(0, 0, GameState.ROOMS_PER_LEVEL - 1, 30);
 		Load(ConfigParams.SceneLevelSelect);
 		Assert.Contains(Strings.Get(StringConsts.ACH_UNLOCKED_AND_NEW_LVL), Labels());
+		Program.Frames(5);
+		Assert.False(SolnoLioOF.GetInstance().IsWaitingResponse());
 		GameRun.Reset();
 		Program.Start(prefs, "SceneMenuDemo");
 		Program.Frames(3);
