@@ -124,16 +124,16 @@ public class LevelSelectHD : MonoBehaviour
 				GUI.DrawTexture(new Rect(0, 0, texLvlIntro[blinkLevelNum].width, texLvlIntro[blinkLevelNum].height), texLvlIntro[blinkLevelNum]);
 				GUI.DrawTexture(new Rect(0, 0, Screen.width, introBarsYPos), texShadowBox);
 				GUI.DrawTexture(new Rect(0, Screen.height-introBarsYPos, Screen.width, introBarsYPos), texShadowBox);
-				// Title string ids are laid out in area order, so area n uses id 84+n.
-				GUI.Label(new Rect(4, 4, Screen.width, 40), Strings.Get((StringConsts)(84+blinkLevelNum)), gs.GetStyle("WelcomeTitleBkg"));
-				GUI.Label(new Rect(6, 6 , Screen.width, 40), Strings.Get((StringConsts)(84+blinkLevelNum)), gs.GetStyle("WelcomeTitle"));
+				// Title string ids are laid out in area order, so area n uses WELCOME_ASYLUM_1 plus n.
+				GUI.Label(new Rect(4, 4, Screen.width, 40), Strings.Get(StringConsts.WELCOME_ASYLUM_1 + blinkLevelNum), gs.GetStyle("WelcomeTitleBkg"));
+				GUI.Label(new Rect(6, 6 , Screen.width, 40), Strings.Get(StringConsts.WELCOME_ASYLUM_1 + blinkLevelNum), gs.GetStyle("WelcomeTitle"));
 		        GUI.Label(new Rect(1, Screen.height-39 , Screen.width, Screen.height), Strings.Get(StringConsts.MENU_TAP_TO_CONTINUE), gs.GetStyle("mainMenuLabelBkg"));
 	            GUI.Label(new Rect(0, Screen.height-40 , Screen.width, Screen.height), Strings.Get(StringConsts.MENU_TAP_TO_CONTINUE), gs.GetStyle("mainMenuLabel"));
 
 				// A full-screen invisible button catches any tap to start the area's first room.
 				if(GUI.Button(new Rect(0, 0, Screen.width, Screen.height), string.Empty,gs.GetStyle("InvisibleButton")))
 	            {
-					SoundManager.PlaySound(0);
+					SoundManager.PlaySound((int)sndType.SND_MENU_CLICK);
 					NowPlaying.levelNum = blinkLevelNum;		
 					NowPlaying.roomNum = 0;								
 		 			_isLoading = true;
@@ -195,7 +195,7 @@ public class LevelSelectHD : MonoBehaviour
 		if(blinkLevelNum == 0)
 		{
 			accumTime = 0F;
-			SoundManager.PlayMusic(7);
+			SoundManager.PlayMusic((int)sndType.SND_MUS_MENU_SEL);
 			_state = State.LVL_INTRO;
 		}
 		else
@@ -229,7 +229,7 @@ public class LevelSelectHD : MonoBehaviour
 		if(blinkLevelNum == 1)
 		{
 			accumTime = 0F;
-			SoundManager.PlayMusic(7);
+			SoundManager.PlayMusic((int)sndType.SND_MUS_MENU_SEL);
 			_state = State.LVL_INTRO;
 		}
 		else
@@ -260,7 +260,7 @@ public class LevelSelectHD : MonoBehaviour
 		if(blinkLevelNum == 2)
 		{
 			accumTime = 0F;
-			SoundManager.PlayMusic(7);
+			SoundManager.PlayMusic((int)sndType.SND_MUS_MENU_SEL);
 			_state = State.LVL_INTRO;
 		}
 		else
@@ -291,7 +291,7 @@ public class LevelSelectHD : MonoBehaviour
 		if(blinkLevelNum == 3)
 		{
 			accumTime = 0F;
-			SoundManager.PlayMusic(7);
+			SoundManager.PlayMusic((int)sndType.SND_MUS_MENU_SEL);
 			_state = State.LVL_INTRO;
 		}
 		else

@@ -125,7 +125,7 @@ public class LevelSelectLvl : MonoBehaviour
 					{
 						_accumTime = 0F;
 						blinkCounter++;	
-						SoundManager.PlaySound(2);
+						SoundManager.PlaySound((int)sndType.SND_MENU_UNLOCK);
 					}
 					// Stops after the fourth full cycle, when blinkCounter reaches 4.
 					if(blinkCounter>3)

@@ -72,7 +72,7 @@ public class LevelSelectManager : MonoBehaviour {
 
 		if (triggerMusic) {
 			triggerMusic = false;
-			SoundManager.PlayMusic(10);
+			SoundManager.PlayMusic((int)SndIdMenues.SND_LEVEL_SELECT);
 		}
 	}
 
@@ -169,7 +169,7 @@ public class LevelSelectManager : MonoBehaviour {
 	}
 	
 	private void showUnlock(){
-		SoundManager.PlaySound(6);
+		SoundManager.PlaySound((int)sndType.SND_MENU_UNLOCK_LVL);
 	}
 
 	static void OnBuddyChallengeWinClose() {
