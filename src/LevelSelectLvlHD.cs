@@ -91,8 +91,8 @@ public class LevelSelectLvlHD : MonoBehaviour
         Rect rect;
 
         rectTop = new Rect();
-        rectTop.width = (float)texRoom[0].width;
-        rectTop.height = (float)texRoom[0].height;
+        rectTop.width = texRoom[0].width;
+        rectTop.height = texRoom[0].height;
 
         // Centres five icons plus four 12-pixel gaps (48) horizontally; e.g. 1024 wide with
         // 100-pixel icons gives x = 512 - 274 = 238.
@@ -144,10 +144,10 @@ public class LevelSelectLvlHD : MonoBehaviour
         levelScore = 0;
         // Level score is the sum of time left over the level's rooms, queried with
         // NowPlaying.worldNum rather than _worldNum.
-        for (int _i = 0; _i < roomsPerLvl; ++_i)
+        for (int roomNum = 0; roomNum < roomsPerLvl; ++roomNum)
         {
             levelScore +=
-                GameState.GetTimeLeft(NowPlaying.worldNum, _levelNum, _i);
+                GameState.GetTimeLeft(NowPlaying.worldNum, _levelNum, roomNum);
         }
     }
 
@@ -197,7 +197,7 @@ public class LevelSelectLvlHD : MonoBehaviour
                         // ticks the grid returns to normal drawing.
                         _accumTime = 0.0f;
                         blinkCounter++;
-                        SoundManager.PlaySound(2);
+                        SoundManager.PlaySound((int)sndType.SND_MENU_UNLOCK);
                     }
                     if (blinkCounter > 3)
                     {
@@ -219,12 +219,12 @@ public class LevelSelectLvlHD : MonoBehaviour
         }
 
         // Draw level icon
-        float iLW = texLevelIcon[_levelNum].width;
-        float iLH = texLevelIcon[_levelNum].height;
+        float iconWidth = texLevelIcon[_levelNum].width;
+        float iconHeight = texLevelIcon[_levelNum].height;
 
         GUI.DrawTexture(new Rect(
-                    Screen.width - iLW,
-                    Screen.height - iLH,
+                    Screen.width - iconWidth,
+                    Screen.height - iconHeight,
                     texLevelIcon[_levelNum].width,
                     texLevelIcon[_levelNum].height), texLevelIcon[_levelNum]);
 
@@ -232,7 +232,7 @@ public class LevelSelectLvlHD : MonoBehaviour
         if (GameMode.PuzzleTimed)
         {
             // Same left edge as rectTop.x, recomputed here so the score lines up with the grid.
-            float _frectTopx =
+            float gridLeft =
               (Screen.width >> 1) - (texRoom[0].width * 5 + 48f) / 2f;
 
             GUI.DrawTexture(new Rect(0, 528, Screen.width, 40), texShadowBox);
@@ -241,25 +241,25 @@ public class LevelSelectLvlHD : MonoBehaviour
             // formatting the number into the localized string.
             if (ConfigParams.language == "ko")
             {
-                StringUtil.DrawLabel(new Rect(_frectTopx, 534, 600, 32),
+                StringUtil.DrawLabel(new Rect(gridLeft, 534, 600, 32),
                     StringConsts.LOCALSCORE,
                     gs.GetStyle("lbScore"),
                     gs.GetStyle("lbScoreBkg"));
                 
-                GUI.Label(new Rect(_frectTopx + 138,  532, 600, 32),
+                GUI.Label(new Rect(gridLeft + 138,  532, 600, 32),
                         levelScore.ToString(), gs.GetStyle("lbScoreBkg"));
 
-                GUI.Label(new Rect(_frectTopx + 140, 534, 600, 32),
+                GUI.Label(new Rect(gridLeft + 140, 534, 600, 32),
                         levelScore.ToString(), gs.GetStyle("lbScore"));
             }
             else
             {
-                GUI.Label(new Rect(_frectTopx - 2, 532, 600, 32),
+                GUI.Label(new Rect(gridLeft - 2, 532, 600, 32),
                         string.Format(Strings.Get(StringConsts.LOCALSCORE), 
                             levelScore),
                         gs.GetStyle("lbScoreBkg"));
                 
-                GUI.Label(new Rect(_frectTopx, 534, 600, 32),
+                GUI.Label(new Rect(gridLeft, 534, 600, 32),
                         string.Format(Strings.Get(StringConsts.LOCALSCORE), 
                             levelScore),
                         gs.GetStyle("lbScore"));
@@ -394,12 +394,12 @@ public class LevelSelectLvlHD : MonoBehaviour
                 string roomName = GameState.GetRoomName(NowPlaying.worldNum, 
                                                         NowPlaying.levelNum, 
                                                         NowPlaying.roomNum);
-                LevelScoreInfo objectInfo = 
+                LevelScoreInfo scoreInfo = 
                     LevelScoreInfoDic.GetLevelScoreInfo(roomName);
 
 
                 _showingMsg = true;
-                MsgBoxRoomStats msgBoxStats = GameObject.Find("MsgBoxStats").GetComponent<MsgBoxRoomStats>() as MsgBoxRoomStats;
+                MsgBoxRoomStats msgBoxStats = GameObject.Find("MsgBoxStats").GetComponent<MsgBoxRoomStats>();
                 int statsLevelNum = 0;
                 // World 0 uses its own level number for the stats box; worlds 1 and 2 map to fixed
                 // entries 4 and 5.
@@ -416,9 +416,9 @@ public class LevelSelectLvlHD : MonoBehaviour
                     statsLevelNum = 5;
                 }
                 msgBoxStats.Show(statsLevelNum, 
-                            objectInfo.StartScore, 
-                            objectInfo.SilverScore, 
-                            objectInfo.GoldScore, 
+                            scoreInfo.StartScore, 
+                            scoreInfo.SilverScore, 
+                            scoreInfo.GoldScore, 
                             new OnMsgBoxRoomStatsEvent(onMsgBoxOk), 
                             new OnMsgBoxRoomStatsEvent(onMsgBoxCancel));
             }
@@ -443,22 +443,22 @@ public class LevelSelectLvlHD : MonoBehaviour
         string roomName = GameState.GetRoomName(NowPlaying.worldNum, 
                 NowPlaying.levelNum, NowPlaying.roomNum);
 
-        LevelScoreInfo objectInfo = LevelScoreInfoDic.GetLevelScoreInfo(roomName);
+        LevelScoreInfo scoreInfo = LevelScoreInfoDic.GetLevelScoreInfo(roomName);
 
         // The no-argument GetTimeLeft relies on NowPlaying having just been set above.
         int timeleft = GameState.GetTimeLeft();
-        if (objectInfo.StartScore == 0 || timeleft == 0)
+        if (scoreInfo.StartScore == 0 || timeleft == 0)
         {
             return null;
         }
         else
         {
-            if (timeleft >= objectInfo.GoldScore)
+            if (timeleft >= scoreInfo.GoldScore)
             {
                 return texMedal[2];
             }
 
-            if (timeleft >= objectInfo.SilverScore)
+            if (timeleft >= scoreInfo.SilverScore)
             {
                 return texMedal[1];
             }
