@@ -67,8 +67,8 @@ public class LeaderboardList : MonoBehaviour
 				else
 				{	
 					firstRefresh = false;
-					SolnoLioStatusGUI bl = GameObject.FindGameObjectWithTag("SolnoLioManager").GetComponent<SolnoLioStatusGUI>();
-					bl.Show(StringConsts.GC_IS_OFFLINE);
+					SolnoLioStatusGUI statusGUI = GameObject.FindGameObjectWithTag("SolnoLioManager").GetComponent<SolnoLioStatusGUI>();
+					statusGUI.Show(StringConsts.GC_IS_OFFLINE);
 				}
 			}
 			else
@@ -80,8 +80,8 @@ public class LeaderboardList : MonoBehaviour
 				else
 				{	
 					firstRefresh = false;
-					SolnoLioStatusGUI bl = GameObject.FindGameObjectWithTag("SolnoLioManager").GetComponent<SolnoLioStatusGUI>();
-					bl.Show(StringConsts.GC_IS_OFFLINE);
+					SolnoLioStatusGUI statusGUI = GameObject.FindGameObjectWithTag("SolnoLioManager").GetComponent<SolnoLioStatusGUI>();
+					statusGUI.Show(StringConsts.GC_IS_OFFLINE);
 				}
 			}
 		}
@@ -135,16 +135,16 @@ public class LeaderboardList : MonoBehaviour
 	
 	private void drawPages()
 	{
-		float h = 600;
-		float x = 20f;
+		float y = 600;
+		float gap = 20f;
 		int numPages = 5;
 		int COLCELL_WIDTH = 47;
 		int COLCELL_HEIGHT = 35;
 		
 		// Total strip width: 5 cells of 47 plus 4 gaps of 20 gives 315, which is then centred on
 		// the screen width.
-		int goal = (int) (((COLCELL_WIDTH * numPages)) + (x * ((numPages) - 1)));
-  		float goalX = (float)(Screen.width >> 1) - (goal >> 1);		
+		int stripWidth = (int) (((COLCELL_WIDTH * numPages)) + (gap * ((numPages) - 1)));
+  		float stripX = (Screen.width >> 1) - (stripWidth >> 1);		
 		
 		// The active page is drawn as a texture, not a button, so clicking it does nothing; other
 		// pages are clickable only when no load is running.
@@ -152,19 +152,19 @@ public class LeaderboardList : MonoBehaviour
 		{
 			if (activePageRange == i)
 			{
-				GUI.DrawTexture(new Rect(goalX +((COLCELL_WIDTH + x) * i), h, COLCELL_WIDTH, COLCELL_HEIGHT), texPageSel);
-				GUI.Label(new Rect(goalX +((COLCELL_WIDTH + x) * i), h, COLCELL_WIDTH, COLCELL_HEIGHT), (i+1).ToString(), gs.GetStyle("lbPageButtonText"));
+				GUI.DrawTexture(new Rect(stripX +((COLCELL_WIDTH + gap) * i), y, COLCELL_WIDTH, COLCELL_HEIGHT), texPageSel);
+				GUI.Label(new Rect(stripX +((COLCELL_WIDTH + gap) * i), y, COLCELL_WIDTH, COLCELL_HEIGHT), (i+1).ToString(), gs.GetStyle("lbPageButtonText"));
 			}
 			else
 			{
 				if (isLoadingScore)
 				{
-					GUI.DrawTexture(new Rect(goalX +((COLCELL_WIDTH + x) * i), h, COLCELL_WIDTH, COLCELL_HEIGHT), texPageNotSel);
-					GUI.Label(new Rect(goalX +((COLCELL_WIDTH + x) * i), h, COLCELL_WIDTH, COLCELL_HEIGHT), (i+1).ToString(), gs.GetStyle("lbPageButton"));
+					GUI.DrawTexture(new Rect(stripX +((COLCELL_WIDTH + gap) * i), y, COLCELL_WIDTH, COLCELL_HEIGHT), texPageNotSel);
+					GUI.Label(new Rect(stripX +((COLCELL_WIDTH + gap) * i), y, COLCELL_WIDTH, COLCELL_HEIGHT), (i+1).ToString(), gs.GetStyle("lbPageButton"));
 				}
 				else
 				{
-					if (GUI.Button(new Rect(goalX +((COLCELL_WIDTH + x) * i), h, COLCELL_WIDTH, COLCELL_HEIGHT), (i+1).ToString(), gs.GetStyle("lbPageButton")))
+					if (GUI.Button(new Rect(stripX +((COLCELL_WIDTH + gap) * i), y, COLCELL_WIDTH, COLCELL_HEIGHT), (i+1).ToString(), gs.GetStyle("lbPageButton")))
 					{
 						activePageRange = i;
 						refresh();
@@ -292,8 +292,8 @@ public class LeaderboardList : MonoBehaviour
 		// When offline, the offline notice is hidden immediately before leaving the scene.
 		if (!SolnoLio.IsOnline())
 		{
-			SolnoLioStatusGUI bl = GameObject.FindGameObjectWithTag("SolnoLioManager").GetComponent<SolnoLioStatusGUI>();
-			bl.HideImmediate();
+			SolnoLioStatusGUI statusGUI = GameObject.FindGameObjectWithTag("SolnoLioManager").GetComponent<SolnoLioStatusGUI>();
+			statusGUI.HideImmediate();
 		}
 
 		isLoading = true;
@@ -615,14 +615,14 @@ public class LeaderboardList : MonoBehaviour
 			}
 		}
 		
-		Rect buttonWeek = new Rect(rectFriendButton.x + rectFriendButton.width, rectFriendButton.y, rectFriendButton.width, rectFriendButton.height);
+		Rect buttonAll = new Rect(rectFriendButton.x + rectFriendButton.width, rectFriendButton.y, rectFriendButton.width, rectFriendButton.height);
 		if (isLoadingScore)
 		{
-			GUI.Button(buttonWeek, Strings.Get(StringConsts.ALL), ((friendsOnly == false) ?gs.GetStyle("lbTimeScopeSelected") :gs.GetStyle("lbTimeScope")));	
+			GUI.Button(buttonAll, Strings.Get(StringConsts.ALL), ((friendsOnly == false) ?gs.GetStyle("lbTimeScopeSelected") :gs.GetStyle("lbTimeScope")));	
 		}
 		else
 		{
-			if (GUI.Button(buttonWeek, Strings.Get(StringConsts.ALL), ((friendsOnly == false) ?gs.GetStyle("lbTimeScopeSelected") :gs.GetStyle("lbTimeScope"))))
+			if (GUI.Button(buttonAll, Strings.Get(StringConsts.ALL), ((friendsOnly == false) ?gs.GetStyle("lbTimeScopeSelected") :gs.GetStyle("lbTimeScope"))))
 			{
 				friendsOnly = false;
 				SoundManager.PlaySound(0);
@@ -636,7 +636,7 @@ public class LeaderboardList : MonoBehaviour
 	{
 		float x = 40f;
 		float y = 180f;
-		float yerline = 32f;
+		float lineHeight = 32f;
 		float pl = x + 100;
 		float sc = x + 500;
 		float fri = x + 640;
@@ -654,12 +654,12 @@ public class LeaderboardList : MonoBehaviour
 		int startRank = (activePageRange*numItems)+1;
 		
 		
-		int f = 1;
+		int line = 1;
 		// Rank numbers are drawn for all ten slots even when no data has arrived.
 		for (int i=startRank; i < startRank + numItems; i++)
 		{
-			GUI.Label(new Rect(x, y+(yerline*f), Screen.width, 22f), i.ToString() , linep);
-			f++;
+			GUI.Label(new Rect(x, y+(lineHeight*line), Screen.width, 22f), i.ToString() , linep);
+			line++;
 		}
 		
 		if (lbData == null)
@@ -668,17 +668,17 @@ public class LeaderboardList : MonoBehaviour
 		// Rows follow the order of lbData; row i sits on the line of rank startRank plus i.
 		for (int i=0; i<lbData.Count; i++)
 		{
-			GUI.Label(new Rect(pl, y+(yerline*(i+1)), Screen.width, 22f), lbData[i].alias , linep);
-			GUI.Label(new Rect(sc, y+(yerline*(i+1)), Screen.width, 22f), lbData[i].score.ToString() , linep);
+			GUI.Label(new Rect(pl, y+(lineHeight*(i+1)), Screen.width, 22f), lbData[i].alias , linep);
+			GUI.Label(new Rect(sc, y+(lineHeight*(i+1)), Screen.width, 22f), lbData[i].score.ToString() , linep);
 
 			if (lbData[i].isFriend)
-				GUI.DrawTexture(new Rect(fri, y+(yerline*(i+1)), texIsFriend.width, texIsFriend.height), texIsFriend);
+				GUI.DrawTexture(new Rect(fri, y+(lineHeight*(i+1)), texIsFriend.width, texIsFriend.height), texIsFriend);
 			else
-				GUI.DrawTexture(new Rect(fri, y+(yerline*(i+1)), texIsNotFriend.width, texIsNotFriend.height), texIsNotFriend);
+				GUI.DrawTexture(new Rect(fri, y+(lineHeight*(i+1)), texIsNotFriend.width, texIsNotFriend.height), texIsNotFriend);
 			// Takes the first 10 characters of the date's default string form; a shorter string
 			// would throw.
 			string strDate = lbData[i].date.ToString(); 
-				GUI.Label(new Rect(date, y+(yerline*(i+1)), Screen.width, 22f), strDate.Substring(0,10), linep);
+				GUI.Label(new Rect(date, y+(lineHeight*(i+1)), Screen.width, 22f), strDate.Substring(0,10), linep);
 		}
 	}
 	
