@@ -103,9 +103,9 @@ public class Level1Win : MonoBehaviour
 	void onEndStep5(object sender, String animName) {
 		// Relies on an object named LevelWin with a LevelWinHD component; either missing throws
 		// here.
-		GameObject obj = GameObject.Find ("LevelWin");
-		LevelWinHD comp = obj.GetComponent<LevelWinHD>();
-        comp.OnFinish();
+		GameObject levelWinObj = GameObject.Find ("LevelWin");
+		LevelWinHD levelWin = levelWinObj.GetComponent<LevelWinHD>();
+        levelWin.OnFinish();
 	}
 
 }

@@ -71,9 +71,9 @@ public class Level2Win : MonoBehaviour
 	void onEndStep3(object sender, String animName) {
         SoundManager.StopSound (footstepsSndId);
 		// Needs a LevelWin object carrying LevelWinHD.
-		GameObject obj = GameObject.Find ("LevelWin");
-		LevelWinHD comp = obj.GetComponent<LevelWinHD>();
-        comp.OnFinish();
+		GameObject levelWinObj = GameObject.Find ("LevelWin");
+		LevelWinHD levelWin = levelWinObj.GetComponent<LevelWinHD>();
+        levelWin.OnFinish();
 	}
 
 }

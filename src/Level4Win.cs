@@ -44,9 +44,9 @@ public class Level4Win : MonoBehaviour
                     // it is called every GUI call until the scene loads.
                     showGameOver = false;
 				}
-                GameObject obj = GameObject.Find ("LevelWin");
-                LevelWinHD comp = obj.GetComponent<LevelWinHD>();
-                comp.OnFinish();
+                GameObject levelWinObj = GameObject.Find ("LevelWin");
+                LevelWinHD levelWin = levelWinObj.GetComponent<LevelWinHD>();
+                levelWin.OnFinish();
 			}
     	}
     }
@@ -67,9 +67,9 @@ public class Level4Win : MonoBehaviour
 			// pantalla tactil
 			if (Input.GetMouseButtonDown(0)) {
                 // A tap skips the rest of the banner and leaves at once.
-                GameObject obj = GameObject.Find ("LevelWin");
-                LevelWinHD comp = obj.GetComponent<LevelWinHD>();
-                comp.OnFinish();
+                GameObject levelWinObj = GameObject.Find ("LevelWin");
+                LevelWinHD levelWin = levelWinObj.GetComponent<LevelWinHD>();
+                levelWin.OnFinish();
 			}
 
 		}
@@ -165,9 +165,9 @@ public class Level4Win : MonoBehaviour
 	}
 
     void OnFinalMsgBoxClosed() {
-        GameObject obj = GameObject.Find ("LevelWin");
-        LevelWinHD comp = obj.GetComponent<LevelWinHD>();
-        comp.OnFinish();
+        GameObject levelWinObj = GameObject.Find ("LevelWin");
+        LevelWinHD levelWin = levelWinObj.GetComponent<LevelWinHD>();
+        levelWin.OnFinish();
     }
 
 }
