@@ -203,8 +203,8 @@ public class LevelSelect : MonoBehaviour
                 GUI.DrawTexture(new Rect(0f, 0f, this.texLvlIntro[blinkLevelNum].width, this.texLvlIntro[blinkLevelNum].height), this.texLvlIntro[blinkLevelNum]);
 
                 // Black bars grow from the top and bottom edges to introBarsYPos pixels.
-                GUI.DrawTexture(new Rect(0f, 0f, Screen.width, (float)introBarsYPos), this.texShadowBox);
-                GUI.DrawTexture(new Rect(0f, Screen.height - introBarsYPos, Screen.width, (float)introBarsYPos), this.texShadowBox);
+                GUI.DrawTexture(new Rect(0f, 0f, Screen.width, introBarsYPos), this.texShadowBox);
+                GUI.DrawTexture(new Rect(0f, Screen.height - introBarsYPos, Screen.width, introBarsYPos), this.texShadowBox);
                 // The intro title string id is WELCOME_ASYLUM_1 plus the area index, so those
                 // ids must be consecutive.
                 GUI.Label(new Rect(4, 4, Screen.width, 40), Strings.Get(StringConsts.WELCOME_ASYLUM_1 + blinkLevelNum), gs.GetStyle("WelcomeTitleBkg"));

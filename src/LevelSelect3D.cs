@@ -96,8 +96,8 @@ public class LevelSelect3D : MonoBehaviour
 				break;
 			
 			case State.LVL_INTRO:
-				GUI.DrawTexture(new Rect(0f, 0f, Screen.width, (float)introBarsYPos), this.texShadowBox);
-				GUI.DrawTexture(new Rect(0f, Screen.height - introBarsYPos, Screen.width, (float)introBarsYPos), this.texShadowBox);
+				GUI.DrawTexture(new Rect(0f, 0f, Screen.width, introBarsYPos), this.texShadowBox);
+				GUI.DrawTexture(new Rect(0f, Screen.height - introBarsYPos, Screen.width, introBarsYPos), this.texShadowBox);
 				
 				StringUtil.DrawLabel(new Rect(4, 4, Screen.width, 40), StringConsts.WELCOME_ASYLUM_1 + this.showingIntroOfLevel, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
 				StringUtil.DrawLabel(new Rect(0, Screen.height - 40, Screen.width, Screen.height), StringConsts.MENU_TAP_TO_CONTINUE, this.gs.GetStyle("mainMenuLabel"), this.gs.GetStyle("mainMenuLabelBkg"));

@@ -173,10 +173,10 @@ public class LevelSelect3DEnabler : MonoBehaviour
 	{
 		// The easing component is turned off each frame so it does not fight the scripted flight,
 		// and it stays off afterwards.
-		CameraBasicEasing ce = Camera.mainCamera.GetComponent<CameraBasicEasing>();
-		if(ce != null)
+		CameraBasicEasing cameraEasing = Camera.mainCamera.GetComponent<CameraBasicEasing>();
+		if(cameraEasing != null)
 		{
-			ce.enabled = false;	
+			cameraEasing.enabled = false;	
 		}
 		// Halving deltaTime with a stop at 0.5 gives a one-second flight that covers only half the
 		// distance to the marker.
