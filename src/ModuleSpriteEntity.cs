@@ -154,12 +154,12 @@ public class ModuleSpriteEntity {
 	
 	/// <summary>
 	/// Write cursors for sequential Add* calls; module and image cursors reset only in their
-	/// Set*Count, frame and anim cursors at each AddFrame/AddAnim.
+	/// Set*Count, frame-module and anim-frame cursors at each AddFrame/AddAnim.
 	/// </summary>
 	private int _lastImageNumAdded;
 	private int _lastModuleNumAdded;
-	private int _lastFrameNumAdded;
-	private int _lastAnimNumAdded;
+	private int _lastFrameModuleNumAdded;
+	private int _lastAnimFrameNumAdded;
 	
 	private string _lastAddedMapName;
 	private Mesh[] _meshes;
@@ -216,8 +216,8 @@ public class ModuleSpriteEntity {
 		// Same Anim objects as in _animList, so they get Dispose twice; their Dispose is harmless
 		// on a second call because FrameList is null by then.
 		if (_animNameRef != null) {
-			ICollection keyCol = _animNameRef.Values;
-			foreach (Anim anim in keyCol) {
+			ICollection anims = _animNameRef.Values;
+			foreach (Anim anim in anims) {
 				anim.Dispose();
 			}
 			
@@ -292,10 +292,10 @@ public class ModuleSpriteEntity {
 		_moduleList[_lastModuleNumAdded].Desc = desc;
 		_moduleList[_lastModuleNumAdded].Id = id;
 		_moduleList[_lastModuleNumAdded].ImageNum = imageNum;
-		_moduleList[_lastModuleNumAdded].RectArea.x = (float)x;
-		_moduleList[_lastModuleNumAdded].RectArea.y = (float)y;
-		_moduleList[_lastModuleNumAdded].RectArea.width = (float)w;
-		_moduleList[_lastModuleNumAdded].RectArea.height = (float)h;
+		_moduleList[_lastModuleNumAdded].RectArea.x = x;
+		_moduleList[_lastModuleNumAdded].RectArea.y = y;
+		_moduleList[_lastModuleNumAdded].RectArea.width = w;
+		_moduleList[_lastModuleNumAdded].RectArea.height = h;
 		_lastModuleNumAdded++;
 	}
 	
@@ -311,8 +311,8 @@ public class ModuleSpriteEntity {
 		_moduleList[_lastModuleNumAdded].ImageNum = -1;
 		_moduleList[_lastModuleNumAdded].RectArea.x = 0;
 		_moduleList[_lastModuleNumAdded].RectArea.y = 0;
-		_moduleList[_lastModuleNumAdded].RectArea.width = (float)w;
-		_moduleList[_lastModuleNumAdded].RectArea.height = (float)h;
+		_moduleList[_lastModuleNumAdded].RectArea.width = w;
+		_moduleList[_lastModuleNumAdded].RectArea.height = h;
 		_lastModuleNumAdded++;
 	}
 	
@@ -421,7 +421,7 @@ public class ModuleSpriteEntity {
 		}
 		_frameList[idx].Name = frameName;
 		_frameList[idx].ModuleList = new FrameModule[count];
-		_lastFrameNumAdded = 0;
+		_lastFrameModuleNumAdded = 0;
 	}
 	
 	public void SetFrameId(int idx, int id) {
@@ -429,30 +429,30 @@ public class ModuleSpriteEntity {
 	}
 	
 	public void AddFrameModule(int idx, int moduleId, int ox, int oy, bool flipX, bool flipY, bool rot90) {
-		if (_frameList[idx].ModuleList[_lastFrameNumAdded] == null) {
-			_frameList[idx].ModuleList[_lastFrameNumAdded] = new FrameModule();
+		if (_frameList[idx].ModuleList[_lastFrameModuleNumAdded] == null) {
+			_frameList[idx].ModuleList[_lastFrameModuleNumAdded] = new FrameModule();
 		}
 		
-		_frameList[idx].ModuleList[_lastFrameNumAdded].ModuleId = moduleId;
-		_frameList[idx].ModuleList[_lastFrameNumAdded].Ox = ox;
-		_frameList[idx].ModuleList[_lastFrameNumAdded].Oy = oy;
+		_frameList[idx].ModuleList[_lastFrameModuleNumAdded].ModuleId = moduleId;
+		_frameList[idx].ModuleList[_lastFrameModuleNumAdded].Ox = ox;
+		_frameList[idx].ModuleList[_lastFrameModuleNumAdded].Oy = oy;
 		// Modules must be added before frames, or the lookup returns -1.
-		_frameList[idx].ModuleList[_lastFrameNumAdded].ModuleIndex = GetModuleIndexById(moduleId);
-		_frameList[idx].ModuleList[_lastFrameNumAdded].Flags = TransformFlag.None;
+		_frameList[idx].ModuleList[_lastFrameModuleNumAdded].ModuleIndex = GetModuleIndexById(moduleId);
+		_frameList[idx].ModuleList[_lastFrameModuleNumAdded].Flags = TransformFlag.None;
 		
 		if (flipX) {
-			_frameList[idx].ModuleList[_lastFrameNumAdded].Flags |= TransformFlag.FlipX;
+			_frameList[idx].ModuleList[_lastFrameModuleNumAdded].Flags |= TransformFlag.FlipX;
 		}
 		
 		if (flipY) {
-			_frameList[idx].ModuleList[_lastFrameNumAdded].Flags |= TransformFlag.FlipY;
+			_frameList[idx].ModuleList[_lastFrameModuleNumAdded].Flags |= TransformFlag.FlipY;
 		}
 		
 		if (rot90) {
-			_frameList[idx].ModuleList[_lastFrameNumAdded].Flags |= TransformFlag.Rot90;
+			_frameList[idx].ModuleList[_lastFrameModuleNumAdded].Flags |= TransformFlag.Rot90;
 		}
 
-		_lastFrameNumAdded++;
+		_lastFrameModuleNumAdded++;
 	}
 	
 	/// <summary>
@@ -465,7 +465,7 @@ public class ModuleSpriteEntity {
 		_animNameRef.Add(animName, _animList[idx]);
 		_animList[idx].Name = animName;
 		_animList[idx].FrameList = new AnimFrame[count];
-		_lastAnimNumAdded = 0;
+		_lastAnimFrameNumAdded = 0;
 	}
 	
 	public void SetAnimId(int idx, int id) {
@@ -473,31 +473,31 @@ public class ModuleSpriteEntity {
 	}
 	
 	public void AddAnimFrame(int idx, int frameId, int time, int ox, int oy, bool flipX, bool flipY, bool rot90) {
-		if (_animList[idx].FrameList[_lastAnimNumAdded] == null) {
-			_animList[idx].FrameList[_lastAnimNumAdded] = new AnimFrame();
+		if (_animList[idx].FrameList[_lastAnimFrameNumAdded] == null) {
+			_animList[idx].FrameList[_lastAnimFrameNumAdded] = new AnimFrame();
 		}
-		_animList[idx].FrameList[_lastAnimNumAdded].FrameId = frameId;
-		_animList[idx].FrameList[_lastAnimNumAdded].Time = time;
-		_animList[idx].FrameList[_lastAnimNumAdded].Ox = ox;
-		_animList[idx].FrameList[_lastAnimNumAdded].Oy = oy;
+		_animList[idx].FrameList[_lastAnimFrameNumAdded].FrameId = frameId;
+		_animList[idx].FrameList[_lastAnimFrameNumAdded].Time = time;
+		_animList[idx].FrameList[_lastAnimFrameNumAdded].Ox = ox;
+		_animList[idx].FrameList[_lastAnimFrameNumAdded].Oy = oy;
 		// Frames and their ids must be set before animations, or FrameIndex becomes -1.
-		_animList[idx].FrameList[_lastAnimNumAdded].FrameIndex = GetFrameIndexById(frameId);
-		_animList[idx].FrameList[_lastAnimNumAdded].Flags = TransformFlag.None;
+		_animList[idx].FrameList[_lastAnimFrameNumAdded].FrameIndex = GetFrameIndexById(frameId);
+		_animList[idx].FrameList[_lastAnimFrameNumAdded].Flags = TransformFlag.None;
 		
 		if (flipX) {
-			_animList[idx].FrameList[_lastAnimNumAdded].Flags |= TransformFlag.FlipX;
+			_animList[idx].FrameList[_lastAnimFrameNumAdded].Flags |= TransformFlag.FlipX;
 
 		}
 		
 		if (flipY) {
-			_animList[idx].FrameList[_lastAnimNumAdded].Flags |= TransformFlag.FlipY;
+			_animList[idx].FrameList[_lastAnimFrameNumAdded].Flags |= TransformFlag.FlipY;
 		}
 		
 		if (rot90) {
-			_animList[idx].FrameList[_lastAnimNumAdded].Flags |= TransformFlag.Rot90;
+			_animList[idx].FrameList[_lastAnimFrameNumAdded].Flags |= TransformFlag.Rot90;
 		}
 		
-		_lastAnimNumAdded++;
+		_lastAnimFrameNumAdded++;
 	}
 	
 	/// <summary>
