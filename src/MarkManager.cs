@@ -17,19 +17,19 @@ public class MarkManager : MonoBehaviour {
 		// Both marks share one originalScale; whichever child is found last sets it.
 		instance = this;
 		
-		Component[] go = gameObject.GetComponentsInChildren(typeof(Transform));
-		for(int i=0; i<go.Length; i++)
+		Component[] children = gameObject.GetComponentsInChildren(typeof(Transform));
+		for(int i=0; i<children.Length; i++)
 		{
-			if(go[i].name == "mark") 
+			if(children[i].name == "mark") 
 			{
-				mark = (go[i] as Transform).gameObject;
+				mark = (children[i] as Transform).gameObject;
 				mark.active = false;
 				mark.renderer.enabled = true;
 				originalScale = mark.transform.localScale.x;
 			}
-			else if(go[i].name == "markError")
+			else if(children[i].name == "markError")
 			{
-				markError = (go[i] as Transform).gameObject;
+				markError = (children[i] as Transform).gameObject;
 				markError.active = false;
 				markError.renderer.enabled = true;
 				originalScale = markError.transform.localScale.x;

@@ -48,9 +48,9 @@ public class MaterialDictionary : MonoBehaviour
 	{
 		// Only an object with exactly this name is searched; a MaterialDictionary on any other
 		// object is not found.
-		GameObject obj = GameObject.Find("AuroraSpriteManager");
-		if (obj == null)
+		GameObject spriteManager = GameObject.Find("AuroraSpriteManager");
+		if (spriteManager == null)
 			return;
-		_instance = obj.GetComponent(typeof(MaterialDictionary)) as MaterialDictionary;
+		_instance = spriteManager.GetComponent(typeof(MaterialDictionary)) as MaterialDictionary;
 	}
 }
