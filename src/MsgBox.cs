@@ -59,7 +59,7 @@ public class MsgBox : MonoBehaviour
 					}
 
 					// The button is drawn before the OK label so the label appears on top of it.
-					if( GUI.Button(new Rect(backdrop.width/2-BUTTON_WIDTH/2+1,backdrop.height-BUTTON_HEIGHT-20,BUTTON_WIDTH,38),"") )
+					if( GUI.Button(new Rect(backdrop.width/2-BUTTON_WIDTH/2+1,backdrop.height-BUTTON_HEIGHT-20,BUTTON_WIDTH,BUTTON_HEIGHT),"") )
 					{
 						isEnabled = false;
 						SoundManager.PlaySound(SFX.CLICK);
@@ -68,7 +68,7 @@ public class MsgBox : MonoBehaviour
 							_onClose();
 						}
 					}
-					StringUtil.DrawLabel(new Rect(backdrop.width/2-BUTTON_WIDTH/2,backdrop.height-BUTTON_HEIGHT-20,BUTTON_WIDTH,38), StringConsts.MENU_OK, gs.GetStyle("ObjectiveTitle"));
+					StringUtil.DrawLabel(new Rect(backdrop.width/2-BUTTON_WIDTH/2,backdrop.height-BUTTON_HEIGHT-20,BUTTON_WIDTH,BUTTON_HEIGHT), StringConsts.MENU_OK, gs.GetStyle("ObjectiveTitle"));
 				GUI.EndGroup();
 
 			}

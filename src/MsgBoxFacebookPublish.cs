@@ -88,7 +88,7 @@ public class MsgBoxFacebookPublish : MonoBehaviour {
 			textBck = new GUIContent(Strings.Get(StringConsts.PUBLISH_SKIP));
 
 			// Background text
-			Rect lblF = new Rect(btn2X + 1, btnY + 46.0f, BUTTON_WIDTH, BUTTON_HEIGHT);
+			Rect lbl2 = new Rect(btn2X + 1, btnY + 46.0f, BUTTON_WIDTH, BUTTON_HEIGHT);
 			// Skip hides the box itself before the callback.
 			if (GUI.Button(new Rect(btn2X, btnY + 46.0f, BUTTON_WIDTH, BUTTON_HEIGHT), string.Empty))
 			{
@@ -100,7 +100,7 @@ public class MsgBoxFacebookPublish : MonoBehaviour {
 			
 			gsBCk = gs.GetStyle("optionLabelBk");
 
-			GUI.Label(lblF, textBck, gsBCk);				
+			GUI.Label(lbl2, textBck, gsBCk);				
 
 			// Text white
 			gsTxt = gs.GetStyle("optionLabelWhite");
