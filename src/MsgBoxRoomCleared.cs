@@ -192,7 +192,7 @@ public class MsgBoxRoomCleared : MonoBehaviour
 		// Close button
 		if (GUI.Button(new Rect(msgX + 8.0f, msgY + texPanel.height - buttonH - 8.0f, buttonW, buttonH), string.Empty))
 		{
-			SoundManager.PlaySound(18);
+			SoundManager.PlaySound(SoundEnum.MENU_OK);
 			_state = State.GOING_ROOM_SEL;
 		}
 		// This fraction of the button height sets the vertical offset of the single-line labels.
@@ -203,7 +203,7 @@ public class MsgBoxRoomCleared : MonoBehaviour
 		// Reload button
 		if (GUI.Button(new Rect(msgX + buttonW + 16, msgY + texPanel.height - buttonH - 8.0f, buttonW, buttonH), string.Empty))
 		{
-			SoundManager.PlaySound(18);
+			SoundManager.PlaySound(SoundEnum.MENU_OK);
 			_state = State.GOING_ROOM_RESET;
 		}
 
@@ -223,7 +223,7 @@ public class MsgBoxRoomCleared : MonoBehaviour
 		// Next button
 		if (GUI.Button(new Rect(msgX + (buttonW * 2) + 24, msgY + texPanel.height - buttonH - 8.0f, buttonW, buttonH), string.Empty))
 		{
-			SoundManager.PlaySound(18);
+			SoundManager.PlaySound(SoundEnum.MENU_OK);
 			_state = State.CLOSING;
 		}		
 
@@ -293,17 +293,17 @@ public class MsgBoxRoomCleared : MonoBehaviour
 		// Gold Medal
 		else if (bestScore >= goldScore)
 		{
-			showMedal = 2;
+			showMedal = MEDAL_GOLD;
 		}
 		// Silver Medal
 		else if (bestScore >= silverScore)
 		{
-			showMedal = 1;
+			showMedal = MEDAL_SILVER;
 		}
 		// Bronze Medal
 		else
 		{
-			showMedal = 0;
+			showMedal = MEDAL_BRONZE;
 		}
 
 		_state = State.OPENING;

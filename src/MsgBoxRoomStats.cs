@@ -280,18 +280,18 @@ public class MsgBoxRoomStats : MonoBehaviour
 		else if (time >= goldScore)
 		{
 			medalMessageSC = StringConsts.ROOM_GOLD;
-			showMedal = 2;
+			showMedal = MEDAL_GOLD;
 		}
 		// Silver Medal
 		else if (time >= silverScore)
 		{
 			medalMessageSC = StringConsts.ROOM_SILVER;
-			showMedal = 1;
+			showMedal = MEDAL_SILVER;
 		}
 		else
 		{
 			medalMessageSC = StringConsts.ROOM_BRONZE;
-			showMedal = 0;
+			showMedal = MEDAL_BRONZE;
 		}
 
 		_state = State.OPENING;
