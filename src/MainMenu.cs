@@ -491,7 +491,7 @@ public class MainMenu : MonoBehaviour {
 						// The invisible button is 1.5 times the texture's height, so it also
 						// catches taps just below the image.
 						if(GUI.Button(new Rect((Screen.width >> 1) - (texWasInAppPurchased.width >> 1), buyButton.GetY2Pos() + 10, texWasInAppPurchased.width, texWasInAppPurchased.height * 1.5f), string.Empty, gs.GetStyle("InvisibleButton")) && !isShowingMsgBox && !showNetworkUsageDialog) {
-							SoundManager.PlaySound(0);
+							SoundManager.PlaySound(SFX.CLICK);
 							isLoading = true;
 							Application.LoadLevel(ConfigParams.SceneBuyFullGame);
 						}
@@ -514,7 +514,7 @@ public class MainMenu : MonoBehaviour {
 						GUI.DrawTexture(new Rect(10, 10, texOpenFeint.width, texOpenFeint.height), texOpenFeint);
 						if (GUI.Button(new Rect(10, 10, texOpenFeint.width, texOpenFeint.height), string.Empty, gs.GetStyle("InvisibleButton"))) {
 							if (!isShowingMsgBox && !showNetworkUsageDialog) {
-								SoundManager.PlaySound(0);
+								SoundManager.PlaySound(SFX.CLICK);
 								SolnoLio.OpenDashboard(onDashboardClosed);
 							}
 						}
@@ -648,7 +648,7 @@ public class MainMenu : MonoBehaviour {
 		// steady state.
 		switch (_menuState) {
 			case State.START_SPLASH:
-				SoundManager.PlayMusic(2);
+				SoundManager.PlayMusic(SoundList.SND_MAIN_SCREEN_MUSIC);
 				_menuState = State.SPLASH;
 				break;
 			case State.SPLASH:
@@ -663,7 +663,7 @@ public class MainMenu : MonoBehaviour {
 				
 				// An expired demo blocks leaving the splash.
 				if(Input.GetMouseButtonDown(0) && !demoHasExpired) {
-					SoundManager.PlaySound(0);
+					SoundManager.PlaySound(SFX.CLICK);
 					texSplash = null;
 					_menuState = State.START_NORMAL;
 					
@@ -684,7 +684,7 @@ public class MainMenu : MonoBehaviour {
 				// Music is restarted only when it is not already playing, so returning from
 				// another scene does not restart a playing track.
 				if (!SoundManager.IsPlayingMusic()) {
-					SoundManager.PlayMusic(2);
+					SoundManager.PlayMusic(SoundList.SND_MAIN_SCREEN_MUSIC);
 				}
 				// Once started, the rate prompt takes the place of the menu until RateUsClosed
 				// sets NORMAL.
