@@ -75,12 +75,12 @@ public class PlayerEntrance : MonoBehaviour
 		}
 		// Falls back to a named object when no object has the CurtainDoor tag; if neither exists
 		// the GetComponent call throws.
-		GameObject gameObject = GameObject.FindGameObjectWithTag("CurtainDoor");
-		if (gameObject == null)
+		GameObject curtainDoor = GameObject.FindGameObjectWithTag("CurtainDoor");
+		if (curtainDoor == null)
 		{
-			gameObject = GameObject.Find("PlayerEntranceCurtainDoor");
+			curtainDoor = GameObject.Find("PlayerEntranceCurtainDoor");
 		}
-		this.igDoor = (gameObject.GetComponent(typeof(InGameDoor)) as InGameDoor);
+		this.igDoor = (curtainDoor.GetComponent(typeof(InGameDoor)) as InGameDoor);
 		this.movingPlayer = false;
 		// The fade only runs in play mode; the fade callback is what starts the whole entrance
 		// sequence.
@@ -89,8 +89,8 @@ public class PlayerEntrance : MonoBehaviour
 			this.showLabel = true;
 			this.fader.FadeIn(new FadeDone(this.OnFadeDone));
 		}
-		GameObject gameObject2 = GameObject.FindGameObjectWithTag("MainCamera");
-		this._camLimits = (gameObject2.GetComponent(typeof(CameraLimits)) as CameraLimits);
+		GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+		this._camLimits = (mainCamera.GetComponent(typeof(CameraLimits)) as CameraLimits);
 
 		this._camLimits.LookAtPlayerNow();
 	}
@@ -104,27 +104,27 @@ public class PlayerEntrance : MonoBehaviour
 		}
 		if (this.showLabel)
 		{
-			int num = 0;
+			int titleIndex = 0;
 			// Worlds 1 and 2 use fixed title indices 4 and 5; only world 0 picks its title by
 			// levelNum.
 			if (NowPlaying.worldNum == 0)
 			{
-				num = NowPlaying.levelNum;
+				titleIndex = NowPlaying.levelNum;
 			}
 			else if (NowPlaying.worldNum == 1)
 			{
-				num = 4;
+				titleIndex = 4;
 			}
 			else if (NowPlaying.worldNum == 2)
 			{
-				num = 5;
+				titleIndex = 5;
 			}
 			// Titles are found by offsetting from the first enum member, so those enum entries
 			// must stay consecutive and in order.
-			StringConsts str = StringConsts.ASYLUM_1_NAME + num;
-            StringUtil.DrawLabel(new Rect(4f, (float)((Screen.height >> 1) - 40), (float)Screen.width, 40f), str, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
-            StringConsts str2 = StringConsts.ROOM1 + NowPlaying.roomNum;
-            StringUtil.DrawLabel(new Rect(4f, (float)((Screen.height >> 1) + 40), (float)Screen.width, 40f), str2, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
+			StringConsts levelName = StringConsts.ASYLUM_1_NAME + titleIndex;
+            StringUtil.DrawLabel(new Rect(4f, (Screen.height >> 1) - 40, Screen.width, 40f), levelName, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
+            StringConsts roomName = StringConsts.ROOM1 + NowPlaying.roomNum;
+            StringUtil.DrawLabel(new Rect(4f, (Screen.height >> 1) + 40, Screen.width, 40f), roomName, this.gs.GetStyle("WelcomeTitle"), this.gs.GetStyle("WelcomeTitleBkg"));
 		}
 		// The loading screen is drawn once before the level change, so the count makes the load
 		// happen only on the first OnGUI call after the fade.
@@ -201,7 +201,7 @@ public class PlayerEntrance : MonoBehaviour
 		if (door != null)
 		{
 			this.movingPlayer = true;
-			SoundManager.PlaySound(0);
+			SoundManager.PlaySound(SoundList.SND_DOOR_OPEN);
 			door.OpenDoor(new DoorOpened(this.onOpenEntranceDoor));
 		}
 	}
@@ -211,7 +211,7 @@ public class PlayerEntrance : MonoBehaviour
 		Door door = this.entranceDoor.GetComponent(typeof(Door)) as Door;
 		if (door != null)
 		{
-			SoundManager.PlaySound(1);
+			SoundManager.PlaySound(SoundList.SND_DOOR_CLOSE);
 			door.CloseDoor(new DoorOpened(this.onCloseEntranceDoor));
 		}
 	}
@@ -222,7 +222,7 @@ public class PlayerEntrance : MonoBehaviour
 		if (door != null)
 		{
 			this.movingPlayer = true;
-			SoundManager.PlaySound(0);
+			SoundManager.PlaySound(SoundList.SND_DOOR_OPEN);
 			door.OpenDoor(new DoorOpened(this.onOpenExitDoor));
 		}
 	}
@@ -235,12 +235,12 @@ public class PlayerEntrance : MonoBehaviour
 	{
 		this.showLabel = false;
 		TileManager.TracePathS(this.end.position);
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-		PlayerMover component = gameObject.GetComponent(typeof(PlayerMover)) as PlayerMover;
-		Vector3[] array = TileManager.WalkToSelectedTile();
-		if (array != null)
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		PlayerMover mover = player.GetComponent(typeof(PlayerMover)) as PlayerMover;
+		Vector3[] path = TileManager.WalkToSelectedTile();
+		if (path != null)
 		{
-			component.MoveTo(array, new EventNotification(this.playerReachGoalNotify));
+			mover.MoveTo(path, new EventNotification(this.playerReachGoalNotify));
 		}
 	}
 
@@ -264,8 +264,7 @@ public class PlayerEntrance : MonoBehaviour
 	private float getFloorPos(Vector3 pos)
 	{
 		RaycastHit raycastHit;
-		bool flag = Physics.Raycast(new Vector3(pos.x, 1000f, pos.z), Vector3.down, out raycastHit, 2000f);
-		if (flag)
+		if (Physics.Raycast(new Vector3(pos.x, 1000f, pos.z), Vector3.down, out raycastHit, 2000f))
 		{
 			return raycastHit.point.y;
 		}
@@ -274,9 +273,9 @@ public class PlayerEntrance : MonoBehaviour
 
 	private void locatePlayer()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		float floorPos = this.getFloorPos(this.start.position);
-		gameObject.transform.position = new Vector3(this.start.position.x, floorPos, this.start.position.z);
+		player.transform.position = new Vector3(this.start.position.x, floorPos, this.start.position.z);
 	}
 
 	private void OnFadeDone()
@@ -308,17 +307,17 @@ public class PlayerEntrance : MonoBehaviour
 		if (ConfigParams.FACEBOOK && Application.loadedLevelName == "Level1-5")
 		{
 			// Range with int bounds excludes the upper bound, giving 1 to 3.
-			int num = UnityEngine.Random.Range(1, 4);
+			int portrait = UnityEngine.Random.Range(1, 4);
 			string pubImgUrl;
-			if (num == 1)
+			if (portrait == 1)
 			{
 				pubImgUrl = "http://www.studio.example/psychoban/lite/fb-psychoban-portrait1.png";
 			}
-			else if (num == 2)
+			else if (portrait == 2)
 			{
 				pubImgUrl = "http://www.studio.example/psychoban/lite/fb-psychoban-portrait2.png";
 			}
-			else if (num == 3)
+			else if (portrait == 3)
 			{
 				pubImgUrl = "http://www.studio.example/psychoban/lite/fb-psychoban-portrait3.png";
 			}
@@ -342,12 +341,12 @@ public class PlayerEntrance : MonoBehaviour
 	private void onOpenExitDoor()
 	{
 		TileManager.TracePathS(this.exitEnd.position);
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-		PlayerMover component = gameObject.GetComponent(typeof(PlayerMover)) as PlayerMover;
-		Vector3[] array = TileManager.WalkToSelectedTile();
-		if (array != null)
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		PlayerMover mover = player.GetComponent(typeof(PlayerMover)) as PlayerMover;
+		Vector3[] path = TileManager.WalkToSelectedTile();
+		if (path != null)
 		{
-			component.MoveTo(array, new EventNotification(this.playerReachExit));
+			mover.MoveTo(path, new EventNotification(this.playerReachExit));
 		}
 	}
 
@@ -356,7 +355,7 @@ public class PlayerEntrance : MonoBehaviour
 		Door door = this.exitDoor.GetComponent(typeof(Door)) as Door;
 		if (door != null)
 		{
-			SoundManager.PlaySound(1);
+			SoundManager.PlaySound(SoundList.SND_DOOR_CLOSE);
 			door.CloseDoor(new DoorOpened(this.onExitDoorClosed));
 		}
 	}
@@ -371,20 +370,20 @@ public class PlayerEntrance : MonoBehaviour
 		if (GameMode.PuzzleTimed && GameTimer.GetStartScore() > 0)
 		{
 			MsgBoxRoomCleared msgBoxRoomCleared = GameObject.FindWithTag("Managers").GetComponent(typeof(MsgBoxRoomCleared)) as MsgBoxRoomCleared;
-			int num = 0;
+			int titleIndex = 0;
 			if (NowPlaying.worldNum == 0)
 			{
-				num = NowPlaying.levelNum;
+				titleIndex = NowPlaying.levelNum;
 			}
 			else if (NowPlaying.worldNum == 1)
 			{
-				num = 4;
+				titleIndex = 4;
 			}
 			else if (NowPlaying.worldNum == 2)
 			{
-				num = 5;
+				titleIndex = 5;
 			}
-			msgBoxRoomCleared.Show(num, GameTimer.GetScore(), GameTimer.GetStartScore(), GameTimer.GetSilverScore(), GameTimer.GetGoldScore(), new OnMsgBoxRoomClearedEvent(this.onMsgBoxScoreClose));
+			msgBoxRoomCleared.Show(titleIndex, GameTimer.GetScore(), GameTimer.GetStartScore(), GameTimer.GetSilverScore(), GameTimer.GetGoldScore(), new OnMsgBoxRoomClearedEvent(this.onMsgBoxScoreClose));
 		}
 		else
 		{
@@ -403,8 +402,8 @@ public class PlayerEntrance : MonoBehaviour
 	/// </summary>
 	private void OnFadeOutDone()
 	{
-		CameraFade component = base.gameObject.GetComponent<CameraFade>();
-		component.enabled = false;
+		CameraFade cameraFade = base.gameObject.GetComponent<CameraFade>();
+		cameraFade.enabled = false;
 		this.isLoading = true;
 	}
 
@@ -420,7 +419,7 @@ public class PlayerEntrance : MonoBehaviour
 
 	private void drawLoadingScreen()
 	{
-		GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.texBlackBox);
-		StringUtil.DrawLabel(new Rect(0f, (float)((Screen.height >> 1) - 20), (float)Screen.width, (float)Screen.height), StringConsts.MENU_LOADING, this.gs.GetStyle("mainMenuLabelRed"), this.gs.GetStyle("mainMenuLabelBkg"));
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.texBlackBox);
+		StringUtil.DrawLabel(new Rect(0f, (Screen.height >> 1) - 20, Screen.width, Screen.height), StringConsts.MENU_LOADING, this.gs.GetStyle("mainMenuLabelRed"), this.gs.GetStyle("mainMenuLabelBkg"));
 	}
 }
