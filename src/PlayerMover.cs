@@ -202,7 +202,7 @@ public class PlayerMover : MonoBehaviour {
 		// The int overload of Random.Range excludes its maximum, so this gives 0 or 1 and the
 		// sound is 6 or 7.
 		float rnd = Random.Range(0, 2);
-		SoundManager.PlaySound(6 + (int)Mathf.Floor(rnd));
+		SoundManager.PlaySound(SoundList.SND_JUMP1 + (int)Mathf.Floor(rnd));
 	}
 
 	void headTo(Vector3 point){
@@ -292,7 +292,7 @@ public class PlayerMover : MonoBehaviour {
 	void walkOverPlane(Vector3 from, Vector3 to){
 		// Gives 0 to 3, so the footstep sound is 2 to 5.
 		float rnd = Random.Range(0, 4);
-		SoundManager.PlaySound(2 + (int)Mathf.Floor(rnd));
+		SoundManager.PlaySound(SoundList.SND_WALK_GRASS1 + (int)Mathf.Floor(rnd));
 		_curMovingDir = MoveUtil.GetDirection(from, to);
 		playWalkAnim();
 	}
@@ -350,11 +350,11 @@ public class PlayerMover : MonoBehaviour {
 			}else if (rnd < 9f){
 				_sprite.SetAnim(AA_IDLE_SLEEP);
 				_sprite.Play(true, true, new ModuleSprite.SpriteEventHandler(OnIdleFinish));
-				idleSound = SoundManager.PlaySound(30);
+				idleSound = SoundManager.PlaySound(SoundList.SND_SNORE);
 			}else{
 				_sprite.SetAnim(AA_IDLE_SCRATCH);
 				_sprite.Play(true, true, new ModuleSprite.SpriteEventHandler(OnIdleFinish));
-				idleSound = SoundManager.PlaySound(29);
+				idleSound = SoundManager.PlaySound(SoundList.SND_SCRATCH);
 			}
 		}else{
 			_spriteTV.SetAnim("idle");
