@@ -129,8 +129,8 @@ public class ShowStrips : MonoBehaviour
 			}
 
 			// Label height depends on screen class: 20 on low-density screens, 40 otherwise.
-			int EXTRAS_YOFFSET = (ConfigParams.ScreenIsLD()) ? 20 : 40;
-			StringUtil.DrawLabel(new Rect(4, 6-anchor, Screen.width, EXTRAS_YOFFSET), StringConsts.MENU_EXTRAS,
+			int labelHeight = (ConfigParams.ScreenIsLD()) ? 20 : 40;
+			StringUtil.DrawLabel(new Rect(4, 6-anchor, Screen.width, labelHeight), StringConsts.MENU_EXTRAS,
 				gs.GetStyle("mainMenuLabelBigHD"), gs.GetStyle("mainMenuLabelBigHDBkg"));
 		
 			int i = 0;
@@ -158,10 +158,10 @@ public class ShowStrips : MonoBehaviour
 					else if (GUI.Button(rectPostcard[i], texPostcardIconsDis[i], gs.GetStyle("InvisibleButton")))
 					{
 						_showingMsg = true;
-						// Hint strings for slots 0..3 are taken by casting 90 + slot into
-						// StringConsts, so those four enum values must stay consecutive at that
-						// position.
-						_msgBox.Show((StringConsts)( 90 + i), 10,
+						// Hint strings for slots 0..3 are taken by adding the slot to
+						// StringConsts.EXTRA_1_MSG, so those four enum values must stay consecutive
+						// and in order.
+						_msgBox.Show(StringConsts.EXTRA_1_MSG + i, 10,
 							new OnCloseMsgBox(onCloseMsg), texIcons[i]);
 					}
 				}
