@@ -24,7 +24,7 @@ public class OnCharDialogManager : MonoBehaviour {
 	/// Ten fixed slots; a slot is free while null and is nulled again once its last segment
 	/// expires.
 	/// </summary>
-	private static DialogText[] _dialogEntry = new DialogText[10]; 
+	private static DialogText[] _dialogEntry = new DialogText[MAX_DIALOG_COUNT]; 
 	
 	public GUIStyle dialogStyle; 
 	public GUIStyle dialogStyleBck;

@@ -12,11 +12,6 @@ public class OpenFeintGameInfo : GameInfo
     /// </summary>
     public override string[] GetGameInfo()
     {
-        string key1 = gameName;
-        string key2 = productKey;
-        string key3 = productSecret;
-        string key4 = appId;
-
-        return new string[] { key2, key3, key1, key4 };
+        return new string[] { productKey, productSecret, gameName, appId };
     }
 }
