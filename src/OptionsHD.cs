@@ -382,7 +382,7 @@ public class OptionsHD : MonoBehaviour {
 		
 		int buttonWidth = (Screen.width > 480)?192:128;
 		int buttonHeigth = (Screen.width > 480)?57:38;
-		float margin = (float)Screen.width * 0.05f;
+		float margin = Screen.width * 0.05f;
 		float halfMargin = margin/2.0f;
 		
 		GUI.DrawTexture( new Rect(0.0f, 0.0f, Screen.width, Screen.height), texShadowBox);
