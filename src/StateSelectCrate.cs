@@ -99,16 +99,16 @@ public class StateSelectCrate : IState {
 				int row;
 				int col;
 				
-				if (TileManager.GetColRowAtScreenPos(GameInput.MouseX,
+				if (TileManager.GetRowColAtScreenPos(GameInput.MouseX,
 														GameInput.MouseY,
-														out col,
-														out row) &&
-					TileSelection.IsOnSelection(col, row)) {
+														out row,
+														out col) &&
+					TileSelection.IsOnSelection(row, col)) {
 					
 					
 					
 					// Compute destination, assign it to movingTo in the axis the crate doesn't fit, keep it in the other axis
-					RelativePos relPos = _sm.selectedCrate.GetTileRelativePos(col, row);
+					RelativePos relPos = _sm.selectedCrate.GetTileRelativePos(row, col);
 			
 					Tile crateCurrTile = TileManager.GetTileAt(_sm.selectedCrate.row, _sm.selectedCrate.col);
 					Vector3 worldPosToGo = TileManager.GetOppositePositionAt(relPos, crateCurrTile);
@@ -143,12 +143,12 @@ public class StateSelectCrate : IState {
 	
 							// Following, the PushCrateState is managed by an event notification receiver,
 							// triggered when the player has reached the goal.
-							_movingToRow = col;
-							_movingToCol = row;
+							_movingToRow = row;
+							_movingToCol = col;
 	
 							TileManager.ClearSelection();
 							
-							Tile tse = TileManager.GetTileAt(col, row);
+							Tile tse = TileManager.GetTileAt(row, col);
 							tse.SetCrateDestinationPoint(true);
 							
 							// Waits for playerReachGoalNotify, which sets the moving substate.
@@ -157,12 +157,12 @@ public class StateSelectCrate : IState {
 					}
 					else {
 						// Move the crate directly
-						_movingToRow = col;
-						_movingToCol = row;
+						_movingToRow = row;
+						_movingToCol = col;
 	
 						TileManager.ClearSelection();
 						
-						Tile tse = TileManager.GetTileAt(col, row);
+						Tile tse = TileManager.GetTileAt(row, col);
 						tse.SetCrateDestinationPoint(true);
 						
 						// Do not wait a crate selection since the player is in the right position, just set the subState
@@ -170,7 +170,7 @@ public class StateSelectCrate : IState {
 						playerReachGoalNotify(this);
 					}
 				}
-				else if (col == _sm.selectedCrate.row && row == _sm.selectedCrate.col) {
+				else if (row == _sm.selectedCrate.row && col == _sm.selectedCrate.col) {
 					_sm.selectedCrate.Select(false);
 					TileManager.ClearSelection();
 					
@@ -212,7 +212,7 @@ public class StateSelectCrate : IState {
 			// One push sound per tile crossed, picked from three consecutive SOUND entries after
 			// PUSH.
 			if (rowM != _prevRow || colM != _prevCol) {
-				float randVal = (float) UnityEngine.Random.Range(0, 3);
+				float randVal = UnityEngine.Random.Range(0, 3);
 				SoundManager.PlaySound((int) SOUND.PUSH + (int) Mathf.Floor(randVal));
 			
 				// Check Z-axis step down
@@ -277,7 +277,7 @@ public class StateSelectCrate : IState {
 			int colZ;
 			TileManager.GetRowColAtWorldPos(crate1Transf.position, out rowZ, out colZ);
 			if (rowZ != _prevRow || colZ != _prevCol) {
-				float randVal = (float) UnityEngine.Random.Range(0, 3);
+				float randVal = UnityEngine.Random.Range(0, 3);
 				SoundManager.PlaySound((int) SOUND.PUSH + (int) Mathf.Floor(randVal));
 				_prevRow = rowZ;
 				_prevCol = colZ;
@@ -333,13 +333,13 @@ public class StateSelectCrate : IState {
 		
         _movingFrom = crate1Transf.position;
 
-		Crate gameObjectTo = TileManager.GetObstacleAt(_movingToRow, _movingToCol);
+		Crate crateTo = TileManager.GetObstacleAt(_movingToRow, _movingToCol);
 		// A crate already on the target tile means this one ends up stacked on it, one crate
 		// height higher.
-		if (gameObjectTo != null) {
-			_movingTo = new Vector3(gameObjectTo.transform.position.x,
-				gameObjectTo.transform.position.y+CRATE_HEIGHT,
-				gameObjectTo.transform.position.z);
+		if (crateTo != null) {
+			_movingTo = new Vector3(crateTo.transform.position.x,
+				crateTo.transform.position.y+CRATE_HEIGHT,
+				crateTo.transform.position.z);
 			_tilePosMovingTo = _movingTo;
 		}
 		else {

@@ -383,11 +383,11 @@ public class TileManager : MonoBehaviour
         // The ray is started 100 units behind the near-plane point so that geometry in front of
         // the camera is not missed. A perspective camera needs a per-pixel direction; an
         // orthographic one uses the camera's forward.
-        Vector3 vPos = Camera.main.ScreenToWorldPoint(new Vector3((float)x, (float)y, 0f));
+        Vector3 vPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 0f));
         Vector3 vDir = Vector3.zero;
         if (!Camera.main.orthographic)
         {
-            Vector3 v = Camera.main.ScreenToWorldPoint(new Vector3((float)x, (float)y, 100.0f));
+            Vector3 v = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 100.0f));
             vDir = v - vPos;
 
             vDir.Normalize();
@@ -411,13 +411,13 @@ public class TileManager : MonoBehaviour
         return null;
     }
 
-    public static bool GetColRowAtScreenPos(float x, float y, out int row, out int col)
+    public static bool GetRowColAtScreenPos(float x, float y, out int row, out int col)
     {
-        Vector3 vPos = Camera.main.ScreenToWorldPoint(new Vector3((float)x, (float)y, 0f));
+        Vector3 vPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 0f));
         Vector3 vDir = Vector3.zero;
         if (!Camera.main.orthographic)
         {
-            Vector3 v = Camera.main.ScreenToWorldPoint(new Vector3((float)x, (float)y, 100.0f));
+            Vector3 v = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 100.0f));
             vDir = v - vPos;
 
             vDir.Normalize();
