@@ -28,21 +28,21 @@ public class StateWalk : IState {
 		
 		if (_sm.IsPicking((1 << 20) | (1 << 22), out hit)) {
 			
-			Tile ts2 = hit.collider.GetComponent<Tile>();
+			Tile ts = hit.collider.GetComponent<Tile>();
 			
 			
-			if (ts2 == null) {
+			if (ts == null) {
 				// ts is null, must be a crate on the floor...
 				Crate crate = hit.collider.GetComponent<Crate>();
 				if (crate == null) {
 					_sm.SetState(InputState2.DEFAULT);
 					return;
 				}
-				ts2 = TileManager.GetTileAt(crate.row, crate.col);
+				ts = TileManager.GetTileAt(crate.row, crate.col);
 			}
 			
 			// Get walking positions to there..
-			if (ts2 == null) {
+			if (ts == null) {
 				Debug.Log("ts is null. There is an error in the crate placement.");	
 				_sm.SetState(InputState2.DEFAULT);
 				return;
@@ -52,26 +52,26 @@ public class StateWalk : IState {
 			int playerCol;
 			TileManager.GetRowColAtWorldPos(_sm.playerMover.transform.position, out playerRow, out playerCol);
 			// If the tile points to the player, skip...
-			if (ts2.row == playerRow && ts2.col == playerCol) {
+			if (ts.row == playerRow && ts.col == playerCol) {
 				_sm.SetState(InputState2.DEFAULT);
 			}
 			else {
 			
-				TileManager.TracePathS(ts2.gameObject.transform.position);
+				TileManager.TracePathS(ts.gameObject.transform.position);
 
 				// A null path means the tile can't be reached; it gets an error mark.
 				Vector3[] pathToGo = TileManager.WalkToSelectedTile();
 				if (pathToGo != null) {
 				
 					// Select target	
-					ts2.SetTarget();
+					ts.SetTarget();
 										
 					_sm.playerMover.MoveTo(pathToGo, new EventNotification(playerReachGoalNotify));
 					
 				}
 				else {
 					// Error
-					ts2.SetTargetError();
+					ts.SetTargetError();
 					_sm.SetState(InputState2.DEFAULT);
 				}
 			}
