@@ -13,7 +13,7 @@ using System.Collections;
 //  into their places)
 public class UndoManager : MonoBehaviour
 {
-	const float				CRATE_HEIGHT 	= (float)40;
+	const float				CRATE_HEIGHT 	= 40f;
 	private static Stack 	_undoList = new Stack();	//<UndoAction>
 	/// <summary>
 	/// -1 means no rebuild is pending; Pop sets 5, so the fifth Update after it reaches 0, rebuilds
@@ -53,8 +53,8 @@ public class UndoManager : MonoBehaviour
 		Object[] crateObjects = Object.FindObjectsOfType (typeof(Crate));
 		ua.crates = new CrateInfo[crateObjects.Length];
 		for (int idx = 0; idx < ua.crates.Length; idx++) {
-			Crate temp = crateObjects [idx] as Crate;
-			ua.crates [idx] = new CrateInfo (temp, temp.gameObject.active);
+			Crate crate = crateObjects [idx] as Crate;
+			ua.crates [idx] = new CrateInfo (crate, crate.gameObject.active);
 		}
 		Push (ua);
 	}
