@@ -32,7 +32,7 @@ public class SoundListGame : SoundList {
 		new SoundProp (SND_CRATE_XY_LAND, "BoxLand", 1, 10),
 		new SoundProp (SND_PLATE_OFF, "OFFplate", 1, 10),
 		new SoundProp (SND_PLATE_ON, "ONplate", 1, 10),
-		new SoundProp (18, "ButtonClick", 1, 10),
+		new SoundProp ((int)SndIdGame.SND_BUTTON_CLICK, "ButtonClick", 1, 10),
 		new SoundProp (SND_NIGHTAMBIENT_HOSPITAL, "hospital-sound1", 1, 80),
 		new SoundProp (SND_NIGHTAMBIENT_HOSPITAL2, "hospital-sound2", 1, 80),
 		new SoundProp (SND_NIGHTAMBIENT_CREEPY, "creepymansion-sound1", 1, 80),
