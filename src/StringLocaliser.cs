@@ -242,4 +242,4 @@ public enum StringConsts
 	INAPP_NO_INTERNET
 }
 
-public delegate void dlgGetScoreResult(List<SolnoLioLeaderboardItem> date, bool finishOk, string err);
+public delegate void dlgGetScoreResult(List<SolnoLioLeaderboardItem> scores, bool finishOk, string err);
