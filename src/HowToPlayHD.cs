@@ -8,8 +8,7 @@ public class HowToPlayHD : MonoBehaviour
 		// opened without the menu having loaded them.
 		if (!Strings.IsLoaded())
 		{
-			string name = string.Format("Strings/strings-{0}", ConfigParams.language);
-			Strings.LoadFromResources(name);
+			Strings.LoadFromResources(string.Format("Strings/strings-{0}", ConfigParams.language));
 		}
 		// BackButton reads its skin from a static field, so it has to be set before the button is
 		// created.
@@ -63,14 +62,13 @@ public class HowToPlayHD : MonoBehaviour
 		GUI.depth = -10;
 		// Each page is drawn with its neighbours so a drag can show the next or previous page
 		// sliding in; -1 means there is no neighbour on that side.
-		int num = this.showingHelpPage;
-		if (num != 1)
+		if (this.showingHelpPage != 1)
 		{
-			if (num != 2)
+			if (this.showingHelpPage != 2)
 			{
-				if (num != 3)
+				if (this.showingHelpPage != 3)
 				{
-					if (num == 4)
+					if (this.showingHelpPage == 4)
 					{
 						this.drawHelpPages(2, 3, -1);
 					}
@@ -177,12 +175,12 @@ public class HowToPlayHD : MonoBehaviour
 			{
 				this.leftPos = Mathf.Lerp(this.firstPageX, 0f, this.accumTime);
 			}
-			else if (this.leftPos < (float)(-(float)(width >> 2)))
+			else if (this.leftPos < -(width >> 2))
 			{
-				this.leftPos = Mathf.Lerp(this.firstPageX, (float)(-(float)width), this.accumTime);
+				this.leftPos = Mathf.Lerp(this.firstPageX, -width, this.accumTime);
 				// The flip completes once the page is within 10 px of fully off screen; the new
 				// page is drawn at rest in the same frame so nothing flickers.
-				if (this.leftPos < (float)(-(float)(width - 10)) && this.showingHelpPage < 4)
+				if (this.leftPos < -(width - 10) && this.showingHelpPage < 4)
 				{
 					this.flipingPage = false;
 					this.firstMousePosX = 0f;
@@ -199,12 +197,12 @@ public class HowToPlayHD : MonoBehaviour
 					return;
 				}
 			}
-			else if (this.leftPos > (float)(width >> 2))
+			else if (this.leftPos > width >> 2)
 			{
-				this.leftPos = Mathf.Lerp(this.firstPageX, (float)width, this.accumTime);
+				this.leftPos = Mathf.Lerp(this.firstPageX, width, this.accumTime);
 				// Same as the forward flip, but toward the previous page, never going below page
 				// 1.
-				if (this.leftPos > (float)(width - 10) && this.showingHelpPage > 1)
+				if (this.leftPos > width - 10 && this.showingHelpPage > 1)
 				{
 					this.flipingPage = false;
 					this.firstMousePosX = 0f;
@@ -224,7 +222,7 @@ public class HowToPlayHD : MonoBehaviour
 		}
 		// Dragging is blocked past the ends: page 1 cannot move right and page 4 cannot move left,
 		// because there is nothing to show on that side.
-		this.leftPos = Mathf.Clamp(this.leftPos, (float)((nextPage != -1) ? (-(float)width) : 0), (float)((prevPage != -1) ? width : 0));
+		this.leftPos = Mathf.Clamp(this.leftPos, (nextPage != -1) ? -width : 0, (prevPage != -1) ? width : 0);
 		if (Screen.width > 600)
 		{
 			this.drawHelpPageHD(page, (int)this.leftPos);
@@ -232,11 +230,11 @@ public class HowToPlayHD : MonoBehaviour
 			// the right when dragging left, or to the left when dragging right.
 			if (nextPage != -1 && this.leftPos < 0f)
 			{
-				this.drawHelpPageHD(nextPage, (int)(this.leftPos + (float)width));
+				this.drawHelpPageHD(nextPage, (int)(this.leftPos + width));
 			}
 			else if (prevPage != -1 && this.leftPos > 0f)
 			{
-				this.drawHelpPageHD(prevPage, (int)(this.leftPos - (float)width));
+				this.drawHelpPageHD(prevPage, (int)(this.leftPos - width));
 			}
 		}
 		else
@@ -244,11 +242,11 @@ public class HowToPlayHD : MonoBehaviour
 			this.drawHelpPage(page, (int)this.leftPos);
 			if (nextPage != -1 && this.leftPos < 0f)
 			{
-				this.drawHelpPage(nextPage, (int)(this.leftPos + (float)width));
+				this.drawHelpPage(nextPage, (int)(this.leftPos + width));
 			}
 			else if (prevPage != -1 && this.leftPos > 0f)
 			{
-				this.drawHelpPage(prevPage, (int)(this.leftPos - (float)width));
+				this.drawHelpPage(prevPage, (int)(this.leftPos - width));
 			}
 		}
 	}
@@ -259,31 +257,31 @@ public class HowToPlayHD : MonoBehaviour
 	/// </summary>
 	private void drawHelpPage(int pageNum, int x)
 	{
-		GUI.DrawTexture(new Rect((float)x, 0f, (float)this.helpIcons[pageNum].width, (float)this.helpIcons[pageNum].height), this.helpIcons[pageNum], ScaleMode.StretchToFill);
-		int num = 230;
-		int num2 = 70;
-		int num3 = 40;
+		GUI.DrawTexture(new Rect(x, 0f, this.helpIcons[pageNum].width, this.helpIcons[pageNum].height), this.helpIcons[pageNum], ScaleMode.StretchToFill);
+		int top = 230;
+		int left = 70;
+		int lineHeight = 40;
 		switch (pageNum)
 		{
 		case 0:
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)num, (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP1_LINE_1, this.textHelp, this.textHelpBack);
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)(num + 20), (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP1_LINE_2, this.textHelp, this.textHelpBack);
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)(num + 40), (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP1_LINE_3, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top, Screen.width - (x + left), lineHeight), StringConsts.HELP1_LINE_1, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top + 20, Screen.width - (x + left), lineHeight), StringConsts.HELP1_LINE_2, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top + 40, Screen.width - (x + left), lineHeight), StringConsts.HELP1_LINE_3, this.textHelp, this.textHelpBack);
 			break;
 		case 1:
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)num, (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP2_LINE_1, this.textHelp, this.textHelpBack);
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)(num + 20), (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP2_LINE_2, this.textHelp, this.textHelpBack);
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)(num + 40), (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP2_LINE_3, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top, Screen.width - (x + left), lineHeight), StringConsts.HELP2_LINE_1, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top + 20, Screen.width - (x + left), lineHeight), StringConsts.HELP2_LINE_2, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top + 40, Screen.width - (x + left), lineHeight), StringConsts.HELP2_LINE_3, this.textHelp, this.textHelpBack);
 			break;
 		case 2:
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)num, (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP3_LINE_1, this.textHelp, this.textHelpBack);
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)(num + 20), (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP3_LINE_2, this.textHelp, this.textHelpBack);
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)(num + 40), (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP3_LINE_3, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top, Screen.width - (x + left), lineHeight), StringConsts.HELP3_LINE_1, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top + 20, Screen.width - (x + left), lineHeight), StringConsts.HELP3_LINE_2, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top + 40, Screen.width - (x + left), lineHeight), StringConsts.HELP3_LINE_3, this.textHelp, this.textHelpBack);
 			break;
 		case 3:
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)num, (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP4_LINE_1, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top, Screen.width - (x + left), lineHeight), StringConsts.HELP4_LINE_1, this.textHelp, this.textHelpBack);
 			// Page 4 has only two lines, so the second line moves to the third-line slot.
-			StringUtil.DrawLabel(new Rect((float)(x + num2), (float)(num + 40), (float)(Screen.width - (x + num2)), (float)num3), StringConsts.HELP4_LINE_2, this.textHelp, this.textHelpBack);
+			StringUtil.DrawLabel(new Rect(x + left, top + 40, Screen.width - (x + left), lineHeight), StringConsts.HELP4_LINE_2, this.textHelp, this.textHelpBack);
 			break;
 		}
 	}
@@ -298,56 +296,56 @@ public class HowToPlayHD : MonoBehaviour
 		// helpPanel, whitePoint and blackPoint are loaded only for the Android and HD/iPhone4
 		// screens in Start, so this path relies on those screens also being wider than 600 px.
 		GUI.DrawTexture(new Rect((float)(x + (Screen.width >> 1) - (this.helpPanel.width >> 1)), (float)((Screen.height >> 1) - (this.helpPanel.height >> 1)), (float)this.helpPanel.width, (float)this.helpPanel.height), this.helpPanel);
-		float num = 560f;
-		float num2 = 1f;
+		float textWidth = 560f;
+		float textScale = 1f;
 		if (ConfigParams.ScreenIsAndroidRD())
 		{
-			// Android RD text uses num2 = 0.8 as the last argument of DrawLabel, and Android RD
+			// Android RD text uses textScale = 0.8 as the last argument of DrawLabel, and Android RD
 			// and tablet screens use a narrower 400 px column.
-			num2 = 0.8f;
+			textScale = 0.8f;
 		}
-		float num3 = (float)(x + (Screen.width >> 1) - 390);
-		float num4 = (float)((Screen.height >> 1) - (this.helpIcons[0].height >> 1));
-		float x2 = (float)(x + (Screen.width >> 1) - 124);
+		float iconX = x + (Screen.width >> 1) - 390;
+		float iconY = (Screen.height >> 1) - (this.helpIcons[0].height >> 1);
+		float textX = x + (Screen.width >> 1) - 124;
 		if (ConfigParams.ScreenIsAndroidRD() || ConfigParams.ScreenIsAndroidTablet())
 		{
-			num = 400f;
-			num3 = (float)(x + (Screen.width >> 1) - 310);
-			x2 = (float)(x + (Screen.width >> 1) - 100);
+			textWidth = 400f;
+			iconX = x + (Screen.width >> 1) - 310;
+			textX = x + (Screen.width >> 1) - 100;
 		}
 		switch (pageNum)
 		{
 		case 0:
-			GUI.DrawTexture(new Rect(num3, num4, (float)this.helpIcons[0].width, (float)this.helpIcons[0].height), this.helpIcons[0]);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160, num, 120f), StringConsts.HELP1_LINE_1, this.textHelpRD, this.textHelpBlackRD, num2);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160 + 110f, num, 120f), StringConsts.HELP1_LINE_2, this.textHelpRD, this.textHelpBlackRD, num2);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160 + 110f + 110f, num, 120f), StringConsts.HELP1_LINE_3, this.textHelpRD, this.textHelpBlackRD, num2);
+			GUI.DrawTexture(new Rect(iconX, iconY, this.helpIcons[0].width, this.helpIcons[0].height), this.helpIcons[0]);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160, textWidth, 120f), StringConsts.HELP1_LINE_1, this.textHelpRD, this.textHelpBlackRD, textScale);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160 + 110f, textWidth, 120f), StringConsts.HELP1_LINE_2, this.textHelpRD, this.textHelpBlackRD, textScale);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160 + 110f + 110f, textWidth, 120f), StringConsts.HELP1_LINE_3, this.textHelpRD, this.textHelpBlackRD, textScale);
 			break;
 		case 1:
-			GUI.DrawTexture(new Rect(num3, num4, (float)this.helpIcons[1].width, (float)this.helpIcons[1].height), this.helpIcons[1]);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160, num, 120f), StringConsts.HELP2_LINE_1, this.textHelpRD, this.textHelpBlackRD, num2);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160 + 110f, num, 120f), StringConsts.HELP2_LINE_2, this.textHelpRD, this.textHelpBlackRD, num2);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160 + 110f + 110f, num, 120f), StringConsts.HELP2_LINE_3, this.textHelpRD, this.textHelpBlackRD, num2);
+			GUI.DrawTexture(new Rect(iconX, iconY, this.helpIcons[1].width, this.helpIcons[1].height), this.helpIcons[1]);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160, textWidth, 120f), StringConsts.HELP2_LINE_1, this.textHelpRD, this.textHelpBlackRD, textScale);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160 + 110f, textWidth, 120f), StringConsts.HELP2_LINE_2, this.textHelpRD, this.textHelpBlackRD, textScale);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160 + 110f + 110f, textWidth, 120f), StringConsts.HELP2_LINE_3, this.textHelpRD, this.textHelpBlackRD, textScale);
 			break;
 		case 2:
-			GUI.DrawTexture(new Rect(num3, num4, (float)this.helpIcons[2].width, (float)this.helpIcons[2].height), this.helpIcons[2]);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160, num, 120f), StringConsts.HELP3_LINE_1, this.textHelpRD, this.textHelpBlackRD, num2);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160 + 110f, num, 120f), StringConsts.HELP3_LINE_2, this.textHelpRD, this.textHelpBlackRD, num2);
-			StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160 + 110f + 110f, num, 120f), StringConsts.HELP3_LINE_3, this.textHelpRD, this.textHelpBlackRD, num2);
+			GUI.DrawTexture(new Rect(iconX, iconY, this.helpIcons[2].width, this.helpIcons[2].height), this.helpIcons[2]);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160, textWidth, 120f), StringConsts.HELP3_LINE_1, this.textHelpRD, this.textHelpBlackRD, textScale);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160 + 110f, textWidth, 120f), StringConsts.HELP3_LINE_2, this.textHelpRD, this.textHelpBlackRD, textScale);
+			StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160 + 110f + 110f, textWidth, 120f), StringConsts.HELP3_LINE_3, this.textHelpRD, this.textHelpBlackRD, textScale);
 			break;
 		case 3:
-			GUI.DrawTexture(new Rect(num3, num4, (float)this.helpIcons[3].width, (float)this.helpIcons[3].height), this.helpIcons[3]);
+			GUI.DrawTexture(new Rect(iconX, iconY, this.helpIcons[3].width, this.helpIcons[3].height), this.helpIcons[3]);
 			// On desktop builds the first line of page 4 uses HELP4_LINE_1_WIN instead of
 			// HELP4_LINE_1.
 			if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 			{
-				StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160, num, 120f), StringConsts.HELP4_LINE_1, this.textHelpRD, this.textHelpBlackRD, num2);
-				StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160 + 220f, num, 120f), StringConsts.HELP4_LINE_2, this.textHelpRD, this.textHelpBlackRD, num2);
+				StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160, textWidth, 120f), StringConsts.HELP4_LINE_1, this.textHelpRD, this.textHelpBlackRD, textScale);
+				StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160 + 220f, textWidth, 120f), StringConsts.HELP4_LINE_2, this.textHelpRD, this.textHelpBlackRD, textScale);
 			}
 			else
 			{
-				StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160, num, 120f), StringConsts.HELP4_LINE_1_WIN, this.textHelpRD, this.textHelpBlackRD, num2);
-				StringUtil.DrawLabel(new Rect(x2, (float)(Screen.height >> 1) - 160 + 220f, num, 120f), StringConsts.HELP4_LINE_2, this.textHelpRD, this.textHelpBlackRD, num2);
+				StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160, textWidth, 120f), StringConsts.HELP4_LINE_1_WIN, this.textHelpRD, this.textHelpBlackRD, textScale);
+				StringUtil.DrawLabel(new Rect(textX, (Screen.height >> 1) - 160 + 220f, textWidth, 120f), StringConsts.HELP4_LINE_2, this.textHelpRD, this.textHelpBlackRD, textScale);
 			}
 			break;
 		}
@@ -366,17 +364,17 @@ public class HowToPlayHD : MonoBehaviour
 	/// </summary>
 	private void drawPoints()
 	{
-		float num = (float)this.whitePoint.width + 16f;
+		float step = this.whitePoint.width + 16f;
 		// Start x = centre minus two dot widths minus one step; with 20 px dots the step is 36, so
 		// dots sit at centre-76, -40, -4 and +32.
-		float num2 = (float)(Screen.width >> 1) - (float)this.whitePoint.width * 2f - num;
-		float num3 = (float)Screen.height - 40f;
+		float left = (Screen.width >> 1) - this.whitePoint.width * 2f - step;
+		float top = Screen.height - 40f;
 		float width = (float)this.whitePoint.width;
 		float height = (float)this.whitePoint.height;
-		GUI.DrawTexture(new Rect(num2, num3, width, height), (this.showingHelpPage != 1) ? this.blackPoint : this.whitePoint);
-		GUI.DrawTexture(new Rect(num2 + num, num3, width, height), (this.showingHelpPage != 2) ? this.blackPoint : this.whitePoint);
-		GUI.DrawTexture(new Rect(num2 + num * 2f, num3, width, height), (this.showingHelpPage != 3) ? this.blackPoint : this.whitePoint);
-		GUI.DrawTexture(new Rect(num2 + num * 3f, num3, width, height), (this.showingHelpPage != 4) ? this.blackPoint : this.whitePoint);
+		GUI.DrawTexture(new Rect(left, top, width, height), (this.showingHelpPage != 1) ? this.blackPoint : this.whitePoint);
+		GUI.DrawTexture(new Rect(left + step, top, width, height), (this.showingHelpPage != 2) ? this.blackPoint : this.whitePoint);
+		GUI.DrawTexture(new Rect(left + step * 2f, top, width, height), (this.showingHelpPage != 3) ? this.blackPoint : this.whitePoint);
+		GUI.DrawTexture(new Rect(left + step * 3f, top, width, height), (this.showingHelpPage != 4) ? this.blackPoint : this.whitePoint);
 	}
 
 	private void onBackClicked()
