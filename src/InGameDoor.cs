@@ -111,7 +111,7 @@ public class InGameDoor : MonoBehaviour
 		this._state = InGameDoor.State.IN;
 		// Sheets move half a screen width per second, so a full open or close takes roughly a
 		// second or less.
-		this.moveSpeed = (float)Screen.width / 2f;
+		this.moveSpeed = Screen.width / 2f;
 	}
 
 	private void OnGUI()
@@ -119,17 +119,17 @@ public class InGameDoor : MonoBehaviour
 		GUI.depth = -10;
 		if (this.lateral)
 		{
-			float width = (float)this.texDoor.width;
-			float height = (float)Screen.height;
+			float width = this.texDoor.width;
+			float height = Screen.height;
 			GUI.DrawTexture(new Rect(this.leftSheetXPos, 0f, width, height), this.texDoor);
 			// The negative width mirrors the right sheet horizontally; with flipY the rect starts
 			// at the bottom with negative height, mirroring it vertically too.
-			GUI.DrawTexture(new Rect(this.rightSheetXPos, (float)((!this.flipY) ? 0 : Screen.height), -width, (!this.flipY) ? height : -height), this.texDoor, ScaleMode.StretchToFill);
+			GUI.DrawTexture(new Rect(this.rightSheetXPos, (!this.flipY) ? 0 : Screen.height, -width, (!this.flipY) ? height : -height), this.texDoor, ScaleMode.StretchToFill);
 		}
 		else
 		{
-			float width = (float)Screen.width;
-			float height = (float)this.texDoor.height;
+			float width = Screen.width;
+			float height = this.texDoor.height;
 			// Bottom sheet is drawn first so the top sheet covers it where they overlap.
 			GUI.DrawTexture(new Rect(0f, this.botSheetYPos, width, height), this.texDoor2);
 			GUI.DrawTexture(new Rect(0f, this.topSheetYPos, width, height), this.texDoor);
@@ -140,13 +140,12 @@ public class InGameDoor : MonoBehaviour
 	{
 		if (this.lateral)
 		{
-			int num = this.texDoor.width;
-			int num2 = Screen.height;
+			int doorWidth = this.texDoor.width;
 			switch (this._state)
 			{
 			case InGameDoor.State.GET_IN:
-				this.leftSheetXPos = (float)(-(float)num);
-				this.rightSheetXPos = (float)Screen.width + (float)num;
+				this.leftSheetXPos = -doorWidth;
+				this.rightSheetXPos = Screen.width + doorWidth;
 				this.sndMovingId = SoundManager.PlaySound(13);
 				this._state = InGameDoor.State.GETTING_IN;
 				break;
@@ -155,9 +154,9 @@ public class InGameDoor : MonoBehaviour
 				this.rightSheetXPos -= Time.deltaTime * this.moveSpeed;
 				// Snap to the exact closed positions on arrival so overshoot from a large
 				// deltaTime is not kept.
-				if (this.leftSheetXPos >= (float)(Screen.width >> 1) - (float)num + (float)this.lateralOverXPenetration)
+				if (this.leftSheetXPos >= (Screen.width >> 1) - doorWidth + this.lateralOverXPenetration)
 				{
-					this.leftSheetXPos = (float)(Screen.width >> 1) - (float)num + (float)this.lateralOverXPenetration;
+					this.leftSheetXPos = (Screen.width >> 1) - doorWidth + this.lateralOverXPenetration;
 					this.rightSheetXPos = (float)Screen.width - ((float)(Screen.width >> 1) - (float)this.texDoor.width + (float)this.lateralOverXPenetration);
 					this._state = InGameDoor.State.IN;
 					SoundManager.StopSound(this.sndMovingId);
@@ -171,7 +170,7 @@ public class InGameDoor : MonoBehaviour
 				}
 				break;
 			case InGameDoor.State.GET_OUT:
-				this.leftSheetXPos = (float)(Screen.width >> 1) - (float)num + (float)this.lateralOverXPenetration;
+				this.leftSheetXPos = (Screen.width >> 1) - doorWidth + this.lateralOverXPenetration;
 				this.rightSheetXPos = (float)Screen.width - ((float)(Screen.width >> 1) - (float)this.texDoor.width + (float)this.lateralOverXPenetration);
 				this._state = InGameDoor.State.GETTING_OUT;
 				this.sndMovingId = SoundManager.PlaySound(13);
@@ -179,10 +178,10 @@ public class InGameDoor : MonoBehaviour
 			case InGameDoor.State.GETTING_OUT:
 				this.leftSheetXPos -= Time.deltaTime * this.moveSpeed;
 				this.rightSheetXPos += Time.deltaTime * this.moveSpeed;
-				if (this.leftSheetXPos <= (float)(-(float)num))
+				if (this.leftSheetXPos <= -doorWidth)
 				{
-					this.leftSheetXPos = (float)(-(float)num);
-					this.rightSheetXPos = (float)Screen.width + (float)num;
+					this.leftSheetXPos = -doorWidth;
+					this.rightSheetXPos = Screen.width + doorWidth;
 					// NONE stops all movement; the sheets stay off screen until GetIn is called.
 					this._state = InGameDoor.State.NONE;
 					SoundManager.StopSound(this.sndMovingId);
@@ -196,7 +195,6 @@ public class InGameDoor : MonoBehaviour
 		}
 		else
 		{
-			int width = Screen.width;
 			int height = this.texDoor.height;
 			switch (this._state)
 			{
@@ -233,7 +231,7 @@ public class InGameDoor : MonoBehaviour
 				this.botSheetYPos += Time.deltaTime * this.moveSpeed;
 				if (this.topSheetYPos <= (float)(-(float)this.texDoor.height))
 				{
-					this.topSheetYPos = (float)(-(float)height);
+					this.topSheetYPos = -height;
 					this.botSheetYPos = (float)Screen.height;
 					this._state = InGameDoor.State.NONE;
 					SoundManager.StopSound(this.sndMovingId);
