@@ -601,14 +601,14 @@ public class HUDManager : MonoBehaviour
 		drawSoundAndMusicLabel(x, (int) (y + texPanel.height * effYPercent)  );
 		
 		
-		float effSpeed1 = ConfigParams.ScreenIsIPhone4() || ConfigParams.ScreenIsAndroidRD() ? 0.19f : 0.22f;
-		float effSpeed2 = ConfigParams.ScreenIsIPhone4() || ConfigParams.ScreenIsAndroidRD() ? 0.28f : 0.32f;
+		float musicYPercent = ConfigParams.ScreenIsIPhone4() || ConfigParams.ScreenIsAndroidRD() ? 0.19f : 0.22f;
+		float soundYPercent = ConfigParams.ScreenIsIPhone4() || ConfigParams.ScreenIsAndroidRD() ? 0.28f : 0.32f;
 		
 		drawMusicSlider((int) (x + texPanel.width * 0.051f),
-			(int) (y + texPanel.height * effSpeed1),
+			(int) (y + texPanel.height * musicYPercent),
 			canClick);
 		drawSoundSlider((int) (x + texPanel.width * 0.051f),
-			(int) (y + texPanel.height * effSpeed2),
+			(int) (y + texPanel.height * soundYPercent),
 			canClick);
 		
 		

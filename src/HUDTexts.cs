@@ -253,13 +253,13 @@ public class HUDTexts : MonoBehaviour {
 		if (Screen.width < 840)
 			scale = 0.8f;
 		// dimensions correlation with semi-HD
-		float ical = 0;
+		float groupX = 0;
 		// On HD screens the whole group shifts right so the box plus skip button is centred:
 		// screen 1024, box 768 + skip 128 gives 512 - 448 = 64.
 		if(ConfigParams.ScreenIsHD())
 		{
-			int diagxL = texDlgHud.width+butSkipStyle.normal.background.width;
-			ical = (Screen.width>>1)-(diagxL>>1); 
+			int boxAndSkipWidth = texDlgHud.width+butSkipStyle.normal.background.width;
+			groupX = (Screen.width>>1)-(boxAndSkipWidth>>1); 
 		}
 		
 		openedDlgYPos = Screen.height - 
@@ -267,7 +267,7 @@ public class HUDTexts : MonoBehaviour {
 
 		// The group is taller than the screen so the box can be drawn below the bottom edge while
 		// sliding.
-		GUI.BeginGroup(new Rect(ical, 0, Screen.width, Screen.height + texDlgHudHeight));
+		GUI.BeginGroup(new Rect(groupX, 0, Screen.width, Screen.height + texDlgHudHeight));
 		switch (_state)
 		{
 		case State.OPENED:
