@@ -22,9 +22,9 @@ public class GoalManager {
 
 	public static CrateGoalTrigger GetGoalTriggerAt(int row, int col){
 		for(int i=0;i<goalsRowCols.Count;i++){
-			GoalTriggerProps cgt = goalsRowCols[i] as GoalTriggerProps;
-			if(cgt.row == row && cgt.col == col){
-				return cgt.cgt;
+			GoalTriggerProps goal = goalsRowCols[i] as GoalTriggerProps;
+			if(goal.row == row && goal.col == col){
+				return goal.cgt;
 			}
 		}
 		return null;
