@@ -23,34 +23,34 @@ public class Door : MonoBehaviour {
 	public float deltaEndPos = 50; 
 	public bool IsOnNorthWall = true;
 	public DoorOpenType doorType;
-	Vector3 _pos1, _pos2;
+	Vector3 _closedPos, _openPos;
 	DoorOpened _doorOpened, _doorClosed;
 	
 	// Use this for initialization
 	void Start () {
-		_pos1 = this.transform.position;
+		_closedPos = this.transform.position;
 		// North-wall doors slide along z; others slide along x. TO_BOTTOM sinks by deltaEndPos in
 		// both.
 		if (IsOnNorthWall) {
 			if (this.doorType == DoorOpenType.TO_RIGHT) {
-				_pos2 = new Vector3(_pos1.x, _pos1.y, _pos1.z - deltaEndPos);
+				_openPos = new Vector3(_closedPos.x, _closedPos.y, _closedPos.z - deltaEndPos);
 			}
 			else if (this.doorType == DoorOpenType.TO_LEFT) {
-				_pos2 = new Vector3(_pos1.x, _pos1.y, _pos1.z + deltaEndPos);
+				_openPos = new Vector3(_closedPos.x, _closedPos.y, _closedPos.z + deltaEndPos);
 			}
 			else if (this.doorType == DoorOpenType.TO_BOTTOM) {
-				_pos2 = new Vector3(_pos1.x, _pos1.y - deltaEndPos, _pos1.z);
+				_openPos = new Vector3(_closedPos.x, _closedPos.y - deltaEndPos, _closedPos.z);
 			}
 		}
 		else {
 			if (this.doorType == DoorOpenType.TO_RIGHT) {
-				_pos2 = new Vector3(_pos1.x - deltaEndPos, _pos1.y, _pos1.z);
+				_openPos = new Vector3(_closedPos.x - deltaEndPos, _closedPos.y, _closedPos.z);
 			}
 			else if (this.doorType == DoorOpenType.TO_LEFT) {
-				_pos2 = new Vector3(_pos1.x + deltaEndPos, _pos1.y, _pos1.z);
+				_openPos = new Vector3(_closedPos.x + deltaEndPos, _closedPos.y, _closedPos.z);
 			}
 			else if (this.doorType == DoorOpenType.TO_BOTTOM) {
-				_pos2 = new Vector3(_pos1.x, _pos1.y - deltaEndPos, _pos1.z);
+				_openPos = new Vector3(_closedPos.x, _closedPos.y - deltaEndPos, _closedPos.z);
 			}
 		}
 	}
@@ -61,8 +61,8 @@ public class Door : MonoBehaviour {
 		case State.OPENING: {
 				_accumTime += Time.deltaTime;
 				// Lerp clamps at 1, so overshooting openTime on the last frame still ends exactly
-				// at _pos2.
-				this.transform.position = Vector3.Lerp(_pos1, _pos2, _accumTime/openTime);
+				// at _openPos.
+				this.transform.position = Vector3.Lerp(_closedPos, _openPos, _accumTime/openTime);
 				if (_accumTime >= openTime) {
 					_state = State.OPENED;
 					int row, col;
@@ -85,7 +85,7 @@ public class Door : MonoBehaviour {
 			}
 		case State.CLOSING: {
 				_accumTime += Time.deltaTime;
-				this.transform.position = Vector3.Lerp(_pos2, _pos1, _accumTime/closeTime);
+				this.transform.position = Vector3.Lerp(_openPos, _closedPos, _accumTime/closeTime);
 				if (_accumTime >= closeTime) {
 					_state = State.CLOSED;
 					int row, col;
