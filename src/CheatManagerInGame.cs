@@ -53,27 +53,27 @@ bool firstPress = true;
 		}
 	}
 	
-	void pressed(int num){
+	void pressed(int quarter){
 		if(firstPress){
 			firstPress 				= false;
 			accumTime 				= 0;
-			magicNumber[0] 			= num;
+			magicNumber[0] 			= quarter;
 			magicNumIndex			= 1;	
 		}else{
 			// A gap of a second or more restarts the sequence with this tap as its first entry.
 			if(accumTime < 1){
-				validPress(num);
+				validPress(quarter);
 			}else{
-				magicNumber[0] 		= num;
+				magicNumber[0] 		= quarter;
 				magicNumIndex		= 1;
 			}
 			accumTime 				= 0;
 		}
 	}
 
-	void validPress(int num){
+	void validPress(int quarter){
 		if(magicNumIndex < MAGIC_NUM_VALUE.Length){
-			magicNumber[magicNumIndex] = num;
+			magicNumber[magicNumIndex] = quarter;
 			magicNumIndex++;
 			// The check runs only once the buffer is full; any mismatch or overflow restarts from
 			// the next tap.
