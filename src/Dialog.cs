@@ -170,7 +170,7 @@ public class Dialog
 			if (obj != null)
 			{
 				if (obj.LineNum > lineNum)
-					return (string)obj.Id;
+					return obj.Id;
 			}
 		}		
 		

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 class DialogParser
 {
-	private static Dictionary<string, int> i;
 
     /// <summary>
     /// Each "string" or "objective" element becomes one entry, numbered in document order; other
@@ -18,7 +17,7 @@ class DialogParser
         // No resolver, so the reader does not fetch external entities or DTDs named in the XML.
         reader.XmlResolver = null;
 
-        Hashtable aux = new Hashtable();
+        Hashtable attributes = new Hashtable();
 
         int lineNum = 0;
         while (reader.Read())
@@ -33,11 +32,11 @@ class DialogParser
                     {
                         // The table is cleared only when the element has attributes; an element
                         // without any reuses the previous element's values.
-                        aux.Clear();
+                        attributes.Clear();
                         for (int i = 0; i < reader.AttributeCount; i++)
                         {
                             reader.MoveToAttribute(i);
-                            aux.Add(reader.Name, reader.Value);
+                            attributes.Add(reader.Name, reader.Value);
                         }
                     }
 
@@ -46,21 +45,21 @@ class DialogParser
                         case "string":
                             DialogLine strDl = new DialogLine();
                             
-                            if (aux.ContainsKey("id"))
-                                strDl.Id = aux["id"].ToString();
+                            if (attributes.ContainsKey("id"))
+                                strDl.Id = attributes["id"].ToString();
                             
                             // "who" and "value" are required; a missing one makes the indexer
                             // return null and ToString throws out of the parse.
-                            strDl.Who = aux["who"].ToString();
+                            strDl.Who = attributes["who"].ToString();
                             
-							if (aux.ContainsKey("exp"))
-								strDl.Expression = aux["exp"].ToString();
+							if (attributes.ContainsKey("exp"))
+								strDl.Expression = attributes["exp"].ToString();
 							else
 								strDl.Expression = string.Empty;
 							
                             // A literal backslash-n in the attribute becomes a real line break,
                             // e.g. "Hi\nthere" shows on two lines.
-                            strDl.Txt = aux["value"].ToString().Replace("\\n", "\n");
+                            strDl.Txt = attributes["value"].ToString().Replace("\\n", "\n");
 
                             strDl.LineNum = lineNum;
 
@@ -72,13 +71,13 @@ class DialogParser
                         case "objective":
                             ObjectiveLine objDl = new ObjectiveLine();
 
-                            objDl.Id = aux["id"].ToString();
+                            objDl.Id = attributes["id"].ToString();
 
-                            if (aux.ContainsKey("goto"))
-                                objDl.GotoLine = aux["goto"].ToString();
+                            if (attributes.ContainsKey("goto"))
+                                objDl.GotoLine = attributes["goto"].ToString();
 
-                            if (aux.ContainsKey("except"))
-                                objDl.Except = aux["except"].ToString();
+                            if (attributes.ContainsKey("except"))
+                                objDl.Except = attributes["except"].ToString();
 
                             objDl.LineNum = lineNum;
 
