@@ -192,7 +192,7 @@ public class Crate : InteractiveObject {
 					RaycastHit hit;
 					
 					/* Select possible crates above */
-					if (Physics.Raycast(new Vector3(wPos.x, 1000f, wPos.z), Vector3.down, out hit, 2000f, 1 << 22 | 1 << 24)) {
+					if (Physics.Raycast(new Vector3(wPos.x, 1000f, wPos.z), Vector3.down, out hit, 2000f, Layers.Props | Layers.Plates)) {
 						Crate c = hit.transform.gameObject.GetComponent(typeof(Crate)) as Crate;
 						if (c != null) {
 							c.SelectCeil(true);
@@ -284,11 +284,11 @@ public class Crate : InteractiveObject {
 		/* Get a crate over it, if it exists */
 		Vector3 p = TileManager.GetWorldPosAtRowCol(row, col);
 		RaycastHit[] hits;
-		hits = Physics.RaycastAll(new Vector3(p.x, 1000f, p.z), Vector3.down, 2000f, 1 << 22 | 1 << 20);
+		hits = Physics.RaycastAll(new Vector3(p.x, 1000f, p.z), Vector3.down, 2000f, Layers.Props | Layers.Floor);
 		if (hits != null) {
 			for (int i = 0; i < hits.Length; i++) {
 				go = hits[i].transform.gameObject;
-				if (go.layer == 22) {
+				if (go.layer == Layers.PropsNum) {
 					// Layer 22 objects are tested by their top (position + CRATE_HEIGHT); other
 					// hits by their position alone.
 					if (floorYPos + ERROR_MARGIN + iteration * CRATE_HEIGHT < go.transform.position.y + CRATE_HEIGHT)
@@ -333,7 +333,7 @@ public class Crate : InteractiveObject {
 		if (row >= 0 && row < TileManager.Rows && col >= 0 && col < TileManager.Cols) {
 			Vector3	wPos = TileManager.GetWorldPosAtRowCol(row, col);
 			// True when a ray over the cell hits anything on layers 20 or 22.
-			return Physics.Raycast(new Vector3(wPos.x, 1000f, wPos.z), Vector3.down, 2000f, 1 << 22 | 1 << 20);
+			return Physics.Raycast(new Vector3(wPos.x, 1000f, wPos.z), Vector3.down, 2000f, Layers.Props | Layers.Floor);
 		}
 		return false;	
 	}
@@ -356,7 +356,7 @@ public class Crate : InteractiveObject {
 		RaycastHit hit;
 		// The topmost layer-22 hit over this cell; anything other than this crate means it is
 		// covered.
-		if (Physics.Raycast(new Vector3(wPos.x, 1000f, wPos.z), Vector3.down, out hit, 2000f, 1 << 22)) {
+		if (Physics.Raycast(new Vector3(wPos.x, 1000f, wPos.z), Vector3.down, out hit, 2000f, Layers.Props)) {
 			return (base.gameObject != hit.transform.gameObject);
 		}
 		return false; 

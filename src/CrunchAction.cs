@@ -104,7 +104,7 @@ public class CrunchAction : MonoBehaviour {
 		RaycastHit hit;
 		Vector3 wPos = this.transform.position;
 		// Casts from 20 above, then steps 40 down per hit to find each stacked crate, top first.
-		while (Physics.Raycast(new Vector3(wPos.x, wPos.y + 20, wPos.z), Vector3.down, out hit, 1000, 1 << 22)) {
+		while (Physics.Raycast(new Vector3(wPos.x, wPos.y + 20, wPos.z), Vector3.down, out hit, 1000, Layers.Props)) {
 			cratesToDestroy.Add(hit.transform.gameObject);
 			wPos = new Vector3(wPos.x, wPos.y - 40, wPos.z);
 		}
