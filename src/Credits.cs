@@ -63,7 +63,7 @@ public class Credits : MonoBehaviour {
     {
         if (firstUpdate)
         {
-            SoundManager.PlayMusic(1);
+            SoundManager.PlayMusic(SoundList.SND_MENU_CREDITS_MUSIC);
             firstUpdate = false;
         }
 
