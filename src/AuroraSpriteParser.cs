@@ -72,7 +72,7 @@ public class AuroraSpriteParser
 		return mse;
 	}
 	
-	private static void Parse(ModuleSpriteEntity obj, string spriteContent)
+	private static void Parse(ModuleSpriteEntity mse, string spriteContent)
 	{
 		// Splits on '\n' only, so any '\r' stays at the end of each line.
 		string[] nLines = spriteContent.Split('\n');
@@ -83,12 +83,12 @@ public class AuroraSpriteParser
 			// trimming.
 			if (!line.StartsWith(COMMENT_STRING))
 			{
-				ProcessLine(obj, line);
+				ProcessLine(mse, line);
 			}
 		}
 	}
 	
-	private static void ProcessLine(ModuleSpriteEntity obj, string line)
+	private static void ProcessLine(ModuleSpriteEntity mse, string line)
 	{
 		switch (_state)
 		{
@@ -116,26 +116,26 @@ public class AuroraSpriteParser
 				// The count is the text after the first colon; for example, "// Frames: 12" gives
 				// " 12", which Convert.ToInt32 reads as 12.
 				string[] strArr = line.Split(':');
-				obj.SetImageCount( Convert.ToInt32(strArr[1]) );
+				mse.SetImageCount( Convert.ToInt32(strArr[1]) );
 			}
 			else if ( line.StartsWith("// Modules:") )
 			{
 				string[] strArr = line.Split(':');
-				obj.SetModuleCount( Convert.ToInt32(strArr[1]) );
+				mse.SetModuleCount( Convert.ToInt32(strArr[1]) );
 			}
 			else if ( line.StartsWith("// Frames:") )
             {
 				string[] strArr = line.Split(':');
-				obj.SetFrameCount( Convert.ToInt32(strArr[1]) );
+				mse.SetFrameCount( Convert.ToInt32(strArr[1]) );
             }
 			else if ( line.StartsWith("// Anims:") )
             {
 				string[] strArr = line.Split(':');
-				obj.SetAnimCount( Convert.ToInt32(strArr[1]) );
+				mse.SetAnimCount( Convert.ToInt32(strArr[1]) );
             }
 			else if ( line.StartsWith("IMAGE") )
 			{
-				ProcessImageLine(obj, line);
+				ProcessImageLine(mse, line);
 			}
 			else if ( line.StartsWith("MODULES") )
 			{
@@ -148,14 +148,14 @@ public class AuroraSpriteParser
 				// Tokens come from the text after the second '/', split on space and comma with
 				// empty tokens kept. For example, " n = 3, m = 2" gives token 3 "3" (the frame
 				// index) and token 7 "2".
-				string[] s1 = line.Split('/');
-				string[] s2 = s1[0].Split('"');
-				string[] s3 = s1[2].Split(' ', ',');
+				string[] slashParts = line.Split('/');
+				string[] quoteParts = slashParts[0].Split('"');
+				string[] tokens = slashParts[2].Split(' ', ',');
 				
 				// Index of the new frame
-				_activeFrameIndex = Convert.ToInt32(s3[3]);
+				_activeFrameIndex = Convert.ToInt32(tokens[3]);
 				// Create one frame (uniquely identified by name) [1] and index [3]
-				obj.AddFrame( s2[1], _activeFrameIndex, Convert.ToInt32(s3[7]) );
+				mse.AddFrame( quoteParts[1], _activeFrameIndex, Convert.ToInt32(tokens[7]) );
 				
 				// Transit into SPRITE_FRAME_DEF state
 				_state = States.FrameDef;
@@ -164,14 +164,14 @@ public class AuroraSpriteParser
 			{
 				// Same layout as FRAME: name from the quotes, index from token 3 and the third
 				// argument from token 7.
-				string[] s1 = line.Split('/');
-				string[] s2 = s1[0].Split('"');
-				string[] s3 = s1[2].Split(' ', ',');
+				string[] slashParts = line.Split('/');
+				string[] quoteParts = slashParts[0].Split('"');
+				string[] tokens = slashParts[2].Split(' ', ',');
 			
 				// Index of the new anim
-				_activeAnimIndex = Convert.ToInt32(s3[3]);
+				_activeAnimIndex = Convert.ToInt32(tokens[3]);
 				// Create one anim (uniquely identified by name) [1] and index [3]
-				obj.AddAnim( s2[1], _activeAnimIndex, Convert.ToInt32(s3[7]) );
+				mse.AddAnim( quoteParts[1], _activeAnimIndex, Convert.ToInt32(tokens[7]) );
 				
 				// Transit into SPRITE_ANIM_DEF state
 				_state = States.AnimDef;
@@ -185,14 +185,14 @@ public class AuroraSpriteParser
 	
 			if ( line.StartsWith("MD") )
 			{
-				ProcessModuleDefLine(obj, line);
+				ProcessModuleDefLine(mse, line);
 			}
 			else if ( line.StartsWith("MAPPING") )
 			{
 				// The mapping name is the text between the first pair of double quotes.
 				string[] strArr = line.Split('"');
 				// Create mapping by the name
-				obj.AddMapping( strArr[1] );
+				mse.AddMapping( strArr[1] );
 				
 				// Transit into SPRITE_MAPPING_DEF state
 				_state = States.MappingDef;
@@ -213,11 +213,11 @@ public class AuroraSpriteParser
 			// instead of adding a module.
 			if ( line.StartsWith("0x") )
 			{
-				obj.SetFrameId(_activeFrameIndex, StringUtil.ConvertToHex(line));
+				mse.SetFrameId(_activeFrameIndex, StringUtil.ConvertToHex(line));
 			}
 			else if ( line.StartsWith("FM") )
             {
-				ProcessFrameDefLine(obj, line);
+				ProcessFrameDefLine(mse, line);
             }
 			else if ( line.StartsWith("}") )
             {
@@ -234,11 +234,11 @@ public class AuroraSpriteParser
 			
 			if ( line.StartsWith("0x") )
 			{
-				obj.SetAnimId(_activeAnimIndex, StringUtil.ConvertToHex(line));
+				mse.SetAnimId(_activeAnimIndex, StringUtil.ConvertToHex(line));
 			}
 			else if ( line.StartsWith("AF") )
             {
-				ProcessAnimDefLine(obj, line);
+				ProcessAnimDefLine(mse, line);
             }
 			else if ( line.StartsWith("}") )
 			{
@@ -256,7 +256,7 @@ public class AuroraSpriteParser
 			// returns to ModuleDef, because mappings sit inside the modules block.
 			if ( line.StartsWith("0x") )
 			{
-				obj.SetMappingId(StringUtil.ConvertToHex(line));
+				mse.SetMappingId(StringUtil.ConvertToHex(line));
 			}
 			else if ( line.StartsWith("MAP") )
 			{
@@ -264,7 +264,7 @@ public class AuroraSpriteParser
 				// separators give empty tokens, so the values must be separated by exactly one
 				// space or tab.
 				string[] strArr = line.Split(' ', '\t'); //split by space and tab
-				obj.AddMappingModule(StringUtil.ConvertToHex(strArr[1]), StringUtil.ConvertToHex(strArr[2]));
+				mse.AddMappingModule(StringUtil.ConvertToHex(strArr[1]), StringUtil.ConvertToHex(strArr[2]));
 			}
 			else if ( line.StartsWith("}") )
 			{
@@ -275,14 +275,14 @@ public class AuroraSpriteParser
 		}
 	}
 	
-	private static void ProcessImageLine(ModuleSpriteEntity obj, string line)
+	private static void ProcessImageLine(ModuleSpriteEntity mse, string line)
     {
         // Token 2 is the quoted file path and token 4 the color mask; stripping the first and last
         // character removes the quotes.
         string[] words = line.Split(' ', '\t');
 
         // Remove " "
-        string str = words[2].Substring(1, (words[2].Length - 2));
+        string imagePath = words[2].Substring(1, (words[2].Length - 2));
         long mask = StringUtil.ConvertToHex(words[4]);
 
         // Splits the mask into 8-bit channels with alpha highest, each scaled to 0..1 for Color;
@@ -293,10 +293,10 @@ public class AuroraSpriteParser
         int b = (int)(0x000000FF & mask);
 
         Color color = new Color(r / 255f, g / 255f, b / 255f, a / 255f);
-        obj.SetImage(FileUtil.ExtraceFileExt(FileUtil.GetFileName(str)), color);			
+        mse.SetImage(FileUtil.ExtraceFileExt(FileUtil.GetFileName(imagePath)), color);			
     }
 	
-	private static void ProcessModuleDefLine(ModuleSpriteEntity obj, string line)
+	private static void ProcessModuleDefLine(ModuleSpriteEntity mse, string line)
     {
 		string[] words = line.Split(' ', '\t');
         if (words == null) return;
@@ -322,7 +322,7 @@ public class AuroraSpriteParser
             }
 			
             // MD_IMAGE modules pass five decimal integers from tokens 3 to 7.
-            obj.AddModule(text, id, Convert.ToInt32(words[3]), Convert.ToInt32(words[4]), 
+            mse.AddModule(text, id, Convert.ToInt32(words[3]), Convert.ToInt32(words[4]), 
                                     Convert.ToInt32(words[5]), Convert.ToInt32(words[6]), Convert.ToInt32(words[7]));   
         }
         else
@@ -339,11 +339,11 @@ public class AuroraSpriteParser
                 text = " ";
             }
 
-            obj.AddModule(text, id, Convert.ToInt32(words[4]), Convert.ToInt32(words[5]));
+            mse.AddModule(text, id, Convert.ToInt32(words[4]), Convert.ToInt32(words[5]));
         }
 	}
 	
-	private static void ProcessFrameDefLine(ModuleSpriteEntity obj, string line)
+	private static void ProcessFrameDefLine(ModuleSpriteEntity mse, string line)
     {
 		string[] words = line.Split(' ', '\t');
         if (words == null) return;
@@ -361,10 +361,10 @@ public class AuroraSpriteParser
         bool rotated = (line.IndexOf("+ROT_90") == -1) ? false : true;
 
 		// Create one module frame by specifying moduleId and frame index references
-        obj.AddFrameModule(_activeFrameIndex, moduleId, px, py, mirrored, flipped, rotated);
+        mse.AddFrameModule(_activeFrameIndex, moduleId, px, py, mirrored, flipped, rotated);
 	}
 
-	private static void ProcessAnimDefLine(ModuleSpriteEntity obj, string line)
+	private static void ProcessAnimDefLine(ModuleSpriteEntity mse, string line)
     {
 		string[] words = line.Split(' ', '\t');
         if (words == null) return;
@@ -383,6 +383,6 @@ public class AuroraSpriteParser
         bool rotated = (line.IndexOf("+ROT_90") == -1) ? false : true;
 
 		// Create one anim frame by specifying moduleId and frame index references
-        obj.AddAnimFrame(_activeAnimIndex, moduleId, px, py, dur, mirrored, flipped, rotated);
+        mse.AddAnimFrame(_activeAnimIndex, moduleId, px, py, dur, mirrored, flipped, rotated);
 	}
 }
